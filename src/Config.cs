@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// All members are public static and none is readonly or const, so any script can overwrite them at
@@ -309,6 +308,8 @@ public static class Config
         PLAYING = 2,
         FINISHED = 3
     };
+    public class MtsUserStatus { public const int observe = 0, waiting = 1, playing = 2, retire = 3; }
+    public enum eTransitionType { Scale = 1 };
     /// <summary>
     /// Only the first member has a value and the rest count up from it (REBUY_TIME 1, BREAK_TIME
     /// 2), so inserting or reordering members changes every later number.

@@ -1,6 +1,5 @@
 using System.Globalization;
 using UnityEngine;
-using DG.Tweening;
 
 public class ItemExchangeHistory : MonoBehaviour
 {

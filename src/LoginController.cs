@@ -1,5 +1,4 @@
 using System;
-using AssetPackage;
 using AvoEx;
 using UnityEngine;
 

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 /// because both JsonUtility and Newtonsoft.Json bind fields by name, so renaming a field silently
 /// drops that value.
 /// </summary>
-public class JsonClass {
+namespace JsonClass {
 	[System.Serializable]
 	public class Mission{ public string name; public int min; public int max; public bool isRcv; public ulong coins;}
 

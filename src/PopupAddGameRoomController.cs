@@ -29,7 +29,7 @@ public class PopupAddGameRoomController : BaseController
 	
 	public override void OnUnload()
 	{
-		Destroy(_uiPopupAddGameRoom.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupAddGameRoom.gameObject);
 
 		base.OnUnload();
 	}

@@ -27,7 +27,7 @@ public class PopupFriendsController : BaseController
 	
 	public override void OnUnload()
 	{
-		Destroy(_uiPopupFriends.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupFriends.gameObject);
 
 		base.OnUnload();
 	}

@@ -37,7 +37,7 @@ public class PopupFullTablesController : BaseController
 	public override void OnUnload()
 	{
 		GameSystem.Instance.SetBlur(false);
-		Destroy(_uiPopupFullTables.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupFullTables.gameObject);
 		
 		base.OnUnload();
 	}

@@ -31,7 +31,7 @@ public class PopupLeaderboardsController : BaseController
 	
 	public override void OnUnload()
 	{
-		Destroy(_uiPopupLeaderboards.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupLeaderboards.gameObject);
 		
 		base.OnUnload();
 	}

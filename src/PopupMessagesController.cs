@@ -27,7 +27,7 @@ public class PopupMessagesController : BaseController
 	
 	public override void OnUnload()
 	{
-		Destroy(_uiPopupMessages.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupMessages.gameObject);
 
 		base.OnUnload();
 	}

@@ -26,7 +26,7 @@ public class PopupMissionsController : BaseController
 	
 	public override void OnUnload()
 	{
-		Destroy(_uiPopupMissions.gameObject);
+		UnityEngine.Object.Destroy(_uiPopupMissions.gameObject);
 		
 		base.OnUnload();
 	}

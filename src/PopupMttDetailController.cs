@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Controller for the tournament detail popup. It reads the static mttRoomInfo_InDetail, which has

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Popup that lists the user's tickets. Close and OK both leave it the same way.

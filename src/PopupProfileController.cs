@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SimpleJSON;
 
 /// <summary>
 /// Profile popup for the user or another player. currentAccessId must be set before it opens; if it

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Data;
 
 public class UIPopupFullTables : MonoBehaviour
 {

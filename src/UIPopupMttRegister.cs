@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Buy-in popup for a tournament. It locks the ticket and coin options the player cannot afford.

@@ -605,7 +605,7 @@ public static class Utils
     /// <summary>
     /// Same as the overload above, but evt replaces any previous finish callback.
     /// </summary>
-    public static TweenPosition TweenPosBegin(GameObject go, float duration, Vector3 pos, float delay, bool worldSpace, EventDelegate.Callback evt)
+    public static TweenPosition TweenPosBegin(GameObject go, float duration, Vector3 pos, float delay = 0f, bool worldSpace = false, EventDelegate.Callback evt = null)
     {
         TweenPosition tween = UITweener.Begin<TweenPosition>(go, duration, 0f);
         tween.worldSpace = worldSpace;
@@ -627,7 +627,7 @@ public static class Utils
     /// Scale counterpart of TweenPosBegin, with the same reuse, callback clearing and zero-duration
     /// rules.
     /// </summary>
-    public static TweenScale TweenScaleBegin(GameObject go, float duration, Vector3 scale, float delay)
+    public static TweenScale TweenScaleBegin(GameObject go, float duration, Vector3 scale, float delay = 0f)
     {
         TweenScale tween = UITweener.Begin<TweenScale>(go, duration, 0f);
         tween.from = tween.value;

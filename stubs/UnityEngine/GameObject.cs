@@ -76,6 +76,15 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>The components the object carries, never adding one.</summary>
+        public T[] GetComponents<T>()
+        {
+            var found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
         internal Component FindComponent(Type type)
         {
             foreach (Component c in components)

@@ -9,8 +9,13 @@ namespace UnityEngine
 {
     public class Object
     {
+        private static int lastId;
+        private readonly int instanceId = System.Threading.Interlocked.Increment(ref lastId);
         internal bool destroyed;
         private string objectName = string.Empty;
+
+        /// <summary>Unique, and larger for a newer object.</summary>
+        public int GetInstanceID() { return instanceId; }
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
