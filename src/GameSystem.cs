@@ -103,6 +103,8 @@ public class GameSystem : MonoBehaviour
         };
         NetworkManager.socket.OnReqClientUpdateListener = () =>
         {
+            // An outdated client gets the same answer on every attempt, so it stops trying.
+            NetworkManager.socket.Close();
             CloseLoading();
             OpenCommonPopup((int)Config.COMMON_POPUP.NEED_UPDATE, null, () => Application.OpenURL(Config.URL_LIST.UPDATE_ANDROID), null, string.Empty, string.Empty);
         };

@@ -393,6 +393,15 @@ public class LoginController : BaseController
             _uiLogin.objPageRegister.SetActive(true);
         }));
 
+        // [Login Page] Guest 버튼
+        _uiLogin.login_objBtnGuest.GetComponent<UIEventTrigger>().onClick.Clear();
+        _uiLogin.login_objBtnGuest.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
+        {
+            GameSystem.Instance.SoundsManager.PlayAudioBtn();
+
+            DoGuestLogin();
+        }));
+
         // [Register Page] Country 버튼
         _uiLogin.register_objBtnCountry.GetComponent<UIEventTrigger>().onClick.Clear();
         _uiLogin.register_objBtnCountry.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>

@@ -32,6 +32,7 @@ public class UILogin : MonoBehaviour {
 	public GameObject login_objBtnChineseLanguage;
 	public GameObject login_objBtnEnglish;
 	public GameObject login_objBtnRegister;
+	public GameObject login_objBtnGuest;
 	public UILabel login_labelCurrentState;
 
 	// Page Register

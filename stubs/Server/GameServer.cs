@@ -13,6 +13,8 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -36,6 +38,13 @@ namespace Server
     {
         public string AccessId;
         internal WebSocket Socket;
+    }
+
+    // Leaves Ctrl+C and SIGTERM to end the process, as for any console program.
+    class NoLifetime : IHostLifetime
+    {
+        public Task WaitForStartAsync(CancellationToken token) { return Task.CompletedTask; }
+        public Task StopAsync(CancellationToken token) { return Task.CompletedTask; }
     }
 
     public partial class GameServer
@@ -78,6 +87,7 @@ namespace Server
         {
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
+            builder.Services.AddSingleton<IHostLifetime, NoLifetime>();
             builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, port));
             app = builder.Build();
             app.UseWebSockets();

@@ -6,7 +6,8 @@
 //   under objPageLogin login_*        these fields' objects sit under objPageLogin ('*' ends a prefix)
 // Every null serialized field of a UnityEngine.Object type is filled with a child object named
 // after the field, carrying that type; a field whose type an ancestor already carries points at
-// that ancestor. Instantiate copies a loaded prefab, or any object, field by field.
+// that ancestor; an empty list given an `array` length is filled too, and a field of a [Serializable]
+// class of the game's gets a new one. Instantiate copies a loaded prefab, or any object, field by field.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,12 +140,14 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in SerializedFields(comp.GetType()))
             {
-                if (f.GetValue(comp) != null) continue;
+                object have = f.GetValue(comp);
+                if (have != null && !(have is IList l && l.Count == 0 && spec.arrays.ContainsKey(f.Name))) continue;
                 Type ft = f.FieldType;
                 Type element = ft.IsArray ? ft.GetElementType()
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                 if (IsObjectType(ft)) f.SetValue(comp, Make(ft, f.Name, comp.gameObject, spec, built));
                 else if (ft == typeof(string)) f.SetValue(comp, string.Empty);
+                else if (Plain(ft)) f.SetValue(comp, NewPlain(ft));
                 else if (element != null)
                 {
                     spec.arrays.TryGetValue(f.Name, out int n);
@@ -160,6 +163,21 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        /// <summary>A [Serializable] class of the game's own, which Unity's serializer never leaves null.</summary>
+        private static bool Plain(Type t)
+        {
+            return t.IsClass && !IsObjectType(t) && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType
+                && t.Assembly != typeof(object).Assembly && t.GetConstructor(Type.EmptyTypes) != null;
+        }
+
+        private static object NewPlain(Type t)
+        {
+            object o = Activator.CreateInstance(t);
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
+                if (f.FieldType == typeof(string) && f.GetValue(o) == null) f.SetValue(o, string.Empty);
+            return o;
         }
 
         private static Object Make(Type type, string name, GameObject parent, Spec spec, Dictionary<string, GameObject> built)
@@ -259,6 +277,7 @@ namespace UnityEngine
                         f.SetValue(to, list);
                     }
                     else if (ft.IsValueType || value is string) f.SetValue(to, value);
+                    else if (Plain(value.GetType())) f.SetValue(to, value.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null));
                 }
         }
 

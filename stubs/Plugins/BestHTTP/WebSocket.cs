@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Net.WebSockets;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 
 namespace BestHTTP.WebSocket
@@ -29,7 +30,12 @@ namespace BestHTTP.WebSocket
 
         public bool IsOpen { get { return client.State == WebSocketState.Open; } }
 
-        public async void Open()
+        public void Open()
+        {
+            Task.Run(Run);
+        }
+
+        private async Task Run()
         {
             try
             {

@@ -277,11 +277,11 @@ namespace Server
             current = p;
             if (p.Status == 1) { Act(p, "F", 0); return; }
             ulong toCall = maxBet - p.Bet, minRaise = toCall + lastRaise;
-            // totalPot: the pot once called, so that the raise slider's bands start at or above raiseAmt
+            // times in ms; totalPot: the pot once called, so that the raise slider's bands start at or above raiseAmt
             foreach (TableUser u in users.Values.ToList())
                 Send(u.AccessId, "onStartBet", new { accessId = p.AccessId, showCheck = toCall == 0, callAmt = toCall < p.Coins ? toCall : 0,
                     maxCallAmt = maxBet, raiseAmt = p.Coins > minRaise ? minRaise : 0, allInAmt = p.Coins > minRaise ? 0 : p.Coins,
-                    myBettedAmt = u.Bet, leftTime = (int)TurnSeconds, betTime = (int)TurnSeconds, totalPot = Pot + toCall });
+                    myBettedAmt = u.Bet, leftTime = (int)(TurnSeconds * 1000), betTime = (int)(TurnSeconds * 1000), totalPot = Pot + toCall });
             // the table's player checks or calls; a user who lets the time run out checks or folds
             schedule(p.IsBot ? BotSeconds : TurnSeconds, () =>
             {
