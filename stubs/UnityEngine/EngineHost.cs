@@ -29,7 +29,6 @@ namespace UnityEngine
         private static readonly List<Object> toDestroy = new List<Object>();
         private static readonly Stopwatch clock = Stopwatch.StartNew();
         private static double lastFrame;
-        private static bool inFrame;
 
         /// <summary>Where Resources.Load finds its prefab files.</summary>
         public static string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -60,7 +59,6 @@ namespace UnityEngine
             lastFrame = now;
             Time.time += Time.deltaTime;
             Time.frameCount++;
-            inFrame = true;
 
             while (posted.TryDequeue(out Action action)) Guard(action);
 
@@ -85,7 +83,6 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.finished && c.waitingOn is WaitForEndOfFrame) Step(c);
             coroutines.RemoveAll(c => c.finished);
-            inFrame = false;
             DestroyQueued();
         }
 
