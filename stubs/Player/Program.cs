@@ -60,7 +60,10 @@ public static class Program
         switch (verb)
         {
             case "click": Click(rest); break;
-            case "type": if (!TouchScreenKeyboard.TypeText(rest)) Console.WriteLine("no keyboard is open"); break;
+            case "type":
+                if (!TouchScreenKeyboard.TypeText(rest)) Console.WriteLine("no keyboard is open");
+                EngineHost.Run(EngineHost.FrameSeconds); // the screen reads the closed keyboard in its Update
+                break;
             case "show": Show(); break;
             case "wait": EngineHost.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "": break;

@@ -52,7 +52,7 @@ namespace Server
         }
 
         // The SMS routes' callers read "result" on failure as well.
-        static object Result(Func<object> route)
+        static object Result(Action route)
         {
             try { route(); }
             catch (ServerError e) { return new JObject { ["result"] = false, ["errorCode"] = e.Message }; }
@@ -90,7 +90,6 @@ namespace Server
                 if (!Regex.IsMatch(phone ?? "", @"^\+[1-9]\d{6,14}$")) throw new ServerError("203");
                 sms[s] = new Sms { Phone = phone, Code = random.Next(100000, 1000000).ToString(), Expires = DateTime.UtcNow.AddSeconds(90) };
                 Print("SMS code " + sms[s].Code + " sent to " + phone);
-                return null;
             });
         }
 
@@ -121,7 +120,6 @@ namespace Server
                 JObject user = Users.Cast<JObject>().FirstOrDefault(u => (string)u["mobile"] == m.Phone && m.Phone == (string)body["phoneNumber"]);
                 (user ?? throw new ServerError("207"))["password"] = body["password"];
                 sms.Remove(s);
-                return null;
             });
         }
 

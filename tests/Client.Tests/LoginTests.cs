@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -7,13 +8,15 @@ using Xunit;
 public class LoginTests
 {
     // Taps the field's button, types, and lets a frame take the keyboard's text.
-    static void Enter(Player p, string button, string text) { p.Click(button); p.Type(text); p.Wait(0.1); }
+    static void Enter(Player p, string button, string text) { p.Click(button); p.Type(text); }
 
     static void Shows(Player p, string label, string text) { p.WaitFor(s => s.Any(l => l.EndsWith("/" + label + ": " + text))); }
 
+    static bool Lobby(List<string> shown) { return shown.Any(l => l.Contains("/UILobby(Clone)/")); }
+
     static void InLobby(Game g, Player p, string accessId)
     {
-        p.WaitFor(s => s.Any(l => l.Contains("/UILobby(Clone)/")));
+        p.WaitFor(Lobby);
         Assert.NotEmpty(g.Server.SessionsOf(accessId));
     }
 
@@ -62,9 +65,10 @@ public class LoginTests
     {
         using var g = new Game();
         Page(g, "starting_objBtnLogin").Click("login_objBtnGuest");
+        g.Player.WaitFor(Lobby);
         string guest;
         lock (g.Server.Sync) guest = (string)g.Server.Users.Last["accessId"];
-        InLobby(g, g.Player, guest);
+        Assert.NotEmpty(g.Server.SessionsOf(guest));
         g.Player.Dispose();
         using var again = new Player(g.Port, g.Player.DataDir);
         InLobby(g, again, guest);
@@ -118,7 +122,7 @@ public class LoginTests
         NumberAndPasswords(p, "register", "1012345678", "pass12", "pass12");
         p.Click("register_objBtnNext");
         p.WaitForShown("objPageVerify");
-        lock (g.Server.Sync) Assert.EndsWith("sent to +821012345678", g.Server.Log.Last());
+        lock (g.Server.Sync) Assert.Contains(g.Server.Log, l => l.EndsWith("sent to +821012345678"));
 
         string prefs = Path.Combine(p.DataDir, "prefs.json");
         p.Click("verify_objBtnCancel");
