@@ -62,19 +62,36 @@ namespace UnityEngine
 
             var root = new GameObject(Path.GetFileName(path)) { isTemplate = true, fromPrefab = true };
             EngineHost.RemoveRoot(root);
-            var built = new Dictionary<string, GameObject>();
+            var built = new List<KeyValuePair<GameObject, GameObject>>();
             var added = new List<Component>();
             foreach (string typeName in spec.components) added.Add(Quiet(root, FindType(typeName)));
             foreach (Component c in added) Fill(c, spec, built);
+            // A rule reaches every object of that field name; its parent is the one built beside it
+            // (for the same component's object), else the first of that name.
             foreach (var rule in spec.under)
-                if (built.TryGetValue(rule.Key, out GameObject target))
-                    foreach (var pair in built)
-                        if (pair.Value != target && Matches(rule.Value, pair.Key)) pair.Value.transform.SetParent(target.transform);
+                foreach (var pair in built.ToArray())
+                {
+                    if (!Matches(rule.Value, pair.Key.name)) continue;
+                    GameObject target = Built(built, rule.Key, pair.Value);
+                    if (target != null && target != pair.Key) pair.Key.transform.SetParent(target.transform);
+                }
             foreach (string pattern in spec.inactive)
                 foreach (var pair in built)
-                    if (Matches(pattern, pair.Key)) pair.Value.SetActive(false);
+                    if (Matches(pattern, pair.Key.name)) pair.Key.SetActive(false);
             cache[path] = root;
             return root;
+        }
+
+        private static GameObject Built(List<KeyValuePair<GameObject, GameObject>> built, string name, GameObject owner)
+        {
+            GameObject first = null;
+            foreach (var pair in built)
+                if (pair.Key.name == name)
+                {
+                    if (pair.Value == owner) return pair.Key;
+                    if (first == null) first = pair.Key;
+                }
+            return first;
         }
 
         private static bool Matches(string pattern, string name)
@@ -99,7 +116,7 @@ namespace UnityEngine
         {
             bool template = InTemplate(go);
             Component c = Quiet(go, type);
-            Fill(c, none, new Dictionary<string, GameObject>());
+            Fill(c, none, new List<KeyValuePair<GameObject, GameObject>>());
             if (c is MonoBehaviour mb && !template)
             {
                 EngineHost.Register(mb);
@@ -136,7 +153,7 @@ namespace UnityEngine
 
         private static bool IsObjectType(Type t) { return typeof(Object).IsAssignableFrom(t); }
 
-        private static void Fill(Component comp, Spec spec, Dictionary<string, GameObject> built)
+        private static void Fill(Component comp, Spec spec, List<KeyValuePair<GameObject, GameObject>> built)
         {
             foreach (FieldInfo f in SerializedFields(comp.GetType()))
             {
@@ -180,7 +197,7 @@ namespace UnityEngine
             return o;
         }
 
-        private static Object Make(Type type, string name, GameObject parent, Spec spec, Dictionary<string, GameObject> built)
+        private static Object Make(Type type, string name, GameObject parent, Spec spec, List<KeyValuePair<GameObject, GameObject>> built)
         {
             if (type == typeof(GameObject)) return Child(name, parent, built);
             if (type == typeof(Transform)) return Child(name, parent, built).transform;
@@ -199,11 +216,11 @@ namespace UnityEngine
             return type.IsAbstract ? null : (Object)Activator.CreateInstance(type);
         }
 
-        private static GameObject Child(string name, GameObject parent, Dictionary<string, GameObject> built)
+        private static GameObject Child(string name, GameObject parent, List<KeyValuePair<GameObject, GameObject>> built)
         {
             var g = new GameObject(name) { fromPrefab = true };
             g.transform.SetParent(parent.transform);
-            if (!built.ContainsKey(name)) built[name] = g;
+            built.Add(new KeyValuePair<GameObject, GameObject>(g, parent));
             return g;
         }
 

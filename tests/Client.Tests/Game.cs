@@ -37,6 +37,17 @@ public sealed class Game : IDisposable
         Player = new Player(Port, dataDir);
     }
 
+    /// <summary>Waits until the lobby shows and the server holds a session of that account.</summary>
+    public void WaitForLobby(string accessId, double seconds = 15)
+    {
+        Player.WaitFor(shown => shown.Exists(l => l.Contains("/UILobby(Clone)/")) && Sessions(accessId) > 0, seconds);
+    }
+
+    public int Sessions(string accessId)
+    {
+        lock (Server.Sync) return new List<Session>(Server.SessionsOf(accessId)).Count;
+    }
+
     /// <summary>The server's account of that accessId, as it stands now.</summary>
     public JObject User(string accessId)
     {
