@@ -5,9 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The first scene's system object. It owns the connection and the controller stack: the bottom
-/// controller is the current screen, the ones above it are popups opened in ghost mode. One
-/// instance of each controller type is kept, so a screen that comes back finds its own fields
-/// again.
+/// controller is the current screen, the ones above it are popups opened in ghost mode.
 /// </summary>
 public class GameSystem : MonoBehaviour
 {
@@ -59,7 +57,6 @@ public class GameSystem : MonoBehaviour
     public int GlobalTime;
 
     private readonly List<BaseController> controllers = new List<BaseController>();
-    private readonly Dictionary<Type, BaseController> instances = new Dictionary<Type, BaseController>();
     private BaseController reverseController;
     private bool isReconnecting;
 
@@ -154,17 +151,6 @@ public class GameSystem : MonoBehaviour
     }
 
     #region Controllers
-    private T Controller<T>() where T : BaseController, new()
-    {
-        BaseController controller;
-        if (!instances.TryGetValue(typeof(T), out controller))
-        {
-            controller = new T();
-            instances[typeof(T)] = controller;
-        }
-        return (T)controller;
-    }
-
     private BaseController Current
     {
         get { return controllers.Count > 0 ? controllers[controllers.Count - 1] : null; }
@@ -184,30 +170,46 @@ public class GameSystem : MonoBehaviour
         controller.Unload();
     }
 
-    /// <summary>Closes every controller and opens the next one as the current screen.</summary>
-    private void Replace(BaseController next)
+    private void CloseAll()
     {
-        reverseController = controllers.Count > 0 ? controllers[0] : null;
         while (Current != null)
             Close(Current);
-        Open(next);
+        reverseController = null;
     }
 
+    /// <summary>
+    /// Opens a new T as the current screen. Leaving from a controller closes every open one; with
+    /// no from, the current screen is only disabled and stays loaded, for MoveBackReverse.
+    /// </summary>
     public void Transition<T>(BaseController from) where T : BaseController, new()
     {
-        Replace(Controller<T>());
+        if (from != null)
+            CloseAll();
+        else if (Current != null)
+        {
+            reverseController = Current;
+            Current.Disable();
+        }
+        Open(new T());
     }
 
     public void ClearControllerAndTransition<T>(int transitionType) where T : BaseController, new()
     {
-        Replace(Controller<T>());
+        CloseAll();
+        Open(new T());
     }
 
-    /// <summary>Goes back to the screen that the current one replaced.</summary>
+    /// <summary>Closes the current screen and goes back to the one it was entered from.</summary>
     public void MoveBackReverse()
     {
-        if (reverseController != null)
-            Replace(reverseController);
+        BaseController back = reverseController;
+        reverseController = null;
+        Close(Current);
+        if (back != null)
+        {
+            back.Load();
+            back.Enable();
+        }
     }
 
     /// <summary>Opens T over the current controller, which is disabled but stays loaded.</summary>
@@ -215,7 +217,7 @@ public class GameSystem : MonoBehaviour
     {
         if (Current != null)
             Current.Disable();
-        Open(Controller<T>());
+        Open(new T());
     }
 
     public void MoveBack_FromGhostMode<T>(T controller) where T : BaseController
@@ -318,7 +320,8 @@ public class GameSystem : MonoBehaviour
         EncryptPrefs.SetString("accessId", string.Empty);
         EncryptPrefs.SetString("accessToken", string.Empty);
         Config.USERINFO_ME = null;
-        Replace(Controller<LoginController>());
+        CloseAll();
+        Open(new LoginController());
     }
     #endregion
 }

@@ -142,6 +142,7 @@ public class PopupMessagesController : BaseController
 					if(__obj == true)
 					{
 						RemoveMessage(_obj);
+						OnClickTab(0);
 						// Collect All stays visible only while any coin message remains.
 						_uiPopupMessages.objBtnCollectAll.SetActive(FindRemainedMessages("coin"));
 						GameSystem.Instance.GetUserInfo(null);
@@ -162,6 +163,7 @@ public class PopupMessagesController : BaseController
 					if(__obj == true)
 					{
 						RemoveMessage(_obj);
+						OnClickTab(1);
 						_uiPopupMessages.objBtnAcceptAll.SetActive(FindRemainedMessages("friend"));
 					}
 				}, _obj, true);
@@ -174,6 +176,7 @@ public class PopupMessagesController : BaseController
 					if(__obj == true)
 					{
 						RemoveMessage(_obj);
+						OnClickTab(1);
 						_uiPopupMessages.objBtnAcceptAll.SetActive(FindRemainedMessages("friend"));
 					}
 				}, _obj, false);

@@ -34,6 +34,10 @@ public class PopupStoreController : BaseController {
 			Purchase (category, productId);
 		});
 		_uiPopupStore.CreateGemList (Purchase);
+		// 행 이름은 상품 ID
+		foreach (GameObject table in new[] { _uiPopupStore.tableItems, _uiPopupStore.tableGems })
+			foreach (Transform row in table.transform)
+				row.name = row.GetComponent<ItemStore> ().productId;
 		OnClickTab (0);
 	}
 

@@ -31,8 +31,8 @@ namespace Server
             info.Remove("password");
             if (user == me) return info;
             info = PublicInfo(user);
-            info["isFriend"] = false;
-            info["canFriendReq"] = true;
+            info["isFriend"] = Friend((string)me["accessId"], (string)user["accessId"]) != null;
+            info["canFriendReq"] = !Requested((string)me["accessId"], (string)user["accessId"]);
             info["tagInfo"] = Data("common")["taggedUsers"][(string)me["accessId"]]?.FirstOrDefault(t => (string)t["accessId"] == (string)user["accessId"]);
             return info;
         }
@@ -69,7 +69,7 @@ namespace Server
         [Route("connector.userHandler.onGetMailList")]
         object OnGetMailList(Session s, JObject body)
         {
-            return Data("mail")[(string)Me(s)["accessId"]] ?? new JArray();
+            return Mail(MyId(s));
         }
 
         [Route("connector.userHandler.onGetMissionInfo")]

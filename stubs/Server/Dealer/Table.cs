@@ -77,9 +77,11 @@ namespace Server
             Send(accessId, "onUserList", UserList());
         }
 
-        /// <summary>onJoined: the seats again.</summary>
+        /// <summary>onJoined: the seats again, and onSit to a user seated and playing.</summary>
         public bool Joined(string accessId)
         {
+            TableUser p = SeatOf(accessId);
+            if (p != null && p.Status == 0) Send(accessId, "onSit", "");
             Send(accessId, "onUserList", UserList());
             return IsJoined(accessId);
         }
