@@ -405,15 +405,15 @@ public static class Config
     };
 
     /// <summary>
-    /// None of these has an initialiser, so each is null until assigned; TAGGED_USERLIST in
-    /// particular is null, unlike COUNTRY_CODE_LIST.
+    /// GIFT_LIST and TAGGED_USERLIST start empty, as the admin view reads them with no lobby to
+    /// load them; the others are null until assigned.
     /// </summary>
     public static JsonClass.UserInfo USERINFO_ME;
     public static JsonClass.PokerUser POKERUSER_ME;
     public static string MOBILE_ME;
     public static JsonClass.MttStructure MTT_STRUCTURE;
-    public static JsonClass.Gift[] GIFT_LIST;
+    public static JsonClass.Gift[] GIFT_LIST = new JsonClass.Gift[0];
     public static JsonClass.GameRoomInfo[] CASH_ROOMINFO;
     public static JsonClass.StoreInfo STORE_INFO;
-    public static List<JsonClass.TagInfo> TAGGED_USERLIST;
+    public static List<JsonClass.TagInfo> TAGGED_USERLIST = new List<JsonClass.TagInfo>();
 }

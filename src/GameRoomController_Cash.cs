@@ -946,7 +946,7 @@ public class GameRoomController_Cash : BaseGameRoomController
                     {
                         Config.USERINFO_ME.coins = getCoins;
 
-                        _uiGameRoomCash._uiPopupInGame_GiftShop.OpenPopup(inGameUserList[idx].userInfo.accessId, inGameUserList.Count);
+                        _uiGameRoomCash._uiPopupInGame_GiftShop.OpenPopup(inGameUserList[idx].userInfo.accessId, inGameUserList.FindAll(u => u != null).Count);
                         _uiGameRoomCash._uiPopupInGame_GiftShop.objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
                         _uiGameRoomCash._uiPopupInGame_GiftShop.objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
                         {

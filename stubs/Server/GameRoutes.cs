@@ -23,18 +23,31 @@ namespace Server
         {
             string id = (string)user["accessId"];
             if (!JoinedRooms(id).Contains(table.RoomId)) JoinedRooms(id).Add(table.RoomId);
+            table.HandPlayed = MissionsPlayed;
             table.Join(id, (string)user["nickName"], (bool)user["usePhoto"], (int)user["level"]);
+            SeatPlayer(id, table);
         }
 
         void LeaveTable(JObject user, Table table)
         {
-            user["coins"] = (ulong)user["coins"] + table.Leave((string)user["accessId"]);
+            user["coins"] = (ulong)user["coins"] + Unseat((string)user["accessId"], table);
             JoinedRooms((string)user["accessId"]).Remove(table.RoomId);
         }
 
         Table TableOf(JObject body)
         {
             return TableOf((string)body["roomId"] ?? "") ?? throw new ServerError("404");
+        }
+
+        /// <summary>A hand played counts one towards each unfinished mission: "T" for each it finishes.</summary>
+        string[] MissionsPlayed(string accessId)
+        {
+            return ListOf(Data("missions"), accessId).Select(m =>
+            {
+                if ((int)m["min"] >= (int)m["max"]) return "F";
+                m["min"] = (int)m["min"] + 1;
+                return (int)m["min"] == (int)m["max"] ? "T" : "F";
+            }).ToArray();
         }
 
         static object Answer(bool result) { return new { result }; }
@@ -108,7 +121,14 @@ namespace Server
         [Route("area.gameHandler.onSendGift")]
         object OnSendGift(Session s, JObject body)
         {
-            TableOf(body).Gift(MyId(s), (string)body["dst"], (int)body["idx"]);
+            JObject me = Me(s);
+            Table table = TableOf(body);
+            string dst = (string)body["dst"];
+            JToken gift = Data("common")["giftList"].FirstOrDefault(g => (int)g["idx"] == (int)body["idx"]) ?? throw new ServerError("400");
+            ulong price = (ulong)gift["price"] * (ulong)(dst == null ? table.SeatedCount : 1);
+            if ((ulong)me["coins"] < price) throw new ServerError("601");
+            me["coins"] = (ulong)me["coins"] - price;
+            table.Gift(s.AccessId, dst, (int)gift["idx"]);
             return Answer(true);
         }
 

@@ -114,6 +114,12 @@ namespace Server
                     JToken body;
                     try { body = JToken.Parse(p[3]); }
                     catch (JsonException e) { return "bad JSON: " + e.Message; }
+                    // A table move moves the player's seat too, then tells the client.
+                    if (p[2] == "onTrans" && p[1] != "all")
+                    {
+                        Trans(p[1], (string)body["roomId"], (string)body["data"]);
+                        return "moved " + p[1] + " to " + body["data"];
+                    }
                     List<Session> to = p[1] == "all" ? sessions.ToList() : SessionsOf(p[1]).ToList();
                     foreach (Session s in to) Push(s, p[2], body);
                     return "pushed " + p[2] + " to " + to.Count + " session(s)";

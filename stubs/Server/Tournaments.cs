@@ -19,8 +19,8 @@ namespace Server
                 {
                     t["startingTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)t["startsIn"];
                     if ((string)t["roomId"] == "") continue;
-                    JToken stake = Data("tournaments")["structure"]["matchType"][(int)t["matchType"]]["blindLevel"][0]["stake"];
-                    Table table = NewTable((string)t["roomId"], 9, (int)stake["sb"], (int)stake["bb"], (int)stake["ante"], 0);
+                    JToken match = Data("tournaments")["structure"]["matchType"][(int)t["matchType"]], stake = match["blindLevel"][0]["stake"];
+                    Table table = NewTable((string)t["roomId"], 9, (int)stake["sb"], (int)stake["bb"], (int)stake["ante"], (ulong)match["startingCoins"]);
                     table.GameType = "mtt";
                     table.MatchType = (int)t["matchType"];
                     table.Level = (int)t["level"];
@@ -83,6 +83,7 @@ namespace Server
         {
             JObject t = Tournament(body);
             if (t == null) return new { isDeleted = true };
+            Rank(t);
             JObject me = PlayerOf(t, (string)Me(s)["accessId"]);
             var alive = t["players"].Where(p => !(bool)p["isRetire"]).Select(p => (long)p["buyInCoins"]).DefaultIfEmpty().ToList();
             bool started = RemainedTime(t) <= 0;

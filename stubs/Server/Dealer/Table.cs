@@ -50,6 +50,9 @@ namespace Server
             this.shuffle = shuffle ?? (() => (from r in "23456789TJQKA" from s in "hsdc" select r + "" + s).OrderBy(c => Random.Shared.Next()).ToList());
         }
 
+        /// <summary>Asked, as each hand ends, for a dealt-in user's mission flags: onMission when one is "T".</summary>
+        public Func<string, string[]> HandPlayed;
+
         public bool IsJoined(string accessId) { return users.ContainsKey(accessId); }
         public TableUser SeatOf(string accessId) { return Seats.FirstOrDefault(p => p != null && p.AccessId == accessId); }
         public int SeatedCount { get { return Seats.Count(p => p != null); } }
@@ -140,6 +143,14 @@ namespace Server
             SendAll("onUserList", UserList());
             TryStart();
             return true;
+        }
+
+        /// <summary>Adds to a seated user's stack (a tournament's rebuy or add-on).</summary>
+        public void AddCoins(string accessId, ulong coins)
+        {
+            SeatOf(accessId).Coins += coins;
+            SendAll("onUserList", UserList());
+            TryStart();
         }
 
         /// <summary>Kept for the user's next hands; returns the state now set.</summary>
@@ -380,6 +391,11 @@ namespace Server
                 potList = potList,
                 rake = 0
             });
+            foreach (TableUser p in hand.Where(p => users.ContainsKey(p.AccessId)))
+            {
+                string[] flags = HandPlayed == null ? null : HandPlayed(p.AccessId);
+                if (flags != null && flags.Contains("T")) Send(p.AccessId, "onMission", flags);
+            }
             hand = null;
             current = null;
             turnId++;
