@@ -38,9 +38,9 @@ public sealed class Game : IDisposable
     }
 
     /// <summary>Waits until the lobby shows and the server holds a session of that account.</summary>
-    public void WaitForLobby(string accessId, double seconds = 15)
+    public void WaitForLobby(string accessId, Player player = null)
     {
-        Player.WaitFor(shown => shown.Exists(l => l.Contains("/UILobby(Clone)/")) && Sessions(accessId) > 0, seconds);
+        (player ?? Player).WaitFor(shown => shown.Exists(l => l.Contains("/UILobby(Clone)/")) && Sessions(accessId) > 0);
     }
 
     public int Sessions(string accessId)

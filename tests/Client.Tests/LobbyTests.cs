@@ -6,13 +6,6 @@ using Xunit;
 
 public class LobbyTests
 {
-    static bool Has(List<string> shown, string end) { return shown.Any(l => l.EndsWith(end)); }
-
-    static List<string> Shows(Player p, string end) { return p.WaitFor(s => Has(s, end)); }
-
-    // Whether the object is active, found by tapping it: use on objects that do nothing when tapped.
-    static bool Active(Player p, string path) { return !p.Send("click " + path).Any(l => l.StartsWith("nothing active")); }
-
     static Game Lobby(string accessId = "u1", Action<Server.GameServer> seed = null)
     {
         var g = new Game(loggedInAs: accessId);
@@ -25,9 +18,9 @@ public class LobbyTests
     static void OpenTournament(Player p)
     {
         p.Click("objBtnMtt");
-        Shows(p, "ItemGameRoom_Mtt_InLobby(Clone)/labelUserCnt: [b]0 / 90[-]");
+        p.Shows("ItemGameRoom_Mtt_InLobby(Clone)/labelUserCnt: [b]0 / 90[-]");
         p.Click("ItemGameRoom_Mtt_InLobby(Clone)");
-        Shows(p, "labelGameType: Deep");
+        p.Shows("labelGameType: Deep");
     }
 
     static JToken Ticket(Game g) { return g.User("u1")["tickets"][0]["amt"]; }
@@ -36,15 +29,15 @@ public class LobbyTests
     public void LobbyShowsTheUserTheCommonInfoPopupsAndBadges()
     {
         using Game g = Lobby(seed: s => s.Data("common")["latestClientVersion"] = "1.0.8");
-        List<string> shown = g.Player.WaitFor(s => Has(s, "labelCommonMessage: Text_CommonPopup_NEED_UPDATE") && Has(s, "/objPopupDailyBonus"));
-        Assert.True(Has(shown, "labelCoin_InCashGame: 100,000") && Has(shown, "labelGem_InCashGame: 50") && Has(shown, "/objPopupNotice"));
-        Assert.True(Has(shown, "myMonthlyRanking/labelNickName: Alice") && Has(shown, "labelProCardInactivated_InCashGame: Text_Inactivated"));
-        Assert.True(Active(g.Player, "objMenuAlert"));
+        List<string> shown = g.Player.WaitFor(s => Player.Has(s, "labelCommonMessage: Text_CommonPopup_NEED_UPDATE") && Player.Has(s, "/objPopupDailyBonus"));
+        Assert.True(Player.Has(shown, "labelCoin_InCashGame: 100,000") && Player.Has(shown, "labelGem_InCashGame: 50") && Player.Has(shown, "/objPopupNotice"));
+        Assert.True(Player.Has(shown, "myMonthlyRanking/labelNickName: Alice") && Player.Has(shown, "labelProCardInactivated_InCashGame: Text_Inactivated"));
+        Assert.True(g.Player.Active("objMenuAlert"));
 
         g.Player.Click("objBtnDoNotShow");
         g.Player.Dispose();
         using var again = new Player(g.Port, g.Player.DataDir);
-        Assert.False(Has(Shows(again, "/objPopupDailyBonus"), "/objPopupNotice"));
+        Assert.False(Player.Has(again.Shows("/objPopupDailyBonus"), "/objPopupNotice"));
     }
 
     [Fact]
@@ -57,16 +50,16 @@ public class LobbyTests
             s.TableOf("c4").Sit("u2", 3, 1000000);
         });
         Player p = g.Player;
-        Shows(p, "objGroupFeaturedTableInfo/labelRoomId: [b]c3[-]");
+        p.Shows("objGroupFeaturedTableInfo/labelRoomId: [b]c3[-]");
         p.Click("objBtnNavigator");
-        Shows(p, "ItemGameRoom_CashCategoryInLobby(Clone)/labelRoomId: [b]3[-]");
+        p.Shows("ItemGameRoom_CashCategoryInLobby(Clone)/labelRoomId: [b]3[-]");
         p.Click("ItemGameRoom_CashCategoryInLobby(Clone)");
-        Shows(p, "Item_GameRoom_Cash_InLobby(Clone)/labelUserCnt: [b]2 / 9[-]");
+        p.Shows("Item_GameRoom_Cash_InLobby(Clone)/labelUserCnt: [b]2 / 9[-]");
         p.Click("Item_GameRoom_Cash_InLobby(Clone)");
-        Shows(p, "userObjList[3]/labelNickname: [b]Bob[-]");
+        p.Shows("userObjList[3]/labelNickname: [b]Bob[-]");
 
         p.Click("Item_GameRoom_Cash_InLobby(Clone)/objBtnOpen");
-        Shows(p, "itemList[0]/labelTableName: [b]c1[-]");
+        p.Shows("itemList[0]/labelTableName: [b]c1[-]");
         p.Click("itemList[0]");
         p.Click("objBtnExitTable");
         p.WaitFor(s => s.Any(l => l.Contains("/UIGame(Clone)/")));
@@ -81,19 +74,19 @@ public class LobbyTests
         OpenTournament(p);
         Assert.Contains(p.Show(), l => l.Contains("ItemGameRoom_Mtt_InLobby(Clone)/labelRegRemainedTime: [b]59m "));
         p.Click("objTabPrizes");
-        Shows(p, "ItemMttPrize(Clone)/labelCoins: 25,000");
+        p.Shows("ItemMttPrize(Clone)/labelCoins: 25,000");
         p.Click("objTabBlinds");
-        Shows(p, "ItemMttBlind(Clone)/labelBlind: 50 / 100");
+        p.Shows("ItemMttBlind(Clone)/labelBlind: 50 / 100");
         p.Click("objTabPlayers");
-        Shows(p, "labelTablesCnt: [b]0[-]");
+        p.Shows("labelTablesCnt: [b]0[-]");
 
         p.Click("objBtnRegister");
         p.Click("objBtnCoin");
         p.Click("_uiPopupMttRegister/objBtnConfirm");
         p.WaitFor(s => !s.Any(l => l.Contains("/_uiPopupMttRegister/")));
         p.Click("UI_Popup_MttDetail[50](Clone)/objBtnClose");
-        Shows(p, "labelCoin_InMtt: 95,000");
-        Shows(p, "ItemGameRoom_Mtt_InLobby(Clone)/labelUserCnt: [b]1 / 90[-]");
+        p.Shows("labelCoin_InMtt: 95,000");
+        p.Shows("ItemGameRoom_Mtt_InLobby(Clone)/labelUserCnt: [b]1 / 90[-]");
     }
 
     [Fact]
@@ -103,9 +96,9 @@ public class LobbyTests
         Player p = g.Player;
         OpenTournament(p);
         p.Click("objBtnRegister");
-        Assert.True(Active(p, "objTicketDisable") && !Active(p, "objCoinDisable"));
+        Assert.True(p.Active("objTicketDisable") && !p.Active("objCoinDisable"));
         p.Click("objBtnTicket");
-        Assert.False(Active(p, "_uiPopupMttRegister/objBtnConfirm"));
+        Assert.False(p.Active("_uiPopupMttRegister/objBtnConfirm"));
 
         p.Click("objBtnCoin");
         lock (g.Server.Sync) g.Server.User("u1")["coins"] = 1000;
@@ -125,7 +118,7 @@ public class LobbyTests
         p.Click("objBtnTicket");
         p.Click("_uiPopupMttRegister/objBtnConfirm");
         p.WaitFor(_ => (int)Ticket(g) == 1);
-        p.WaitFor(_ => Active(p, "objBtnUnRegister"));
+        p.WaitFor(_ => p.Active("objBtnUnRegister"));
         p.WaitFor(_ => (int)Ticket(g) == 2);
         Assert.Equal(100000, (int)g.User("u1")["coins"]);
     }
@@ -135,7 +128,7 @@ public class LobbyTests
     {
         using Game g = Lobby();
         g.Player.Click("objBtnMyTickets");
-        Assert.True(Has(Shows(g.Player, "labelTicketCntList[0]: x2"), "labelTicketCntList[7]: x1"));
+        Assert.True(Player.Has(g.Player.Shows("labelTicketCntList[0]: x2"), "labelTicketCntList[7]: x1"));
     }
 
     [Fact]
@@ -145,7 +138,7 @@ public class LobbyTests
         g.Server.Command("push u1 onStartedTournament [{\"tidx\":\"t1\",\"roomId\":\"m1\",\"level\":1,\"matchType\":0}]");
         g.Player.WaitFor(s => s.Any(l => l.Contains("objMttAlarm/")));
         g.Player.Click("objMttAlarm/objBtnOpen");
-        Shows(g.Player, "UI_GameRoom_Cash(Clone)/labelTitle: Text_Mtt Lv1 Text_Normal");
+        g.Player.Shows("UI_GameRoom_Cash(Clone)/labelTitle: Text_Mtt Lv1 Text_Normal");
     }
 
     [Fact]
@@ -153,13 +146,13 @@ public class LobbyTests
     {
         using Game g = Lobby();
         Player p = g.Player;
-        p.WaitFor(s => Has(s, "/objPopupDailyBonus"));
+        p.WaitFor(s => Player.Has(s, "/objPopupDailyBonus"));
         Assert.Contains("Application.OpenURL " + Config.URL_LIST.NEWS, p.Click("objBtnNews"));
         Assert.Contains("Application.OpenURL " + Config.URL_LIST.TIP, p.Click("objBtnTip"));
 
         p.Click("objBtnMenu");
-        Assert.True(Active(p, "objGroupMenu/objMessagesAlert") && Active(p, "objGroupMenu/objMissionsAlert"));
+        Assert.True(p.Active("objGroupMenu/objMessagesAlert") && p.Active("objGroupMenu/objMissionsAlert"));
         p.Click("objBtnMenuClose");
-        p.WaitFor(_ => !Active(p, "GameSystem/objGroupMenu"));
+        p.WaitFor(_ => !p.Active("GameSystem/objGroupMenu"));
     }
 }

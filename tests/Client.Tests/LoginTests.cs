@@ -7,19 +7,6 @@ using Xunit;
 
 public class LoginTests
 {
-    // Taps the field's button, types, and lets a frame take the keyboard's text.
-    static void Enter(Player p, string button, string text) { p.Click(button); p.Type(text); }
-
-    static void Shows(Player p, string label, string text) { p.WaitFor(s => s.Any(l => l.EndsWith("/" + label + ": " + text))); }
-
-    static bool Lobby(List<string> shown) { return shown.Any(l => l.Contains("/UILobby(Clone)/")); }
-
-    static void InLobby(Game g, Player p, string accessId)
-    {
-        p.WaitFor(Lobby);
-        Assert.NotEmpty(g.Server.SessionsOf(accessId));
-    }
-
     static Player Page(Game g, string startingButton)
     {
         g.Player.WaitForShown("objPageStarting");
@@ -29,9 +16,9 @@ public class LoginTests
 
     static void NumberAndPasswords(Player p, string page, string number, string passwd, string passwdRe)
     {
-        Enter(p, page + "_objBtnMobileNumber", number);
-        Enter(p, page + "_objBtnPassword", passwd);
-        if (passwdRe != null) Enter(p, page + "_objBtnPasswordReEnter", passwdRe);
+        p.Enter(page + "_objBtnMobileNumber", number);
+        p.Enter(page + "_objBtnPassword", passwd);
+        if (passwdRe != null) p.Enter(page + "_objBtnPasswordReEnter", passwdRe);
     }
 
     // Waits for the verify page, then enters the code the server printed.
@@ -40,7 +27,7 @@ public class LoginTests
         g.Player.WaitForShown("objPageVerify");
         string line;
         lock (g.Server.Sync) line = g.Server.Log.Last(l => l.StartsWith("SMS code"));
-        Enter(g.Player, "verify_objBtnCode", Regex.Match(line, @"\d+").Value);
+        g.Player.Enter("verify_objBtnCode", Regex.Match(line, @"\d+").Value);
         g.Player.Click("verify_objBtnSubmit");
     }
 
@@ -51,13 +38,13 @@ public class LoginTests
         Player p = Page(g, "starting_objBtnLogin");
         NumberAndPasswords(p, "login", "13800000001", "wrong1", null);
         p.Click("login_objBtnLogin");
-        Shows(p, "login_labelCurrentState", "Text_Exception_Agreed");
+        p.Shows("/login_labelCurrentState: Text_Exception_Agreed");
         p.Click("login_objBtnAgreed");
         p.Click("login_objBtnLogin");
-        Shows(p, "login_labelCurrentState", "Text_Exception_WrongNumberOrPasswd");
-        Enter(p, "login_objBtnPassword", "secret1");
+        p.Shows("/login_labelCurrentState: Text_Exception_WrongNumberOrPasswd");
+        p.Enter("login_objBtnPassword", "secret1");
         p.Click("login_objBtnLogin");
-        InLobby(g, p, "u1");
+        g.WaitForLobby("u1");
     }
 
     [Fact]
@@ -65,13 +52,13 @@ public class LoginTests
     {
         using var g = new Game();
         Page(g, "starting_objBtnLogin").Click("login_objBtnGuest");
-        g.Player.WaitFor(Lobby);
+        g.Player.WaitFor(s => s.Exists(l => l.Contains("/UILobby(Clone)/")));
         string guest;
         lock (g.Server.Sync) guest = (string)g.Server.Users.Last["accessId"];
         Assert.NotEmpty(g.Server.SessionsOf(guest));
         g.Player.Dispose();
         using var again = new Player(g.Port, g.Player.DataDir);
-        InLobby(g, again, guest);
+        g.WaitForLobby(guest, again);
     }
 
     [Fact]
@@ -82,16 +69,16 @@ public class LoginTests
         NumberAndPasswords(p, "register", "139 0000 0003", "pass12", "pass12");
         p.Click("register_objBtnNext");
         p.WaitForShown("objPageVerify");
-        Enter(p, "verify_objBtnCode", "000000");
+        p.Enter("verify_objBtnCode", "000000");
         p.Click("verify_objBtnSubmit");
-        Shows(p, "verify_labelCurrentState", "Text_Exception_VerifCodeNotMatched");
+        p.Shows("/verify_labelCurrentState: Text_Exception_VerifCodeNotMatched");
         EnterSmsCode(g);
         p.WaitForShown("objPageProfile");
-        Enter(p, "profile_objBtnUserName", "Carol");
+        p.Enter("profile_objBtnUserName", "Carol");
         p.Click("profile_objBtnSave");
         JObject user;
         lock (g.Server.Sync) user = g.Server.Users.Cast<JObject>().Single(u => (string)u["mobile"] == "+8613900000003");
-        InLobby(g, p, (string)user["accessId"]);
+        g.WaitForLobby((string)user["accessId"]);
         Assert.Equal("Carol", (string)g.User((string)user["accessId"])["nickName"]);
     }
 
@@ -108,7 +95,7 @@ public class LoginTests
         NumberAndPasswords(p, "login", "13800000002", "newpw2", null);
         p.Click("login_objBtnAgreed");
         p.Click("login_objBtnLogin");
-        InLobby(g, p, "u2");
+        g.WaitForLobby("u2");
     }
 
     [Fact]
@@ -137,16 +124,16 @@ public class LoginTests
     {
         using var g = new Game();
         Player p = Page(g, "starting_objBtnLogin");
-        Enter(p, "login_objBtnPassword", "secret1");
+        p.Enter("login_objBtnPassword", "secret1");
         p.Click("login_objBtnLogin");
         Assert.Equal("Text_Exception_InvalidMobileNumber", p.Label("login_labelCurrentState"));
 
         p.Click("login_objBtnRegister");
-        Enter(p, "register_objBtnMobileNumber", "13900000009");
+        p.Enter("register_objBtnMobileNumber", "13900000009");
         foreach (var (passwd, re, key) in new[] { ("pass12", "pass13", "PasswdNotSame"), ("pass1", "pass1", "PasswdLength"), ("pass12345678x", "pass12345678x", "PasswdLength") })
         {
-            Enter(p, "register_objBtnPassword", passwd);
-            Enter(p, "register_objBtnPasswordReEnter", re);
+            p.Enter("register_objBtnPassword", passwd);
+            p.Enter("register_objBtnPasswordReEnter", re);
             p.Click("register_objBtnNext");
             Assert.Equal("Text_Exception_" + key, p.Label("register_labelCurrentState"));
         }

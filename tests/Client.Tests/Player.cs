@@ -75,6 +75,18 @@ public sealed class Player : IDisposable
 
     public void Wait(double seconds) { Send("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
+    /// <summary>Whether a line of what `show` printed ends with the given text.</summary>
+    public static bool Has(List<string> shown, string end) { return shown.Any(l => l.EndsWith(end)); }
+
+    /// <summary>Lets frames run until a line of what `show` prints ends with the given text.</summary>
+    public List<string> Shows(string end, double seconds = 40) { return WaitFor(s => Has(s, end), seconds); }
+
+    /// <summary>Whether an object is active at the path, found by tapping it (so it also taps it).</summary>
+    public bool Active(string path) { return !Send("click " + path).Any(l => l.StartsWith("nothing active")); }
+
+    /// <summary>Taps the field's button and types into the keyboard it opens.</summary>
+    public void Enter(string button, string text) { Click(button); Type(text); }
+
     /// <summary>The text of the active label whose path ends with the given path, or null.</summary>
     public string Label(string path)
     {

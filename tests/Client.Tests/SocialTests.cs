@@ -7,13 +7,6 @@ using Xunit;
 
 public class SocialTests
 {
-    static bool Has(List<string> shown, string end) { return shown.Any(l => l.EndsWith(end)); }
-
-    static List<string> Shows(Player p, string end) { return p.WaitFor(s => Has(s, end)); }
-
-    // Whether the object is active, found by tapping it: use on objects that do nothing when tapped.
-    static bool Active(Player p, string path) { return !p.Send("click " + path).Any(l => l.StartsWith("nothing active")); }
-
     static T Read<T>(Game g, Func<GameServer, T> read) { lock (g.Server.Sync) return read(g.Server); }
 
     // u1 in the lobby with the menu open.
@@ -47,11 +40,11 @@ public class SocialTests
         });
         Player p = g.Player;
         p.Click("objBtnFriends");
-        Shows(p, "labelPageCnt: 1/2");
+        p.Shows("labelPageCnt: 1/2");
         p.Click("objBtnPageRight");
-        Shows(p, "ItemFriend(Clone)/labelLocation: c1");
+        p.Shows("ItemFriend(Clone)/labelLocation: c1");
         p.Click("ItemFriend(Clone)/objBtnSend");
-        p.WaitFor(_ => Active(p, "objBtnSend/objSendCheck"));
+        p.WaitFor(_ => p.Active("objBtnSend/objSendCheck"));
         // The pages are cut from the list as first fetched, so the button is back: the server refuses.
         p.Click("objBtnPageLeft");
         p.Click("objBtnPageRight");
@@ -74,17 +67,17 @@ public class SocialTests
         });
         Player p = g.Player;
         p.Click("objBtnMessages");
-        Shows(p, "labelCoins: 2,000");
+        p.Shows("labelCoins: 2,000");
         p.Click("ItemMessages(Clone)/objGroupGift/objBtnCollect");
-        Shows(p, "labelCoinEffect: +2,000");
-        p.WaitFor(s => !Has(s, "labelCoins: 2,000"));
+        p.Shows("labelCoinEffect: +2,000");
+        p.WaitFor(s => !Player.Has(s, "labelCoins: 2,000"));
         p.Click("objBtnCollectAll");
-        Shows(p, "labelCoin_InCashGame: 103,000");
+        p.Shows("labelCoin_InCashGame: 103,000");
 
         p.Click("objTabFriendRequests");
-        Shows(p, "tableFriendRequests/ItemMessages(Clone)/labelNickName: p1");
+        p.Shows("tableFriendRequests/ItemMessages(Clone)/labelNickName: p1");
         p.Click("ItemMessages(Clone)/objGroupFriendReq/objBtnNo");
-        p.WaitFor(s => !Has(s, "labelNickName: p1"));
+        p.WaitFor(s => !Player.Has(s, "labelNickName: p1"));
         p.Click("objBtnAcceptAll");
         p.WaitFor(_ => Read(g, s => s.Friends("u2").Count) == 1);
         Assert.Equal("u2", Read(g, s => (string)s.Friends("u1").Single()["accessId"]));
@@ -97,10 +90,10 @@ public class SocialTests
         using Game g = Menu();
         Player p = g.Player;
         p.Click("objBtnMissions");
-        List<string> shown = Shows(p, "objBtnMissionSuccess/labelMissionAmt2: 1,000");
-        Assert.True(Has(shown, "objMissionNotSuccess/labelMissionAmt1: 5,000") && !Has(shown, "labelMissionAmt2: 5,000"));
+        List<string> shown = p.Shows("objBtnMissionSuccess/labelMissionAmt2: 1,000");
+        Assert.True(Player.Has(shown, "objMissionNotSuccess/labelMissionAmt1: 5,000") && !Player.Has(shown, "labelMissionAmt2: 5,000"));
         p.Click("ItemMission(Clone)/objBtnMissionSuccess");
-        p.WaitFor(s => !Has(s, "labelMissionAmt2: 1,000"));
+        p.WaitFor(s => !Player.Has(s, "labelMissionAmt2: 1,000"));
         Assert.Equal(101000, (int)g.User("u1")["coins"]);
     }
 
@@ -120,11 +113,11 @@ public class SocialTests
         using Game g = Menu();
         Player p = g.Player;
         p.Click("objBtnRankings");
-        Shows(p, "tableDaily/ItemLeaders(Clone)/labelScore: + 1,200");
+        p.Shows("tableDaily/ItemLeaders(Clone)/labelScore: + 1,200");
         p.Click("objTabWeekly");
-        Shows(p, "tableWeekly/ItemLeaders(Clone)/objPrize/labelRankTitle: Text_2ndPrize");
+        p.Shows("tableWeekly/ItemLeaders(Clone)/objPrize/labelRankTitle: Text_2ndPrize");
         p.Click("tableWeekly/ItemLeaders(Clone)");
-        Shows(p, "UI_Popup_Profile[50](Clone)/labelCoins: 500");
+        p.Shows("UI_Popup_Profile[50](Clone)/labelCoins: 500");
     }
 
     [Fact]
@@ -133,12 +126,12 @@ public class SocialTests
         using Game g = Menu();
         Player p = g.Player;
         p.Click("objBtnProfile");
-        Shows(p, "record_labelHandsCount: 120");
-        Assert.False(Active(p, "objGroupTag"));
+        p.Shows("record_labelHandsCount: 120");
+        Assert.False(p.Active("objGroupTag"));
         p.Click("objTabCareerMtt");
-        Shows(p, "career_labelWinningRate: 10%");
+        p.Shows("career_labelWinningRate: 10%");
         p.Click("objTabCareer");
-        Shows(p, "career_labelWinningRate: 52%");
+        p.Shows("career_labelWinningRate: 52%");
         p.Click("objBtnModifyNickName");
         p.Type("Alicia");
         p.Click("UI_Popup_Profile[50](Clone)/objBtnClose");
@@ -152,15 +145,15 @@ public class SocialTests
         Player p = g.Player;
         Func<JToken> tag = () => Read(g, s => s.Data("common")["taggedUsers"]["u1"][0].DeepClone());
         p.Click("objBtnRankings");
-        Shows(p, "tableDaily/ItemLeaders(Clone)/labelNickName: Bob");
+        p.Shows("tableDaily/ItemLeaders(Clone)/labelNickName: Bob");
         p.Click("tableDaily/ItemLeaders(Clone)");
-        Shows(p, "UI_Popup_Profile[50](Clone)/labelNickName: Bob");
-        Assert.True(Active(p, "objTagCheckMarkList[1]"));
+        p.Shows("UI_Popup_Profile[50](Clone)/labelNickName: Bob");
+        Assert.True(p.Active("objTagCheckMarkList[1]"));
         p.Click("objBtnAddFriend");
-        p.WaitFor(_ => Active(p, "objAddFriendLoading"));
+        p.WaitFor(_ => p.Active("objAddFriendLoading"));
         p.Click("objTagBtnList[0]");
         p.WaitFor(_ => (int)tag()["color"] == 1);
-        Assert.True(Active(p, "objTagCheckMarkList[0]") && !Active(p, "objTagCheckMarkList[1]"));
+        Assert.True(p.Active("objTagCheckMarkList[0]") && !p.Active("objTagCheckMarkList[1]"));
         p.Click("objTagBtnList[0]");
         p.WaitFor(_ => (int)tag()["color"] == 0);
         p.Click("objBtnComment");
@@ -168,9 +161,9 @@ public class SocialTests
         p.WaitFor(_ => (string)tag()["memo"] == "bluffs");
 
         p.Click("UI_Popup_Profile[50](Clone)/objBtnClose");
-        p.WaitFor(s => !Has(s, "UI_Popup_Profile[50](Clone)"));
+        p.WaitFor(s => !Player.Has(s, "UI_Popup_Profile[50](Clone)"));
         p.Click("tableDaily/ItemLeaders(Clone)");
-        p.WaitFor(_ => Active(p, "objAddFriendLoading") && !Active(p, "objBtnAddFriend"));
+        p.WaitFor(_ => p.Active("objAddFriendLoading") && !p.Active("objBtnAddFriend"));
         Assert.Equal("friend", Read(g, s => (string)s.Mail("u2").Single()["type"]));
     }
 }

@@ -14,8 +14,6 @@ public class StoreTests
         return g.Player;
     }
 
-    static void Enter(Player p, string button, string text) { p.Click(button); p.Type(text); }
-
     static JObject Prefs(Player p) { return JObject.Parse(File.ReadAllText(Path.Combine(p.DataDir, "prefs.json"))); }
 
     [Fact]
@@ -47,8 +45,8 @@ public class StoreTests
         using var g = new Game(loggedInAs: "u1");
         Player p = Lobby(g, "objBtnMenu", "objBtnSettings");
         foreach (string b in Toggles.Append("objBtnLanguage_SimplCn").Append("objBtnChangePassword")) p.Click(b);
-        Enter(p, "change_objBtnPassword", "newpw1");
-        Enter(p, "change_objBtnPasswordReEnter", "newpw1");
+        p.Enter("change_objBtnPassword", "newpw1");
+        p.Enter("change_objBtnPasswordReEnter", "newpw1");
         p.Click("change_objBtnNext");
         p.WaitForShown("objPageSettings");
         p.Click("objBtnLogout");
@@ -58,8 +56,8 @@ public class StoreTests
         using var again = new Player(g.Port, p.DataDir);
         again.WaitForShown("objPageLogin");
         Assert.Equal("1", (string)Prefs(again)["SETTING_LANGUAGE"]);
-        Enter(again, "login_objBtnMobileNumber", "13800000001");
-        Enter(again, "login_objBtnPassword", "newpw1");
+        again.Enter("login_objBtnMobileNumber", "13800000001");
+        again.Enter("login_objBtnPassword", "newpw1");
         again.Click("login_objBtnAgreed");
         again.Click("login_objBtnLogin");
         again.WaitFor(s => s.Any(l => l.Contains("/UILobby(Clone)/")));
@@ -77,8 +75,8 @@ public class StoreTests
         Player p = Lobby(g, "objBtnMenu", "objBtnSettings", "objBtnChangePassword");
         foreach (var (passwd, re, key) in new[] { ("newpw1", "newpw2", "PasswdNotSame"), ("newp1", "newp1", "PasswdLength") })
         {
-            Enter(p, "change_objBtnPassword", passwd);
-            Enter(p, "change_objBtnPasswordReEnter", re);
+            p.Enter("change_objBtnPassword", passwd);
+            p.Enter("change_objBtnPasswordReEnter", re);
             p.Click("change_objBtnNext");
             Assert.Equal("Text_Exception_" + key, p.Label("change_labelCurrentState"));
         }
@@ -91,9 +89,9 @@ public class StoreTests
         using var g = new Game(loggedInAs: "u1");
         // The country list's newest row is the last: Vietnam.
         Player p = Lobby(g, "objBtnTicketExchange", "productList_BtnAgreed", "productList_BtnNext", "input_BtnCountry", "country_grid/ItemCountryCode(Clone)");
-        Enter(p, "input_BtnName", "Alice Doe");
-        Enter(p, "input_BtnMobileNum", "0138 0000 0001");
-        Enter(p, "input_BtnAddress", "1 Main St");
+        p.Enter("input_BtnName", "Alice Doe");
+        p.Enter("input_BtnMobileNum", "0138 0000 0001");
+        p.Enter("input_BtnAddress", "1 Main St");
         p.Click("input_BtnExchange");
         p.WaitForShown("result2_LabelSerialNum");
         string code = p.Label("result2_LabelSerialNum");

@@ -10,22 +10,10 @@ public class TableExtrasTests
 {
     const string Me = "UI_GameRoom_Cash(Clone)/objMe/";
 
-    static List<string> Shows(Player p, string end) { return p.WaitFor(s => s.Any(l => l.EndsWith(end)), 40); }
-
-    // Taps the object, so only for those whose tap changes nothing wanted.
-    static bool Active(Player p, string path) { return !p.Send("click " + path).Any(l => l.StartsWith("nothing active")); }
-
-    // u1 in seat 3 of c3 (buy-in 100,000, blinds 500/1,000), after the seed; the table's bot sits beside a lone player.
+    // u1 in seat 3 of c3 (TableTests.Seated), after the seed.
     static Game Seated(Action<GameServer, Table> seed = null)
     {
-        var g = new Game(loggedInAs: "u1");
-        if (seed != null) lock (g.Server.Sync) seed(g.Server, g.Server.TableOf("c3"));
-        Shows(g.Player, "labelRoomId: [b]c3[-]");
-        g.Player.Click("objBtnFeaturedTable");
-        Shows(g.Player, "labelTitle: c3");
-        g.Player.Click("objTakeSeatBtnList[3]");
-        Shows(g.Player, "Item_GameRoom_User(Clone)/labelNickName: Bot");
-        return g;
+        return TableTests.Seated(s => { if (seed != null) seed(s, s.TableOf("c3")); });
     }
 
     // Two table players in seats 0 and 6: seat 0 deals the first hand (my small blind), I deal the second, third to act.
@@ -45,13 +33,13 @@ public class TableExtrasTests
         p.Click("btnKeyboard");
         p.Type(new string('x', 80));
         string cut = new string('x', 69);
-        List<string> shown = Shows(p, "ItemChat(Clone)/objGroupMe/labelText: " + cut);
+        List<string> shown = p.Shows("ItemChat(Clone)/objGroupMe/labelText: " + cut);
         Assert.Single(shown, l => l.Contains("/objGroupMe/labelText: "));
         Assert.Contains(shown, l => l.EndsWith(Me + "objChat/labelChat: " + cut));
 
         p.Click("objBtnEmoticon");
         p.Click("objEmoticonList[2]");
-        p.WaitFor(_ => Active(p, Me + "spriteEmoticon"));
+        p.WaitFor(_ => p.Active(Me + "spriteEmoticon"));
     }
 
     [Fact]
@@ -63,12 +51,12 @@ public class TableExtrasTests
         foreach (var (buy, balance) in new[] { ("objBtnBuy", "300"), ("objBtnBuyForTable", "200"), ("objBtnBuyDisable", "0") })
         {
             p.Click("Item_GameRoom_User(Clone)/spriteGift");
-            Shows(p, "labelBalance: " + balance);
+            p.Shows("labelBalance: " + balance);
             p.Click("gridEntertainment/ItemGift(Clone)");
             p.Click(buy);
         }
-        Assert.False(Active(p, "objBtnBuy"));
-        Assert.False(Active(p, "objBtnBuyForTable"));
+        Assert.False(p.Active("objBtnBuy"));
+        Assert.False(p.Active("objBtnBuyForTable"));
         Assert.Equal(0, (int)g.User("u1")["coins"]);
     }
 
@@ -77,7 +65,7 @@ public class TableExtrasTests
     {
         using Game g = Seated();
         Player p = g.Player;
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnCustomRaise");
         p.Click("objBtnCustomAllIn");
         p.Click("objBtnConfirm");
@@ -88,7 +76,7 @@ public class TableExtrasTests
         Assert.Contains(gained.Split('+')[1].Split('[')[0] + " Text_Coins", shown);
         string description = shown.First(l => l.StartsWith(seat + "objGroupCardDescription/labelCardDescription: ")).Split("[b]")[1].Split("[-]")[0];
         Assert.Contains(shown, l => l.EndsWith("ItemLog(Clone)/labelCardDescription: [b][08ffad]" + description + "[-][-]"));
-        Assert.True(Active(p, "ItemLog(Clone)/objGroupCard"));
+        Assert.True(p.Active("ItemLog(Clone)/objGroupCard"));
     }
 
     [Fact]
@@ -97,13 +85,13 @@ public class TableExtrasTests
         using Game g = Seated(Bots);
         Player p = g.Player;
         p.Click("objBtnStraddle");
-        p.WaitFor(_ => Active(p, "objBubbleStraddle"));
-        Shows(p, "objBtnCall/labelCallAmt: [b]500[-]");
+        p.WaitFor(_ => p.Active("objBubbleStraddle"));
+        p.Shows("objBtnCall/labelCallAmt: [b]500[-]");
         p.Click("objBtnFold");
-        Shows(p, Me + "labelBettingAmt: [b]2,000[-]");
+        p.Shows(Me + "labelBettingAmt: [b]2,000[-]");
 
         p.Click("objBtnStraddle");
-        p.WaitFor(_ => !Active(p, "objBubbleStraddle"));
+        p.WaitFor(_ => !p.Active("objBubbleStraddle"));
         lock (g.Server.Sync) Assert.False(g.Server.TableOf("c3").SeatOf("u1").IsStraddle);
     }
 
@@ -112,19 +100,19 @@ public class TableExtrasTests
     {
         using Game g = Seated(Bots);
         Player p = g.Player;
-        Shows(p, "objBtnCall/labelCallAmt: [b]500[-]");
+        p.Shows("objBtnCall/labelCallAmt: [b]500[-]");
         p.Click("btnMenu");
         p.Click("btnMenuSitOut");
         p.Click("btnMenuClose");
-        p.WaitFor(_ => Active(p, Me + "objMark_SittingOut"));
-        Assert.False(Active(p, "objBtnCall"));
-        Shows(p, "labelHandNumber: # 2");
+        p.WaitFor(_ => p.Active(Me + "objMark_SittingOut"));
+        Assert.False(p.Active("objBtnCall"));
+        p.Shows("labelHandNumber: # 2");
         p.Wait(1);
         Assert.DoesNotContain(p.Show(), l => l.Contains("listMultiRoom[0]/labelCard1Num"));
 
         p.Click("objBtnDealMeIn");
         p.WaitFor(s => s.Any(l => l.Contains("listMultiRoom[0]/labelCard1Num: [b]")), 40);
-        Assert.False(Active(p, Me + "objMark_SittingOut"));
+        Assert.False(p.Active(Me + "objMark_SittingOut"));
     }
 
     [Fact]
@@ -146,14 +134,14 @@ public class TableExtrasTests
     {
         using Game g = Seated((s, t) => { s.JoinTable(s.User("u2"), t); t.Sit("u2", 6, t.BuyIn); t.SitOut("u2"); });
         Player p = g.Player;
-        List<string> shown = Shows(p, "/labelNickName: Bob");
+        List<string> shown = p.Shows("/labelNickName: Bob");
         p.Click(shown.First(l => l.EndsWith("/labelNickName: Bob")).Split("/labelNickName")[0]);
-        Shows(p, "UI_Popup_Profile[50](Clone)/labelNickName: Bob");
+        p.Shows("UI_Popup_Profile[50](Clone)/labelNickName: Bob");
         p.Click("UI_Popup_Profile[50](Clone)/objBtnClose");
 
         Assert.Equal("", p.Label("labelMissionAlarm"));
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnFold");
-        Shows(p, "labelMissionAlarm: Text_Mission_M2");
+        p.Shows("labelMissionAlarm: Text_Mission_M2");
     }
 }

@@ -8,22 +8,16 @@ public class TableTests
 {
     const string T = "UI_GameRoom_Cash(Clone)/", Bot = "Item_GameRoom_User(Clone)/";
 
-    static bool Has(List<string> shown, string end) { return shown.Any(l => l.EndsWith(end)); }
-
-    static List<string> Shows(Player p, string end) { return p.WaitFor(s => Has(s, end), 25); }
-
-    static bool Active(Player p, string path) { return !p.Send("click " + path).Any(l => l.StartsWith("nothing active")); }
-
     // u1 at the featured table c3 (blinds 500/1,000, ante 100, buy-in 100,000: all u1 has) in seat 3, the bot in seat 0.
-    static Game Seated(Action<GameServer> seed = null)
+    internal static Game Seated(Action<GameServer> seed = null)
     {
         var g = new Game(loggedInAs: "u1");
         if (seed != null) lock (g.Server.Sync) seed(g.Server);
-        Shows(g.Player, "objGroupFeaturedTableInfo/labelRoomId: [b]c3[-]");
+        g.Player.Shows("objGroupFeaturedTableInfo/labelRoomId: [b]c3[-]");
         g.Player.Click("objBtnFeaturedTable");
-        Shows(g.Player, T + "labelTitle: c3");
+        g.Player.Shows(T + "labelTitle: c3");
         g.Player.Click("objTakeSeatBtnList[3]");
-        Shows(g.Player, Bot + "labelNickName: Bot");
+        g.Player.Shows(Bot + "labelNickName: Bot");
         return g;
     }
 
@@ -32,21 +26,21 @@ public class TableTests
     {
         using var g = new Game(loggedInAs: "u1");
         Player p = g.Player;
-        Shows(p, "labelCoin_InCashGame: 100,000");
+        p.Shows("labelCoin_InCashGame: 100,000");
         p.Click("objBtnNavigator");
-        Shows(p, "ItemGameRoom_CashCategoryInLobby(Clone)/labelRoomId: [b]3[-]");
+        p.Shows("ItemGameRoom_CashCategoryInLobby(Clone)/labelRoomId: [b]3[-]");
         p.Click("ItemGameRoom_CashCategoryInLobby(Clone)");
-        Shows(p, "Item_GameRoom_Cash_InLobby(Clone)/labelRoomId: [b]c4[-]");
+        p.Shows("Item_GameRoom_Cash_InLobby(Clone)/labelRoomId: [b]c4[-]");
         p.Click("Item_GameRoom_Cash_InLobby(Clone)/objBtnOpen");
-        Shows(p, T + "labelTitle: c4");
+        p.Shows(T + "labelTitle: c4");
 
         p.Click("objTakeSeatBtnList[3]");
-        Shows(p, "labelCommonMessage: Text_CommonPopup_NOTENOUGHCOINS_INSTORE");
+        p.Shows("labelCommonMessage: Text_CommonPopup_NOTENOUGHCOINS_INSTORE");
         p.Click("btnCommonOk");
         lock (g.Server.Sync) g.Server.User("u1")["coins"] = 1500000;
         p.Click("objTakeSeatBtnList[3]");
-        Shows(p, T + "objMe/labelCoin: [b]1,000,000[-]");
-        Shows(p, Bot + "labelNickName: Bot");
+        p.Shows(T + "objMe/labelCoin: [b]1,000,000[-]");
+        p.Shows(Bot + "labelNickName: Bot");
         Assert.Equal(500000, (int)g.User("u1")["coins"]);
     }
 
@@ -56,33 +50,33 @@ public class TableTests
         using Game g = Seated();
         Player p = g.Player;
         // Hand 1: the bot deals and calls; my check is pre-selected, then I bet, raise by the presets and fold.
-        Shows(p, "objReserveCheck/labelText1: ");
+        p.Shows("objReserveCheck/labelText1: ");
         p.Click("objReserveCheck");
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnBet");
-        Shows(p, "labelPot: [b]4,200[-]");
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("labelPot: [b]4,200[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnCustomRaise");
         p.Click("objBtn50P");
-        Assert.True(Has(p.Show(), "labelCustomRaiseAmt: [b]2,500[-]"));
+        Assert.True(Player.Has(p.Show(), "labelCustomRaiseAmt: [b]2,500[-]"));
         p.Click("objBtnPlus");
         p.Click("objBtnConfirm");
-        Shows(p, "labelPot: [b]11,200[-]");
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("labelPot: [b]11,200[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnFold");
-        Shows(p, Bot + "objGainedCoin: [b]+11,200[-]");
-        Shows(p, T + "objMe/labelCoin: [b]94,400[-]");
+        p.Shows(Bot + "objGainedCoin: [b]+11,200[-]");
+        p.Shows(T + "objMe/labelCoin: [b]94,400[-]");
 
         // Hand 2: I deal and call; the bot checks; I go all in and the bot calls.
-        Shows(p, "objBtnCall/labelCallAmt: [b]500[-]");
+        p.Shows("objBtnCall/labelCallAmt: [b]500[-]");
         p.Click("objBtnCall");
-        Shows(p, "labelPot: [b]2,200[-]");
-        Shows(p, "objBtnBet/labelBetAmt: [b]1,000[-]");
+        p.Shows("labelPot: [b]2,200[-]");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
         p.Click("objBtnCustomRaise");
         p.Click("objBtnCustomAllIn");
         p.Click("objBtnConfirm");
         List<string> shown = p.WaitFor(s => s.Count(l => l.Contains("objGroupCardDescription/labelCardDescription: [b]")) == 2
-            && Has(s, "labelPot: [b]188,800[-]") && s.Any(l => l.Contains("objGainedCoin: [b]+")));
+            && Player.Has(s, "labelPot: [b]188,800[-]") && s.Any(l => l.Contains("objGainedCoin: [b]+")));
         Func<string, ulong> coins = who => ulong.Parse(shown.Single(l => l.Contains(who + "labelCoin: ")).Split("[b]")[1].Split('[')[0].Replace(",", ""));
         lock (g.Server.Sync)
         {
@@ -98,18 +92,18 @@ public class TableTests
         using Game g = Seated();
         Player p = g.Player;
         p.Click("listMultiRoom[1]");
-        Shows(p, "Item_GameRoom_Cash(Clone)/labelRoomId: c4");
+        p.Shows("Item_GameRoom_Cash(Clone)/labelRoomId: c4");
         p.Click("Item_GameRoom_Cash(Clone)/objBtnOpen");
-        Shows(p, T + "labelTitle: c4");
-        Assert.True(Has(p.Show(), T + "labelTitle: c3"));
+        p.Shows(T + "labelTitle: c4");
+        Assert.True(Player.Has(p.Show(), T + "labelTitle: c3"));
 
         p.Click("listMultiRoom[0]");
-        Assert.False(Active(p, "listMultiRoom[0]/objAlert"));
+        Assert.False(p.Active("listMultiRoom[0]/objAlert"));
         p.Click("listMultiRoom[1]");
         p.Click("btnMenu");
         Assert.Contains("btnMenuSitOut is disabled", p.Send("click btnMenuSitOut"));
         p.Click("btnMenuClose");
-        p.WaitFor(_ => Active(p, "listMultiRoom[0]/objAlert"), 40);
+        p.WaitFor(_ => p.Active("listMultiRoom[0]/objAlert"), 40);
         lock (g.Server.Sync) Assert.Equal(new[] { "c3", "c4" }, g.Server.JoinedRooms("u1"));
     }
 
@@ -121,20 +115,20 @@ public class TableTests
         p.Click("btnMenu");
         p.Click("btnExitTable");
         p.Click("btnCommonOk");
-        p.WaitFor(s => !Has(s, T + "labelTitle: c1"));
+        p.WaitFor(s => !Player.Has(s, T + "labelTitle: c1"));
         lock (g.Server.Sync) Assert.Equal(new[] { "c3" }, g.Server.JoinedRooms("u1"));
 
         p.Click("btnMenuLobby");
-        Shows(p, "labelCoin_InCashGame: 0");
+        p.Shows("labelCoin_InCashGame: 0");
         p.Click("objBtnBackToTable");
-        p.WaitFor(_ => Active(p, "objBtnDealMeIn"));
+        p.WaitFor(_ => p.Active("objBtnDealMeIn"));
 
         ulong stack;
         lock (g.Server.Sync) stack = g.Server.TableOf("c3").SeatOf("u1").Coins;
         p.Click("btnMenu");
         p.Click("btnExitAllTable");
         p.Click("btnCommonOk");
-        Shows(p, "labelCoin_InCashGame: " + Utils.ConvertUlongToString(stack, 11));
+        p.Shows("labelCoin_InCashGame: " + Utils.ConvertUlongToString(stack, 11));
         lock (g.Server.Sync) Assert.Empty(g.Server.JoinedRooms("u1"));
     }
 }

@@ -9,14 +9,7 @@ public class TournamentTests
 {
     const string T = "UI_GameRoom_Cash(Clone)/", Rebuy = "_uiPopupInGame_Rebuy/";
 
-    static bool Has(List<string> shown, string end) { return shown.Any(l => l.EndsWith(end)); }
-
-    static List<string> Shows(Player p, string end) { return p.WaitFor(s => Has(s, end)); }
-
     static void Gone(Player p, string part) { p.WaitFor(s => !s.Any(l => l.Contains(part))); }
-
-    // Taps the object when it is active: use on objects that do nothing when tapped, or to tap once shown.
-    static bool Active(Player p, string path) { return !p.Send("click " + path).Any(l => l.StartsWith("nothing active")); }
 
     static void Push(Game g, string evt, string roomId, object data)
     {
@@ -36,8 +29,8 @@ public class TournamentTests
             g.Server.TableOf("m1").SitOut("u1");
             seed?.Invoke(g.Server);
         }
-        g.Player.WaitFor(_ => Active(g.Player, "objBtnBackToTable"));
-        Shows(g.Player, T + "objMe/labelCoin: [b]15,000[-]");
+        g.Player.WaitFor(_ => g.Player.Active("objBtnBackToTable"));
+        g.Player.Shows(T + "objMe/labelCoin: [b]15,000[-]");
         return g;
     }
 
@@ -49,20 +42,20 @@ public class TournamentTests
         using var g = new Game(loggedInAs: "u1");
         lock (g.Server.Sync) ((JArray)g.Server.Data("tournaments")["list"]).RemoveAt(1);
         Player p = g.Player;
-        p.WaitFor(_ => Active(p, "objBtnMtt"));
-        p.WaitFor(_ => Active(p, "ItemGameRoom_Mtt_InLobby(Clone)"));
-        p.WaitFor(_ => Active(p, "objBtnOpenTable"));
-        Shows(p, T + "objMe/labelNickName: Alice");
-        Assert.True(Has(p.Show(), T + "labelTitle: Text_Mtt Lv1 Text_Normal"));
+        p.WaitFor(_ => p.Active("objBtnMtt"));
+        p.WaitFor(_ => p.Active("ItemGameRoom_Mtt_InLobby(Clone)"));
+        p.WaitFor(_ => p.Active("objBtnOpenTable"));
+        p.Shows(T + "objMe/labelNickName: Alice");
+        Assert.True(Player.Has(p.Show(), T + "labelTitle: Text_Mtt Lv1 Text_Normal"));
 
         Push(g, "onBlind", "m1", new { stake = new { sb = 100, bb = 200, ante = 20 }, time = 600, isStarted = true });
-        Shows(p, T + "objGroupBlind/labelBlinds: [b]100 / 200[-]");
+        p.Shows(T + "objGroupBlind/labelBlinds: [b]100 / 200[-]");
         p.Click("objBtnMttRanking");
-        Shows(p, "ItemMttRanking(Clone)/labelStack: 5,000");
+        p.Shows("ItemMttRanking(Clone)/labelStack: 5,000");
         lock (g.Server.Sync) g.Server.Tournaments[0]["players"][1]["buyInCoins"] = 99000;
-        Shows(p, "ItemMttRanking(Clone)/labelStack: 99,000");
+        p.Shows("ItemMttRanking(Clone)/labelStack: 99,000");
         p.Click("objBtnMttInfo");
-        Shows(p, "UI_Popup_MttDetail[50](Clone)/labelGameType: Normal");
+        p.Shows("UI_Popup_MttDetail[50](Clone)/labelGameType: Normal");
     }
 
     [Fact]
@@ -71,19 +64,19 @@ public class TournamentTests
         using Game g = AtTable();
         Player p = g.Player;
         OfferRebuy(g);
-        Shows(p, Rebuy + "labelCoinAmt: 1,000");
+        p.Shows(Rebuy + "labelCoinAmt: 1,000");
         p.Click(Rebuy + "objBtnCoin");
         p.Click(Rebuy + "objBtnConfirm");
         Gone(p, Rebuy);
-        Shows(p, T + "objMe/labelCoin: [b]25,000[-]");
+        p.Shows(T + "objMe/labelCoin: [b]25,000[-]");
         Assert.Equal(99000, (int)g.User("u1")["coins"]);
 
         OfferRebuy(g);
-        Shows(p, Rebuy + "labelCoinAmt: 1,000");
+        p.Shows(Rebuy + "labelCoinAmt: 1,000");
         g.Server.Command("push u1 onEndRebuy {\"roomId\":\"m1\",\"data\":\"\"}");
         Gone(p, Rebuy);
         OfferRebuy(g, 2);
-        Shows(p, Rebuy + "labelCoinAmt: 1,000");
+        p.Shows(Rebuy + "labelCoinAmt: 1,000");
         Gone(p, Rebuy);
     }
 
@@ -93,18 +86,18 @@ public class TournamentTests
         using Game g = AtTable(s => s.User("u1")["coins"] = 500);
         Player p = g.Player;
         OfferRebuy(g);
-        p.WaitFor(_ => Active(p, Rebuy + "objCoinDisable"));
-        Assert.False(Active(p, Rebuy + "objTicketDisable"));
+        p.WaitFor(_ => p.Active(Rebuy + "objCoinDisable"));
+        Assert.False(p.Active(Rebuy + "objTicketDisable"));
         p.Click(Rebuy + "objBtnCoin");
-        Assert.False(Active(p, Rebuy + "objBtnConfirm"));
+        Assert.False(p.Active(Rebuy + "objBtnConfirm"));
         p.Click(Rebuy + "objBtnTicket");
         p.Click(Rebuy + "objBtnConfirm");
         Gone(p, Rebuy);
-        Shows(p, T + "objMe/labelCoin: [b]25,000[-]");
+        p.Shows(T + "objMe/labelCoin: [b]25,000[-]");
         Assert.Equal(1, Ticket(g));
 
         OfferRebuy(g);
-        p.WaitFor(_ => Active(p, Rebuy + "objBtnTicket"));
+        p.WaitFor(_ => p.Active(Rebuy + "objBtnTicket"));
         p.Click(Rebuy + "objBtnConfirm");
         Gone(p, Rebuy);
         Assert.Equal(1, Ticket(g));
@@ -118,10 +111,10 @@ public class TournamentTests
         for (int i = 0; i < 2; i++)
         {
             Push(g, "onAddOn", "m1", new { coins = 100000, addOnCoins = 10000, addOnTime = 20 });
-            p.WaitFor(_ => Active(p, i == 0 ? "objBtnCancle" : "objBtnOk"));
+            p.WaitFor(_ => p.Active(i == 0 ? "objBtnCancle" : "objBtnOk"));
             Gone(p, "_uiPopupInGame_AddOn/");
         }
-        Shows(p, T + "objMe/labelCoin: [b]25,000[-]");
+        p.Shows(T + "objMe/labelCoin: [b]25,000[-]");
         Assert.Equal(99000, (int)g.User("u1")["coins"]);
     }
 
@@ -131,7 +124,7 @@ public class TournamentTests
         using Game g = AtTable();
         g.Server.Command("push u1 onTrans {\"roomId\":\"m1\",\"data\":\"m2\"}");
         Push(g, "onBlind", "m2", new { stake = new { sb = 100, bb = 200, ante = 20 }, time = 600, isStarted = true });
-        Shows(g.Player, T + "objGroupBlind/labelBlinds: [b]100 / 200[-]");
+        g.Player.Shows(T + "objGroupBlind/labelBlinds: [b]100 / 200[-]");
         lock (g.Server.Sync) Assert.Equal(new[] { "m2" }, g.Server.JoinedRooms("u1"));
     }
 
@@ -141,10 +134,10 @@ public class TournamentTests
         using Game g = AtTable();
         Player p = g.Player;
         Push(g, "onMttWinner", "m1", new { accessId = "u1", grade = 0, coins = 25000, tickets = new { ticketType = "S", amt = 1 } });
-        List<string> shown = Shows(p, "labelMttWin_Grade: [b]1st[-]");
-        Assert.True(Has(shown, "labelMttWin_WinAmt: [b]25,000[-]") && Has(shown, "labelMttWin_TicketAmt:  x 1"));
+        List<string> shown = p.Shows("labelMttWin_Grade: [b]1st[-]");
+        Assert.True(Player.Has(shown, "labelMttWin_WinAmt: [b]25,000[-]") && Player.Has(shown, "labelMttWin_TicketAmt:  x 1"));
         p.Click("_uiPopupInGame_MttWin/objBtnClose");
-        Shows(p, "labelCoin_InCashGame: 100,000");
+        p.Shows("labelCoin_InCashGame: 100,000");
         lock (g.Server.Sync) Assert.Empty(g.Server.JoinedRooms("u1"));
     }
 
@@ -160,6 +153,6 @@ public class TournamentTests
         }
         g.Player.WaitForShown("objPageStarting");
         g.Player.Click("objBtnAdminScene");
-        g.Player.WaitFor(s => Has(s, "Item_GameRoom_User(Clone)/labelNickName: Alice") && Has(s, "Item_GameRoom_User(Clone)/labelNickName: Bob"));
+        g.Player.WaitFor(s => Player.Has(s, "Item_GameRoom_User(Clone)/labelNickName: Alice") && Player.Has(s, "Item_GameRoom_User(Clone)/labelNickName: Bob"));
     }
 }
