@@ -1,7 +1,8 @@
 // Stands in for the host program, the Unity player: it builds the first scene (GameSystem, from
 // Resources/GameSystem.prefab), runs frames at about 30 a second, and takes commands from
 // standard input, one a line; each command's output ends with a line "--".
-//   click PATH    taps the active object whose path ends with PATH (onPress, then onClick)
+//   click PATH    taps the active object whose path ends with PATH (onPress, then onClick); the newest
+//                 of them, or with PATH#N the N-th, oldest first (as `show` lists them)
 //   type TEXT     fills the open on-screen keyboard with TEXT and closes it
 //   show          prints each active UILabel as "path: text", then the open pages and popups
 //   wait SECONDS  lets frames run
@@ -73,9 +74,12 @@ public static class Program
 
     private static void Click(string path)
     {
-        GameObject target = EngineHost.AllObjects()
-            .Where(g => g.activeInHierarchy && (EngineHost.PathOf(g) == path || EngineHost.PathOf(g).EndsWith("/" + path)))
-            .OrderBy(g => g.GetInstanceID()).LastOrDefault();
+        int hash = path.LastIndexOf('#');
+        string end = hash < 0 ? path : path.Substring(0, hash);
+        var found = EngineHost.AllObjects()
+            .Where(g => g.activeInHierarchy && (EngineHost.PathOf(g) == end || EngineHost.PathOf(g).EndsWith("/" + end)))
+            .OrderBy(g => g.GetInstanceID()).ToList();
+        GameObject target = hash < 0 ? found.LastOrDefault() : found.ElementAtOrDefault(int.Parse(path.Substring(hash + 1)) - 1);
         if (target == null)
         {
             Console.WriteLine("nothing active at " + path);

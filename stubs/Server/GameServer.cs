@@ -1,5 +1,6 @@
 // Stands in for the game's Pomelo server: the protocol core (handshake, heartbeat, requests answered
-// by route, pushes, kick). Routes are methods marked [Route] in other files of this partial class.
+// by route, pushes, kick, maintenance). Routes are methods marked [Route] in other files of this
+// partial class.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,6 +68,7 @@ namespace Server
         readonly List<Session> sessions = new List<Session>();
         readonly Dictionary<string, JToken> data = new Dictionary<string, JToken>();
         WebApplication app;
+        bool maintenance;
 
         public GameServer(int port, string minVersion = null)
         {
@@ -120,22 +122,34 @@ namespace Server
                         Trans(p[1], (string)body["roomId"], (string)body["data"]);
                         return "moved " + p[1] + " to " + body["data"];
                     }
+                    // A start, a blind level and a result change the tournament's state before the clients are told.
+                    if (p[2] == "onStartedTournament") StartTournament(body);
+                    if (p[2] == "onBlind") SetBlind((JObject)body);
+                    if (p[2] == "onMttWinner") PayWinner((JObject)body);
                     List<Session> to = p[1] == "all" ? sessions.ToList() : SessionsOf(p[1]).ToList();
                     foreach (Session s in to) Push(s, p[2], body);
                     return "pushed " + p[2] + " to " + to.Count + " session(s)";
                 }
-                if (p[0] == "kick")
+                if (p[0] == "kick") return KickAll();
+                // While on, the handshake answers 500, which the client shows as maintenance.
+                if (p[0] == "maintenance" && p.Length == 2 && (p[1] == "on" || p[1] == "off"))
                 {
-                    foreach (Session s in sessions)
-                    {
-                        Send(s, Kick, new byte[0]);
-                        try { s.Socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "kick", CancellationToken.None).GetAwaiter().GetResult(); }
-                        catch (Exception) { }
-                    }
-                    return "kicked " + sessions.Count + " session(s)";
+                    maintenance = p[1] == "on";
+                    return "maintenance " + p[1] + (maintenance ? ": " + KickAll() : "");
                 }
-                return "unknown command: " + line + " (push ACCESSID|all EVENT JSON, kick)";
+                return "unknown command: " + line + " (push ACCESSID|all EVENT JSON, kick, maintenance on|off)";
             }
+        }
+
+        string KickAll()
+        {
+            foreach (Session s in sessions)
+            {
+                Send(s, Kick, new byte[0]);
+                try { s.Socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "kick", CancellationToken.None).GetAwaiter().GetResult(); }
+                catch (Exception) { }
+            }
+            return "kicked " + sessions.Count + " session(s)";
         }
 
         public void Print(string line)
@@ -232,7 +246,8 @@ namespace Server
             {
                 case Handshake:
                     JObject msg = JObject.Parse(Encoding.UTF8.GetString(body));
-                    object reply = minVersion != null && new Version((string)msg["sys"]["version"]) < minVersion
+                    object reply = maintenance ? new { code = 500 }
+                        : minVersion != null && new Version((string)msg["sys"]["version"]) < minVersion
                         ? (object)new { code = 501 }
                         : new { code = 200, sys = new { heartbeat = Heartbeat, dict, protos = new { server = new { }, client = new { } } } };
                     Send(s, Handshake, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply)));

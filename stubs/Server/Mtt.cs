@@ -1,7 +1,8 @@
 // Stands in for the game server's tournament tables: a registered player is seated on joining with
 // the stack the tournament keeps for them, buys chips by rebuy (paid as the buy-in) and add-on, may
 // be moved to another table of the tournament (Trans), and is ranked live by stack; the admin's list
-// names every table of the tournaments under way.
+// names every table of the tournaments under way. The console's pushes of a start, a blind level and a
+// result change the tournament's state too.
 using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -15,6 +16,56 @@ namespace Server
         {
             tournament = Tournaments.Cast<JObject>().FirstOrDefault(t => (string)PlayerOf(t, accessId)?["roomId"] == roomId);
             return tournament == null ? null : PlayerOf(tournament, accessId);
+        }
+
+        /// <summary>A table of the tournament at its first blind level.</summary>
+        Table NewMttTable(JObject t, string roomId)
+        {
+            JToken match = Data("tournaments")["structure"]["matchType"][(int)t["matchType"]], stake = match["blindLevel"][0]["stake"];
+            Table table = NewTable(roomId, 9, (int)stake["sb"], (int)stake["bb"], (int)stake["ante"], (ulong)match["startingCoins"]);
+            table.GameType = "mtt";
+            table.MatchType = (int)t["matchType"];
+            table.Level = (int)t["level"];
+            return table;
+        }
+
+        /// <summary>The console's start (onStartedTournament's alarms): each room, made a table if it isn't one,
+        /// becomes its tournament's table, where its players are seated on joining; an alarm of no tournament
+        /// is only pushed.</summary>
+        void StartTournament(JToken alarms)
+        {
+            foreach (JObject a in alarms.Children<JObject>())
+            {
+                JObject t = Tournament(a);
+                if (t == null) continue;
+                if (TableOf((string)a["roomId"]) == null) NewMttTable(t, (string)a["roomId"]);
+                t["roomId"] = a["roomId"];
+                foreach (JObject p in t["players"]) p["roomId"] = a["roomId"];
+            }
+        }
+
+        /// <summary>The console's onBlind: the table deals its next hands at the pushed stake.</summary>
+        void SetBlind(JObject body)
+        {
+            Table table = TableOf(body);
+            JToken stake = JObject.Parse((string)body["data"])["stake"];
+            table.Sb = (int)stake["sb"];
+            table.Bb = (int)stake["bb"];
+            table.Ante = (int)stake["ante"];
+        }
+
+        /// <summary>The console's onMttWinner: the player is out of the tournament at that place, and is paid the prize.</summary>
+        void PayWinner(JObject body)
+        {
+            JObject win = JObject.Parse((string)body["data"]), p = MttPlayer((string)win["accessId"], (string)body["roomId"], out _);
+            JObject user = User((string)win["accessId"]);
+            p["isRetire"] = true;
+            p["grade"] = (int)win["grade"] + 1;
+            user["coins"] = (long)user["coins"] + (long)win["coins"];
+            string ticket = (string)win["tickets"]?["ticketType"];
+            if (ticket == null) return;
+            JObject have = Ticket(user, ticket);
+            have["amt"] = (long)have["amt"] + (long)win["tickets"]["amt"];
         }
 
         void SeatPlayer(string accessId, Table table)

@@ -14,5 +14,10 @@ var server = new GameServer(port, minVersion);
 server.Start();
 Console.WriteLine("listening on 127.0.0.1:" + port);
 string line;
-while ((line = Console.ReadLine()) != null) Console.WriteLine(server.Command(line));
+while ((line = Console.ReadLine()) != null)
+{
+    // A line that fails says why; the server goes on.
+    try { Console.WriteLine(server.Command(line)); }
+    catch (Exception e) { server.Print(line + ": " + e); }
+}
 Thread.Sleep(Timeout.Infinite);

@@ -18,12 +18,7 @@ namespace Server
                 foreach (JObject t in list.Where(t => t["startingTime"] == null))
                 {
                     t["startingTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)t["startsIn"];
-                    if ((string)t["roomId"] == "") continue;
-                    JToken match = Data("tournaments")["structure"]["matchType"][(int)t["matchType"]], stake = match["blindLevel"][0]["stake"];
-                    Table table = NewTable((string)t["roomId"], 9, (int)stake["sb"], (int)stake["bb"], (int)stake["ante"], (ulong)match["startingCoins"]);
-                    table.GameType = "mtt";
-                    table.MatchType = (int)t["matchType"];
-                    table.Level = (int)t["level"];
+                    if ((string)t["roomId"] != "") NewMttTable(t, (string)t["roomId"]);
                 }
                 return list;
             }

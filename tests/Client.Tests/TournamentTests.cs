@@ -129,7 +129,7 @@ public class TournamentTests
     }
 
     [Fact]
-    public void TheResultShowsPlaceCoinsAndTicketAndClosingItOutLeavesTheTable()
+    public void TheResultShowsAndPaysPlaceCoinsAndTicketAndClosingItOutLeavesTheTable()
     {
         using Game g = AtTable();
         Player p = g.Player;
@@ -137,8 +137,21 @@ public class TournamentTests
         List<string> shown = p.Shows("labelMttWin_Grade: [b]1st[-]");
         Assert.True(Player.Has(shown, "labelMttWin_WinAmt: [b]25,000[-]") && Player.Has(shown, "labelMttWin_TicketAmt:  x 1"));
         p.Click("_uiPopupInGame_MttWin/objBtnClose");
-        p.Shows("labelCoin_InCashGame: 100,000");
+        p.Shows("labelCoin_InCashGame: 125,000");
         lock (g.Server.Sync) Assert.Empty(g.Server.JoinedRooms("u1"));
+    }
+
+    [Fact]
+    public void AConsoleStartedTournamentOpensItsNewTableFromTheAlarm()
+    {
+        using var g = new Game(loggedInAs: "u1");
+        lock (g.Server.Sync)
+            ((JArray)g.Server.Tournaments[1]["players"]).Add(new JObject { ["accessId"] = "u1", ["grade"] = 0, ["isRetire"] = false, ["roomId"] = "", ["buyInCoins"] = 20000 });
+        g.WaitForLobby("u1");
+        g.Server.Command("push u1 onStartedTournament [{\"tidx\":\"t2\",\"roomId\":\"m7\",\"level\":2,\"matchType\":1}]");
+        // The alarm's Open is bound once the joined rooms are read: tapped until the table shows.
+        g.Player.WaitFor(s => Player.Has(s, T + "objMe/labelCoin: [b]20,000[-]") || !g.Player.Active("objMttAlarm/objBtnOpen"));
+        g.Player.Shows(T + "labelTitle: Text_Mtt Lv2 Text_Deep");
     }
 
     [Fact]
