@@ -1,6 +1,8 @@
 // Stands in for the game server's lobby routes (connector.commonHandler, userHandler, roomHandler):
 // common info from Data/common.json, accounts, the cash rooms with their tables' seats, and the
 // mail (Data/mail.json) and missions (Data/missions.json) lists that the lobby's badges count.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -8,11 +10,17 @@ namespace Server
 {
     public partial class GameServer
     {
+        readonly Dictionary<string, DateTime> commonInfoDays = new Dictionary<string, DateTime>();
+
+        /// <summary>dailyBonus comes with the user's first call of the day only.</summary>
         [Route("connector.commonHandler.onGetCommonInfo")]
         object OnGetCommonInfo(Session s, JObject body)
         {
             JObject me = Me(s);
             var info = (JObject)Data("common").DeepClone();
+            DateTime last;
+            if (commonInfoDays.TryGetValue((string)me["accessId"], out last) && last == DateTime.UtcNow.Date) info["dailyBonus"] = new JArray();
+            commonInfoDays[(string)me["accessId"]] = DateTime.UtcNow.Date;
             info["taggedUserList"] = info["taggedUsers"][(string)me["accessId"]] ?? new JArray();
             info.Remove("taggedUsers");
             // The first leader is the user's own row.
@@ -29,7 +37,7 @@ namespace Server
             JObject me = Me(s), user = User((string)body["accessId"]) ?? throw new ServerError("002");
             JObject info = (JObject)user.DeepClone();
             info.Remove("password");
-            if (user == me) return info;
+            if (user == me) return ProCardTime(info);
             info = PublicInfo(user);
             info["isFriend"] = Friend((string)me["accessId"], (string)user["accessId"]) != null;
             info["canFriendReq"] = !Requested((string)me["accessId"], (string)user["accessId"]);

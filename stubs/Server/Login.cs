@@ -20,7 +20,7 @@ namespace Server
             s.AccessId = (string)user["accessId"];
             var reply = (JObject)user.DeepClone();
             reply.Remove("password");
-            return reply;
+            return ProCardTime(reply);
         }
 
         JObject NewUser(string mobile, string password, string nickName)

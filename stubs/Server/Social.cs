@@ -64,14 +64,12 @@ namespace Server
             }).ToArray();
         }
 
-        /// <summary>Once a day per friend: the coins leave the sender and reach the friend as a gift in the mail.</summary>
+        /// <summary>Once a day per friend: the coins reach the friend as a gift in the mail, at no cost to the sender.</summary>
         public void SendCoin(JObject me, string friendId)
         {
             JToken friend = Friend((string)me["accessId"], friendId);
             ulong coins = (ulong)Data("friends")["giftCoins"];
             if (friend == null || !(bool)friend["canSendCoin"]) throw new ServerError("400");
-            if ((ulong)me["coins"] < coins) throw new ServerError("601");
-            me["coins"] = (ulong)me["coins"] - coins;
             friend["canSendCoin"] = false;
             SendMail(friendId, me, "coin", coins);
         }

@@ -29,6 +29,13 @@ namespace Server
             }
         }
 
+        /// <summary>Sets the account's proCardRemainedTime: the seconds left to the pro card's expiry (proCardExpiry, unix seconds).</summary>
+        static JObject ProCardTime(JObject user)
+        {
+            user["proCardRemainedTime"] = Math.Max(0, (long)(user["proCardExpiry"] ?? 0) - DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            return user;
+        }
+
         JArray History(JObject user)
         {
             var all = (JObject)Data("exchange")["history"];
@@ -52,7 +59,7 @@ namespace Server
             me["gems"] = (long)me["gems"] - (long)product["priceGems"];
             if (category == "special")
             {
-                me["proCardRemainedTime"] = 30 * 24 * 3600;
+                me["proCardExpiry"] = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeSeconds();
                 Give(me, product, "dailyCoins");
             }
             else Give(me, product, "coins");

@@ -61,15 +61,16 @@ namespace Server
             return Tournaments.Root["structure"];
         }
 
-        /// <summary>The tournaments as this user sees them; with a roomId, that room's only.</summary>
+        /// <summary>The tournaments as this user sees them; with a roomId, the one played there (its own room or a room of one of its players), named by that room.</summary>
         [Route("connector.tournamentHandler.onGetTournamentList")]
         object OnGetTournamentList(Session s, JObject body)
         {
             string accessId = (string)Me(s)["accessId"], roomId = (string)body["roomId"];
-            return Tournaments.Cast<JObject>().Where(t => roomId == null || (string)t["roomId"] == roomId).Select(t =>
+            return Tournaments.Cast<JObject>().Where(t => roomId == null || (string)t["roomId"] == roomId || t["players"].Any(p => (string)p["roomId"] == roomId)).Select(t =>
             {
                 var info = (JObject)t.DeepClone();
                 info.Remove("players");
+                if (roomId != null) info["roomId"] = roomId;
                 JObject p = PlayerOf(t, accessId);
                 info["remainedTime"] = RemainedTime(t);
                 info["registeredUserCnt"] = t["players"].Count();
@@ -91,7 +92,7 @@ namespace Server
             {
                 aliveUserCnt = t["players"].Count(p => !(bool)p["isRetire"]), totalRegUserCnt = t["players"].Count(),
                 grade = me == null ? 0 : (int)me["grade"], buyInCoins = me == null ? 0 : (long)me["buyInCoins"],
-                tableCnt = started ? 1 : 0, players = t["players"],
+                tableCnt = started ? t["players"].Where(p => !(bool)p["isRetire"]).Select(p => (string)p["roomId"]).Distinct().Count() : 0, players = t["players"],
                 largest = alive.Max(), average = (long)alive.Average(), smallest = alive.Min(),
                 isEnd = started && alive.Count(c => c > 0) < 2, isDeleted = false,
             };

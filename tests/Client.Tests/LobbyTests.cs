@@ -37,7 +37,7 @@ public class LobbyTests
         g.Player.Click("objBtnDoNotShow");
         g.Player.Dispose();
         using var again = new Player(g.Port, g.Player.DataDir);
-        Assert.False(Player.Has(again.Shows("/objPopupDailyBonus"), "/objPopupNotice"));
+        Assert.False(Player.Has(again.Shows("myMonthlyRanking/labelNickName: Alice"), "/objPopupNotice"));
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public class SocialTests
         p.Click("ItemFriend(Clone)/objBtnJoin");
         p.WaitFor(s => s.Any(l => l.Contains("/UIGame(Clone)/")));
         Assert.Equal(new[] { "c1" }, Read(g, s => s.JoinedRooms("u1").ToArray()));
-        Assert.Equal(99000, (int)g.User("u1")["coins"]);
+        Assert.Equal(100000, (int)g.User("u1")["coins"]);
         Assert.Equal(1000, Read(g, s => (int)s.Mail("p7").Single()["rewards"]["coins"]));
     }
 

@@ -87,6 +87,22 @@ public class TableTests
     }
 
     [Fact]
+    public void BackToTheTableDuringAHandShowsTheHandAndMyTurnIsPlayed()
+    {
+        using Game g = Seated();
+        Player p = g.Player;
+        // Hand 1: the bot deals and calls, and my turn runs while I am in the lobby.
+        p.Shows(Bot + "labelBettingAmt: [b]1,000[-]");
+        p.Click("btnBack");
+        p.WaitFor(_ => p.Active("objBtnBackToTable"));
+        p.Shows(T + "labelHandNumber: # 1");
+        p.Shows("labelPot: [b]2,200[-]");
+        p.Click("objBtnCheck");
+        p.Shows("objBtnBet/labelBetAmt: [b]1,000[-]");
+        Assert.DoesNotContain("Exception", p.Errors.ToString());
+    }
+
+    [Fact]
     public void ATableIsAddedAndMyTurnIsFlaggedOnTheOtherTable()
     {
         using Game g = Seated();

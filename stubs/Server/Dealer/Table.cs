@@ -38,6 +38,8 @@ namespace Server
         List<TableUser> hand; // the running hand, from the dealer's left: the dealer is last
         TableUser current;    // whose turn it is
         List<string> board;
+        Func<bool, object> onTable; // the running hand's onTable, with or without its animation
+        DateTime turnStart;
         int dealerSeat = -1, turn, turnId, street;
         ulong maxBet, lastRaise;
         bool starting, opened;
@@ -73,11 +75,18 @@ namespace Server
             SendState(accessId);
         }
 
-        /// <summary>onRoomInfo and onUserList to this user (onGetRoomInfo).</summary>
+        /// <summary>onRoomInfo and onUserList to this user (onGetRoomInfo); to a joined user, the running hand as the others had it.</summary>
         public void SendState(string accessId)
         {
             Send(accessId, "onRoomInfo", RoomInfo(accessId));
             Send(accessId, "onUserList", UserList());
+            TableUser u;
+            if (hand == null || !users.TryGetValue(accessId, out u)) return;
+            Send(accessId, "onTable", onTable(false));
+            if (hand.Contains(u)) Send(accessId, "onUCard", u.Cards);
+            if (street > 0) Send(accessId, "onCCard", new { isAni = false, cards = board.Take(street + 2).ToArray() });
+            Send(accessId, "onRoundBetted", new { isAni = false, amt = Pot, isAnte = false });
+            if (current != null) Send(accessId, "onStartBet", StartBetOf(u));
         }
 
         /// <summary>onJoined: the seats again, and onSit to a user seated and playing.</summary>
@@ -237,8 +246,9 @@ namespace Server
 
             SendAll("onTableClear", new { isAni = true });
             SendAll("onUserList", UserList());
-            SendAll("onTable", new { handNumber = HandNumber, stake = Stake, minChips = Sb, bigBlinderId = bb.AccessId, smallBlinderId = sb.AccessId,
-                dealerId = hand[n - 1].AccessId, straddlerId = straddler == null ? null : straddler.AccessId, isAni = true });
+            onTable = isAni => new { handNumber = HandNumber, stake = Stake, minChips = Sb, bigBlinderId = bb.AccessId, smallBlinderId = sb.AccessId,
+                dealerId = hand[n - 1].AccessId, straddlerId = straddler == null ? null : straddler.AccessId, isAni = isAni };
+            SendAll("onTable", onTable(true));
             if (Ante > 0)
             {
                 foreach (TableUser p in hand) { Put(p, (ulong)Ante); p.Bet = 0; }
@@ -288,18 +298,27 @@ namespace Server
         {
             int id = ++turnId;
             current = p;
+            turnStart = DateTime.UtcNow;
             if (p.Status == 1) { Act(p, "F", 0); return; }
-            ulong toCall = maxBet - p.Bet, minRaise = toCall + lastRaise;
-            // times in ms; totalPot: the pot once called, so that the raise slider's bands start at or above raiseAmt
-            foreach (TableUser u in users.Values.ToList())
-                Send(u.AccessId, "onStartBet", new { accessId = p.AccessId, showCheck = toCall == 0, callAmt = toCall < p.Coins ? toCall : 0,
-                    maxCallAmt = maxBet, raiseAmt = p.Coins > minRaise ? minRaise : 0, allInAmt = p.Coins > minRaise ? 0 : p.Coins,
-                    myBettedAmt = u.Bet, leftTime = (int)(TurnSeconds * 1000), betTime = (int)(TurnSeconds * 1000), totalPot = Pot + toCall });
+            ulong toCall = maxBet - p.Bet;
+            foreach (TableUser u in users.Values.ToList()) Send(u.AccessId, "onStartBet", StartBetOf(u));
             // the table's player checks or calls; a user who lets the time run out checks or folds
             schedule(p.IsBot ? BotSeconds : TurnSeconds, () =>
             {
                 if (turnId == id) Act(p, toCall == 0 ? "C" : p.IsBot ? "L" : "F", 0);
             });
+        }
+
+        /// <summary>onStartBet of the current turn as this user sees it.</summary>
+        object StartBetOf(TableUser u)
+        {
+            TableUser p = current;
+            ulong toCall = maxBet - p.Bet, minRaise = toCall + lastRaise;
+            // times in ms; totalPot: the pot once called, so that the raise slider's bands start at or above raiseAmt
+            return new { accessId = p.AccessId, showCheck = toCall == 0, callAmt = toCall < p.Coins ? toCall : 0,
+                maxCallAmt = maxBet, raiseAmt = p.Coins > minRaise ? minRaise : 0, allInAmt = p.Coins > minRaise ? 0 : p.Coins,
+                myBettedAmt = u.Bet, leftTime = (int)Math.Max(0, TurnSeconds * 1000 - (DateTime.UtcNow - turnStart).TotalMilliseconds),
+                betTime = (int)(TurnSeconds * 1000), totalPot = Pot + toCall };
         }
 
         /// <summary>cmd F fold, C check, L call, A all-in, R bet/raise by amt coins put in now.</summary>
