@@ -802,10 +802,8 @@ public class LobbyController : BaseController
                 {
                     if (_obj.Length > 0)
                     {
-                        // Only the first started tournament is joined. Because idx stays 0, the
-                        // alarm closes and the game opens only when exactly one tournament
-                        // started.
-                        int idx = 0;
+                        // Only the first started tournament is joined; once it is, the alarm
+                        // closes and the game opens.
                         string roomId = _obj[0].roomId;
                         string tidx = _obj[0].tidx;
 
@@ -813,7 +811,7 @@ public class LobbyController : BaseController
                             GameSystem.Instance.SoundsManager.PlayAudioBtn();
                             
                             GameRoomModel.Instance.ReqJoinGameRoom(delegate(bool tf){
-                                if(tf && idx.Equals(_obj.Length - 1))
+                                if(tf)
                                 {
                                     GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().ClosePopup ();
                                     GameSystem.Instance.Transition <GameController>(this);

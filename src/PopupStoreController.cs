@@ -30,8 +30,15 @@ public class PopupStoreController : BaseController {
 	}
 
 	public void SetData() {
+		// With too few gems the store says so; otherwise a buy waits for its confirmation.
 		_uiPopupStore.CreateItemList (delegate(string category, string productId, int price) {
-			Purchase (category, productId);
+			if ((ulong)price > Config.USERINFO_ME.gems) {
+				GameSystem.Instance.OpenCommonPopup ((int)Config.COMMON_POPUP.NOTENOUGHCOINS_INSTORE, null, null, null, string.Empty, string.Empty);
+			} else {
+				GameSystem.Instance.OpenCommonPopup ((int)Config.COMMON_POPUP.PURCHASE, null, delegate() {
+					Purchase (category, productId);
+				}, null, string.Empty, string.Empty);
+			}
 		});
 		_uiPopupStore.CreateGemList (Purchase);
 		// 행 이름은 상품 ID

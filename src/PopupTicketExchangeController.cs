@@ -102,6 +102,7 @@ public class PopupTicketExchangeController : BaseController {
 		// 결과, 내역
 		AddClick (ui.result_Btn_Ok, SetData);
 		AddClick (ui.result2_BtnBack, SetData);
+		AddClick (ui.result2_BtnCopy, () => GUIUtility.systemCopyBuffer = ui.result2_LabelSerialNum.text);
 		AddClick (ui.result2_Btn_Ok, SetData);
 		AddClick (ui.exchangeHistory_BtnBack, SetData);
 	}

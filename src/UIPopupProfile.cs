@@ -60,6 +60,7 @@ public class UIPopupProfile : MonoBehaviour {
 	TouchScreenKeyboard keyboard;
 	string inputType = string.Empty;
 	string inputAccessId = string.Empty;
+	string shownText = string.Empty;
 	JsonClass.UserInfo userInfo;
 
 	[HideInInspector] public string nickname = string.Empty;
@@ -76,6 +77,10 @@ public class UIPopupProfile : MonoBehaviour {
 				if (s != string.Empty)
 				{
 					InputKeyboard(inputType, keyboard.text, true);
+				}
+				else
+				{
+					InputKeyboard(inputType, shownText, false);
 				}
 				keyboard = null;
 			}
@@ -109,6 +114,7 @@ public class UIPopupProfile : MonoBehaviour {
 	{
 		inputType = cmd;
 		inputAccessId = accessId;
+		shownText = cmd == "NICKNAME" ? labelNickName.text : labelComment.text;
 
 		keyboard = TouchScreenKeyboard.Open(string.Empty, TouchScreenKeyboardType.ASCIICapable, true, true, false, false, string.Empty);
 	}

@@ -1,5 +1,6 @@
-// Stands in for the Unity engine: the small value types, attributes, Application, Handheld,
-// TouchScreenKeyboard, WWW, the yield instructions, audio, JsonUtility and SceneManager.
+// Stands in for the Unity engine: the small value types, attributes, Application, GUIUtility (the
+// clipboard), Handheld, TouchScreenKeyboard, WWW, the yield instructions, audio, JsonUtility and
+// SceneManager.
 using System;
 using System.Net.Http;
 using System.Text.Json;
@@ -107,6 +108,18 @@ namespace UnityEngine
         public static void Quit() { Console.WriteLine("Application.Quit"); }
 
         public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL " + url); }
+    }
+
+    public static class GUIUtility
+    {
+        private static string copied = string.Empty;
+
+        /// <summary>The clipboard: keeps the text and prints a line when it is set.</summary>
+        public static string systemCopyBuffer
+        {
+            get { return copied; }
+            set { copied = value; Console.WriteLine("GUIUtility.systemCopyBuffer " + value); }
+        }
     }
 
     public static class Handheld

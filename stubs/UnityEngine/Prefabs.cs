@@ -4,6 +4,9 @@
 //   array starting_objCircleList 3    the length of an array field
 //   inactive objPageStarting          objects (by field name) that start inactive
 //   under objPageLogin login_*        these fields' objects sit under objPageLogin ('*' ends a prefix)
+//   point objTabGems.objPanel tableGems
+//                                     objTabGems's field objPanel points at tableGems' object (built
+//                                     beside it) instead of at a new child of its own
 // Every null serialized field of a UnityEngine.Object type is filled with a child object named
 // after the field, carrying that type; a field whose type an ancestor already carries points at
 // that ancestor; an empty list given an `array` length is filled too, and a field of a [Serializable]
@@ -31,6 +34,7 @@ namespace UnityEngine
             public readonly Dictionary<string, int> arrays = new Dictionary<string, int>();
             public readonly List<string> inactive = new List<string>();
             public readonly List<KeyValuePair<string, string>> under = new List<KeyValuePair<string, string>>();
+            public readonly Dictionary<string, string> point = new Dictionary<string, string>();
         }
 
         private static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
@@ -56,6 +60,7 @@ namespace UnityEngine
                     case "array": spec.arrays[words[1]] = int.Parse(words[2]); break;
                     case "inactive": for (int i = 1; i < words.Length; i++) spec.inactive.Add(words[i]); break;
                     case "under": for (int i = 2; i < words.Length; i++) spec.under.Add(new KeyValuePair<string, string>(words[1], words[i])); break;
+                    case "point": spec.point[words[1]] = words[2]; break;
                     default: throw new FormatException(file + ": unknown line '" + raw + "'");
                 }
             }
@@ -75,6 +80,16 @@ namespace UnityEngine
                     GameObject target = Built(built, rule.Key, pair.Value);
                     if (target != null && target != pair.Key) pair.Key.transform.SetParent(target.transform);
                 }
+            // A pointed field, left empty by Fill, takes the object built for the other field beside it.
+            foreach (var rule in spec.point)
+                foreach (var pair in built)
+                    foreach (Component c in pair.Key.components)
+                        foreach (FieldInfo f in SerializedFields(c.GetType()))
+                            if (pair.Key.name + "." + f.Name == rule.Key)
+                            {
+                                GameObject target = Built(built, rule.Value, pair.Value);
+                                f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.FindComponent(f.FieldType));
+                            }
             foreach (string pattern in spec.inactive)
                 foreach (var pair in built)
                     if (Matches(pattern, pair.Key.name)) pair.Key.SetActive(false);
@@ -159,6 +174,7 @@ namespace UnityEngine
             {
                 object have = f.GetValue(comp);
                 if (have != null && !(have is IList l && l.Count == 0 && spec.arrays.ContainsKey(f.Name))) continue;
+                if (spec.point.ContainsKey(comp.gameObject.name + "." + f.Name)) continue;
                 Type ft = f.FieldType;
                 Type element = ft.IsArray ? ft.GetElementType()
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;

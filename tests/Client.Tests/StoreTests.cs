@@ -22,6 +22,7 @@ public class StoreTests
         using var g = new Game(loggedInAs: "u1");
         Player p = Lobby(g, "objBtnMenu", "objBtnStore");
         p.Click("coins_10000/objBtnBuy");
+        p.Click("btnCommonOk");
         p.WaitFor(s => s.Any(l => l.EndsWith("/labelGems: 40")));
         Assert.Equal("110,000", p.Label("labelCoins"));
     }
@@ -31,12 +32,24 @@ public class StoreTests
     {
         using var g = new Game(loggedInAs: "u1");
         lock (g.Server.Sync) g.Server.User("u1")["gems"] = 5;
-        Player p = Lobby(g, "objBtnMenu", "objBtnStore", "coins_10000/objBtnBuy", "objTabGems", "gems_100/objBtnBuy");
+        Player p = Lobby(g, "objBtnMenu", "objBtnStore", "coins_10000/objBtnBuy");
+        Assert.Equal("Text_CommonPopup_NOTENOUGHCOINS_INSTORE", p.Label("labelCommonMessage"));
+        p.Click("btnCommonOk");
+        p.Click("objTabGems");
+        p.Click("gems_100/objBtnBuy");
         p.WaitFor(s => { lock (g.Server.Sync) return g.Server.Log.Contains("billing: gems_100 unpaid"); });
         p.Wait(0.5);
         Assert.Equal("5", p.Label("labelGems"));
         Assert.Equal("100,000", p.Label("labelCoins"));
         Assert.Equal(5, (int)g.User("u1")["gems"]);
+    }
+
+    [Fact]
+    public void ATabHidesTheOtherTabsRows()
+    {
+        using var g = new Game(loggedInAs: "u1");
+        Player p = Lobby(g, "objBtnMenu", "objBtnStore", "objTabGems");
+        Assert.False(p.Active("coins_10000/objBtnBuy"));
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class TournamentTests
         lock (g.Server.Sync) g.Server.Tournaments[0]["players"][1]["buyInCoins"] = 99000;
         p.Shows("ItemMttRanking(Clone)/labelStack: 99,000");
         p.Click("objBtnMttInfo");
-        p.Shows("UI_Popup_MttDetail[50](Clone)/labelGameType: Normal");
+        p.Shows("UI_Popup_MttDetail[50](Clone)/panelInfo/labelGameType: Normal");
     }
 
     [Fact]
