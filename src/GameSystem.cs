@@ -77,6 +77,7 @@ public class GameSystem : MonoBehaviour
         Config.SETTINGS.IS_LANGUAGE_MODIF = EncryptPrefs.GetBool("SETTING_IS_LANGUAGE_MODIF", false);
         Utils.SetLanguage();
         Utils.SetCountryCode();
+        SoundsManager.SetVolume(Config.SETTINGS.SOUNDS);
 
         InvokeRepeating("CountGlobalTime", 1f, 1f);
         Application.logMessageReceived += OnLogMessage;
@@ -91,7 +92,11 @@ public class GameSystem : MonoBehaviour
         NetworkManager.socket.OnReconnectionFailListener = () =>
         {
             CloseLoading();
-            OpenCommonPopup((int)Config.COMMON_POPUP.RECONNECT_FAIL, null, null, null, string.Empty, string.Empty);
+            OpenCommonPopup((int)Config.COMMON_POPUP.RECONNECT_FAIL, null, null, () =>
+            {
+                OpenLoading();
+                ConnectionModel.Instance.ConnectServer(OnConnected);
+            }, string.Empty, string.Empty);
         };
         NetworkManager.socket.OnMaintenanceListener = () =>
         {
@@ -108,15 +113,16 @@ public class GameSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// The first handshake opens the login screen. After a reconnection the user logs in again
-    /// with the stored credentials and the current screen is reloaded.
+    /// The first handshake, or one with no screen open, opens the login screen. After a reconnection
+    /// the user logs in again with the stored credentials and the current screen is reloaded; a
+    /// refused token (002) logs the game out.
     /// </summary>
     private void OnConnected(bool connected)
     {
         CloseLoading();
         if (!connected)
             return;
-        if (!isReconnecting)
+        if (!isReconnecting || Current == null)
         {
             Transition<LoginController>(null);
             return;
@@ -134,6 +140,8 @@ public class GameSystem : MonoBehaviour
                 Config.USERINFO_ME = info;
                 ReloadController();
             }
+            else if (errorCode == "002")
+                LogoutGame();
         }, EncryptPrefs.GetString("accessId", string.Empty), EncryptPrefs.GetString("accessToken", string.Empty));
     }
 

@@ -49,6 +49,9 @@ public class LobbyController : BaseController
         // here because destroying the lobby does not remove it.
         _uiLobby.objGroupMenu.SetActive (false);
 
+        // The object goes at the end of the frame; its repeating lobby info must not run after a
+        // logout has cleared the user.
+        _uiLobby.CancelInvoke ("SetLobbyInfo");
         GameObject.Destroy (_uiLobby.gameObject);
 
         base.OnUnload ();

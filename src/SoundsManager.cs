@@ -39,12 +39,12 @@ public class SoundsManager : MonoBehaviour {
 
 	private AudioSource	audio;
 
-	private void Start()
+	private void Awake()
 	{
 		// Keeps this object and its AudioSource alive across scene loads; CheckBgm must be called
 		// after each load to start or stop the music for the new scene.
 		DontDestroyOnLoad (gameObject);
-		// Assigned in Start, so no play or volume method may be called before Start has run.
+		// Assigned in Awake, which runs before any Start, so GameSystem.Start can apply the volume.
 		audio = GetComponent<AudioSource> ();
 	}
 

@@ -21,12 +21,39 @@ public class ConnectionTests
     }
 
     [Fact]
-    public void GivesUpAfterTheFifthAttempt()
+    public void StartedBeforeTheServerOpensTheLoginOnceItIsUp()
+    {
+        using var g = new Game(serverUp: false);
+        g.Player.WaitForShown("objPopupLoading");
+        g.Player.Wait(1);
+        g.Server.Start();
+        g.Player.WaitForShown("UILogin(Clone)/objPageStarting", 30);
+    }
+
+    [Fact]
+    public void GivesUpAfterTheFifthAttemptAndOkTriesAgain()
     {
         using var g = new Game(loggedInAs: "u1");
         g.WaitForLobby("u1");
         g.Server.Stop();
         g.Player.WaitFor(shown => Popup(shown, "RECONNECT_FAIL"), 60);
+        g.Player.Click("btnCommonOk");
+        g.Player.WaitFor(shown => Popup(shown, "RECONNECT_FAIL"));
+        g.Server.Start();
+        g.Player.Click("btnCommonOk");
+        g.WaitForLobby("u1");
+    }
+
+    [Fact]
+    public void ARefusedTokenAfterAReconnectLogsOut()
+    {
+        using var g = new Game(loggedInAs: "u1");
+        g.WaitForLobby("u1");
+        lock (g.Server.Sync) g.Server.User("u1")["accessToken"] = "another";
+        g.Server.Stop();
+        g.Player.WaitForShown("objPopupLoading");
+        g.Server.Start();
+        g.Player.WaitForShown("UILogin(Clone)/objPageLogin", 30);
     }
 
     [Fact]

@@ -11,7 +11,8 @@ using Xunit;
 
 /// <summary>
 /// The stand-in server in this process and a player started against it. With loggedInAs, the
-/// player starts with that account's credentials stored, as after an earlier login.
+/// player starts with that account's credentials stored, as after an earlier login. With
+/// serverUp false, the server is not started: the test starts it.
 /// </summary>
 public sealed class Game : IDisposable
 {
@@ -19,10 +20,10 @@ public sealed class Game : IDisposable
     public readonly GameServer Server;
     public readonly Player Player;
 
-    public Game(string loggedInAs = null, string minVersion = null)
+    public Game(string loggedInAs = null, string minVersion = null, bool serverUp = true)
     {
         Server = new GameServer(Port, minVersion);
-        Server.Start();
+        if (serverUp) Server.Start();
         string dataDir = Directory.CreateTempSubdirectory("player").FullName;
         if (loggedInAs != null)
         {
