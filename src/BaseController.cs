@@ -39,4 +39,15 @@ public class BaseController : IController
     public virtual void OnDisable()
     {
     }
+
+    /// <summary>Sets the button's only click: the button sound, then evt.</summary>
+    protected void AddClick(GameObject obj, EventDelegate.Callback evt)
+    {
+        obj.GetComponent<UIEventTrigger>().onClick.Clear();
+        obj.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate()
+        {
+            GameSystem.Instance.SoundsManager.PlayAudioBtn();
+            evt();
+        }));
+    }
 }

@@ -29,14 +29,6 @@ public class PopupSettingsController : BaseController {
 		base.OnUnload ();
 	}
 
-	private void AddClick(GameObject obj, EventDelegate.Callback evt) {
-		obj.GetComponent<UIEventTrigger> ().onClick.Clear ();
-		obj.GetComponent<UIEventTrigger> ().onClick.Add (new EventDelegate (delegate() {
-			GameSystem.Instance.SoundsManager.PlayAudioBtn();
-			evt ();
-		}));
-	}
-
 	public void SetBtn() {
 		UIPopupSettings ui = _uiPopupSettings;
 

@@ -48,14 +48,6 @@ public class PopupTicketExchangeController : BaseController {
 		}
 	}
 
-	private void AddClick(GameObject obj, EventDelegate.Callback evt) {
-		obj.GetComponent<UIEventTrigger> ().onClick.Clear ();
-		obj.GetComponent<UIEventTrigger> ().onClick.Add (new EventDelegate (delegate() {
-			GameSystem.Instance.SoundsManager.PlayAudioBtn();
-			evt ();
-		}));
-	}
-
 	public void SetBtn() {
 		UIPopupTicketExchange ui = _uiPopupTicketExchange;
 

@@ -81,13 +81,14 @@ namespace Server
             if (t == null) return new { isDeleted = true };
             Rank(t);
             JObject me = PlayerOf(t, (string)Me(s)["accessId"]);
-            var alive = t["players"].Where(p => !(bool)p["isRetire"]).Select(p => (long)p["buyInCoins"]).DefaultIfEmpty().ToList();
+            var stillIn = t["players"].Where(p => !(bool)p["isRetire"]).ToList();
+            var alive = stillIn.Select(p => (long)p["buyInCoins"]).DefaultIfEmpty().ToList();
             bool started = RemainedTime(t) <= 0;
             return new
             {
-                aliveUserCnt = t["players"].Count(p => !(bool)p["isRetire"]), totalRegUserCnt = t["players"].Count(),
+                aliveUserCnt = stillIn.Count, totalRegUserCnt = t["players"].Count(),
                 grade = me == null ? 0 : (int)me["grade"], buyInCoins = me == null ? 0 : (long)me["buyInCoins"],
-                tableCnt = started ? t["players"].Where(p => !(bool)p["isRetire"]).Select(p => (string)p["roomId"]).Distinct().Count() : 0, players = t["players"],
+                tableCnt = started ? stillIn.Select(p => (string)p["roomId"]).Distinct().Count() : 0, players = t["players"],
                 largest = alive.Max(), average = (long)alive.Average(), smallest = alive.Min(),
                 isEnd = started && alive.Count(c => c > 0) < 2, isDeleted = false,
             };
