@@ -49,6 +49,7 @@ namespace Server
         {
             Table table = TableOf(body);
             JToken stake = JObject.Parse((string)body["data"])["stake"];
+            if (stake == null) return;
             table.Sb = (int)stake["sb"];
             table.Bb = (int)stake["bb"];
             table.Ante = (int)stake["ante"];
