@@ -193,9 +193,11 @@ public class ConnectionModel
             if(texture != null)
             {
 				// EncodeToPNG works only on a texture with readable pixel data. Encoding uses the
-				// copy returned by DuplicateTexture, and the caller's texture is not encoded.
+				// copy returned by DuplicateTexture, and the caller's texture is not encoded; the
+				// copy is destroyed once encoded.
 				texture = Utils.DuplicateTexture( texture );
 				string enc = Convert.ToBase64String(texture.EncodeToPNG());
+				UnityEngine.Object.Destroy(texture);
                 param.Add("img", enc);
             }else{
                 // With isMotifyPicture set and no texture, "img" is sent with a null value.

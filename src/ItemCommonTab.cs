@@ -29,7 +29,7 @@ public class ItemCommonTab : MonoBehaviour
 			labelTab.color = Config.COLOR.TAB_DARK_ENABLE;
 			Utils.TweenPosBegin (objTabPointer, Config.TIME.TAB_POINTER_MOVE_DURATION, new Vector3 (this.gameObject.transform.localPosition.x, objTabPointer.transform.localPosition.y, 0));
 		} else {
-			labelTab.color = Config.COLOR.TAB_DARK_ENABLE;
+			labelTab.color = Config.COLOR.TAB_DARK_DISABLE;
 		}
 		objPanel.SetActive (isEnable);
 	}

@@ -127,10 +127,7 @@ public class UILogin : MonoBehaviour {
 			if (keyboard.done)
 			{
 				string s = keyboard.text.Replace(" ", string.Empty);
-				if (s != string.Empty)
-				{
-					InputKeyboard(inputType, keyboard.text, true);
-				}
+				InputKeyboard(inputType, s != string.Empty ? keyboard.text : string.Empty, true);
 				keyboard = null;
 			}
 			else
@@ -230,7 +227,7 @@ public class UILogin : MonoBehaviour {
 	{
 		label.text = string.Empty;
 		foreach (char i in password) {
-			if ((i >= '!' && i <= 'r') || (i >= 'A' && i <= 'Z') || (i >= 'a' && i <= 'z')) {
+			if ((i >= '!' && i <= '~') || (i >= 'A' && i <= 'Z') || (i >= 'a' && i <= 'z')) {
 				label.text += "●";
 			}
 		}

@@ -71,6 +71,7 @@ public class UIPopupSettings : MonoBehaviour {
 				}
 				else
 				{
+					InputKeyboard(inputType, string.Empty, true);
 					keyboard = null;
 				}
 			}
@@ -164,7 +165,7 @@ public class UIPopupSettings : MonoBehaviour {
 
 		string temp = string.Empty;
 		foreach (char i in password) {
-			if (i >= '!' && i <= 'r') {
+			if (i >= '!' && i <= '~') {
 				temp += i;
 			} else if ( i >= 'A' && i <= 'Z') {
 				temp += i;

@@ -133,6 +133,10 @@ public class UIPopupStore : MonoBehaviour {
 
 	public void RefreshProCardTime()
 	{
+		if (Config.USERINFO_ME.proCardRemainedTime <= 0) {
+			SetBalance();
+			return;
+		}
 		labelCardTimer.text = Utils.GetProCardRemainedTime(false);
 	}
 }

@@ -238,6 +238,7 @@ public class UIPopupTicketExchange : MonoBehaviour {
 				}
 				else 
 				{
+					InputKeyboard(inputType, string.Empty, true);
 					keyboard = null;
 				}
 			} 

@@ -109,7 +109,9 @@ public static class Utils
         RenderTexture.active = previousRenderTexture;
         RenderTexture.ReleaseTemporary(tempRenderTexture);
 
-        return ScaleTexture(readableTexture, 119, 119);
+        Texture2D scaledTexture = ScaleTexture(readableTexture, 119, 119);
+        UnityEngine.Object.Destroy(readableTexture);
+        return scaledTexture;
     }
 
     /// <summary>
@@ -737,7 +739,7 @@ public static class Utils
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("82", "South Korea", "KR"));
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("34", "Spain", "ES"));
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("46", "Sweden", "SE"));
-        Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("41", "Switzerland", "SZ"));
+        Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("41", "Switzerland", "CH"));
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("886", "Taiwan", "TW"));
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("66", "Thailand", "TH"));
         Config.COUNTRY_CODE_LIST.Add(new JsonClass.CountryCode("90", "Turkey", "TR"));
