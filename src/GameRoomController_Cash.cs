@@ -176,7 +176,8 @@ public class GameRoomController_Cash : BaseGameRoomController
     public void LineUpCardDealingUserList(JsonClass.OnTable data)
     {
         cardDealingUserList = new List<ItemTableUser>();
-        int dealerUserIdx = 0;
+        // Until the dealer is met, no one is added: the first pass takes only those after the dealer.
+        int dealerUserIdx = inGameUserList.Count;
 
         for (int i = 0; i < inGameUserList.Count; i++)
         {
@@ -198,7 +199,7 @@ public class GameRoomController_Cash : BaseGameRoomController
 
         if (inGameUserList.Count > 0)
         {
-            for (int j = 0; j <= dealerUserIdx; j++)
+            for (int j = 0; j <= dealerUserIdx && j < inGameUserList.Count; j++)
             {
                 if (inGameUserList[j] != null && inGameUserList[j].userInfo.accessId != null && inGameUserList[j].userInfo.isInGame)
                 {
@@ -942,11 +943,13 @@ public class GameRoomController_Cash : BaseGameRoomController
                 inGameUserList[i].spriteGift.gameObject.GetComponent<UIEventTrigger>().onClick.Clear();
                 inGameUserList[i].spriteGift.gameObject.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
                 {
+                    // Read at the tap: the list may change before the balance arrives.
+                    string accessId = inGameUserList[idx].userInfo.accessId;
                     DataNetworkModel.Instance.GetUserBalance((getCoins) =>
                     {
                         Config.USERINFO_ME.coins = getCoins;
 
-                        _uiGameRoomCash._uiPopupInGame_GiftShop.OpenPopup(inGameUserList[idx].userInfo.accessId, inGameUserList.FindAll(u => u != null).Count);
+                        _uiGameRoomCash._uiPopupInGame_GiftShop.OpenPopup(accessId, inGameUserList.FindAll(u => u != null).Count);
                         _uiGameRoomCash._uiPopupInGame_GiftShop.objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
                         _uiGameRoomCash._uiPopupInGame_GiftShop.objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
                         {

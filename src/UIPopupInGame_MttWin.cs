@@ -13,7 +13,8 @@ public class UIPopupInGame_MttWin : MonoBehaviour {
         labelMttWin_Grade.text = Utils.ChangeOrdinalNumber((data.grade + 1).ToString());
         labelMttWin_WinAmt.text = Utils.ConvertUlongToString(data.coins, 7);
 
-        // A null ticketType means no ticket was won, so the ticket icon and count are hidden.
+        // A null ticketType means no ticket was won, so the ticket icon and count are hidden;
+        // a won ticket shows them again on a popup that hid them before.
         // data.tickets itself must be non-null.
         if(data.tickets.ticketType != null) {
             // "S" has its own icon. Other types map through their lowercase form, e.g. "A" gives
@@ -25,6 +26,8 @@ public class UIPopupInGame_MttWin : MonoBehaviour {
                 spriteTicket.spriteName = "icon_ticket_" + data.tickets.ticketType.ToLower();
             }
             labelMttWin_TicketAmt.text = " x " + data.tickets.amt;
+            spriteTicket.gameObject.SetActive(true);
+            labelMttWin_TicketAmt.gameObject.SetActive(true);
         }
         else {
             spriteTicket.gameObject.SetActive(false);

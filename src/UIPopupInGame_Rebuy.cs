@@ -68,11 +68,12 @@ public class UIPopupInGame_Rebuy : MonoBehaviour {
 
         labelCoinAmt.text = Utils.ConvertUlongToString(data.rebuyCoins, 10);
         labelMyCoinAmt.text = Localization.Get("Text_MyCoins").Replace("%n", Utils.ConvertUlongToString(Config.USERINFO_ME.coins, 12));
-        labelMyTicketCnt.text = "x " + data.rebuyTicketQuantity;
+        labelMyTicketCnt.text = Localization.Get("Text_MyTickets").Replace("%n", "0");
         isTicketAvailable = false;
         
-        // Only a ticket entry whose type matches rebuyTicket counts. Ticket payment is available
-        // when its amount is at least rebuyTicketQuantity, e.g. 3 owned covers a quantity of 2.
+        // Only a ticket entry whose type matches rebuyTicket counts, and its amount replaces the 0
+        // shown above. Ticket payment is available when its amount is at least
+        // rebuyTicketQuantity, e.g. 3 owned covers a quantity of 2.
         for(int i = 0; i < Config.USERINFO_ME.tickets.Length; i++) {
             if(data.rebuyTicket.Equals(Config.USERINFO_ME.tickets[i].ticketType)) {
                 labelMyTicketCnt.text = Localization.Get("Text_MyTickets").Replace("%n", Utils.ConvertUlongToString((ulong)Config.USERINFO_ME.tickets[i].amt, 5));
@@ -81,7 +82,6 @@ public class UIPopupInGame_Rebuy : MonoBehaviour {
                 }
             }
         }
-        if(!isTicketAvailable) labelMyTicketCnt.text = Localization.Get("Text_MyTickets").Replace("%n", "0");
 
         isCoinAvailable = false;
         if(data.rebuyCoins <= Config.USERINFO_ME.coins) {

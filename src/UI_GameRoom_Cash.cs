@@ -303,6 +303,7 @@ public class UI_GameRoom_Cash
 
         sliderTime = time;
         timerTime = time;
+        sliderTableTimer.value = 1f;
 
         switch (state)
         {
@@ -700,11 +701,11 @@ public class UI_GameRoom_Cash
             case "OPEN":
                 {
                     // A visible confirm button means the panel is open, so "OPEN" acts as a
-                    // toggle. Closing the panel brings back the raise or bet button, picked by
-                    // isFirstRaise.
+                    // toggle. Closing the panel brings back the raise or bet button, picked as
+                    // SetManualBtn picks it: raise preflop or on a first raise.
                     if (objBtnConfirm.activeSelf)
                     {
-                        if (isFirstRaise)
+                        if (isFirstRaise || currentCommunityState.Equals("PREFLOP"))
                         {
                             objBtnRaise.SetActive (true);
                         }
@@ -1104,8 +1105,9 @@ public class UI_GameRoom_Cash
         minValue = _startBet.raiseAmt;
         // The ante already collected this hand is taken out, so the slider's pot bands are
         // measured without it. This relies on currentAnteAmt having been set by SetRoundBetted
-        // before this call.
-        totalPot = _startBet.totalPot - currentAnteAmt;
+        // before this call. A pot below the minimum raise (after a short big blind) counts as the
+        // minimum raise, so the bottom band is empty and never runs below minValue.
+        totalPot = Math.Max (_startBet.totalPot - currentAnteAmt, minValue);
         bb = _bb;
 
         // New SliderBar.
@@ -1158,9 +1160,9 @@ public class UI_GameRoom_Cash
             bool stop = true;
             int amountCnt = 0;
 
-            // These are unsigned subtractions and integer divisions. If totalPot is below
-            // minValue, the difference wraps around. If the gap is smaller than stepValue, the
-            // step count is 0 and the per-step fraction becomes infinity.
+            // These are unsigned subtractions and integer divisions. SetCustomRaise keeps totalPot
+            // at or above minValue. If the gap is smaller than stepValue, the step count is 0 and
+            // the per-step fraction becomes infinity.
             float stepCntBot = (float)((totalPot - minValue) / stepValue);
             float divideStepSliderBot = RATIO_CUSTOMRAISE_BOT / stepCntBot;
 

@@ -116,6 +116,19 @@ public class TableExtrasTests
     }
 
     [Fact]
+    public void TheRaiseSliderWorksWhenAShortBigBlindLeavesThePotBelowTheMinimumRaise()
+    {
+        // The table player in seat 6 has 300: after its ante it posts 200 as the big blind, so I
+        // deal, post 500 and face a minimum raise of 1,500 over a pot of 1,200 without the antes.
+        using Game g = Seated((s, t) => t.Seats[6] = new TableUser { AccessId = "bot6", NickName = "Bot", IsBot = true, Level = 1, Seat = 6, Coins = 300 });
+        Player p = g.Player;
+        p.Shows("objBtnRaise/labelRaiseAmt: [b]1,500[-]");
+        p.Click("objBtnCustomRaise");
+        p.Click("objBtn100P");
+        p.Shows("labelCustomRaiseAmt: [b]2,000[-]");
+    }
+
+    [Fact]
     public void TableSettingsAreToggledAndStored()
     {
         using Game g = Seated();

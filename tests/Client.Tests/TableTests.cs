@@ -87,6 +87,21 @@ public class TableTests
     }
 
     [Fact]
+    public void CardsAreDealtOnceEachFromTheDealersLeft()
+    {
+        // Seats 1 and 2 before the dealer in seat 3, seat 5 after; the seats' objects as the table holds them.
+        var room = new GameRoomController_Cash();
+        foreach (string id in new[] { null, "a", "b", "d", null, "e" })
+        {
+            ItemTableUser user = id == null ? null : new UnityEngine.GameObject(id).AddComponent<ItemTableUser>();
+            if (user != null) user.userInfo = new JsonClass.PokerUser { accessId = id, isInGame = true };
+            room.inGameUserList.Add(user);
+        }
+        room.LineUpCardDealingUserList(new JsonClass.OnTable { dealerId = "d" });
+        Assert.Equal(new[] { "e", "a", "b", "d" }, room.cardDealingUserList.Select(u => u.userInfo.accessId));
+    }
+
+    [Fact]
     public void BackToTheTableDuringAHandShowsTheHandAndMyTurnIsPlayed()
     {
         using Game g = Seated();
