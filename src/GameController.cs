@@ -343,8 +343,8 @@ public class GameController : BaseController
                             SelectMultiRoomItem(_idx, _roomId);
                         }, serverList, false);
 
-                        // Room info is requested from index m_createCount onward.
-                        for (int i = m_createCount; i < serverList.Length; i++)
+                        // Room info is requested for the rooms created above, from the old count onward.
+                        for (int i = serverList.Length - m_createCount; i < serverList.Length; i++)
                         {
                             var temp = serverList[i];
                             GameRoomModel.Instance.GetRoomInfo(_roomInfo =>
@@ -380,6 +380,8 @@ public class GameController : BaseController
                             {
                                 idx = i;
                                 RemoveGameRoom(listGameRoomController[i].roomId);
+                                // The next controller has moved into slot i, so it is checked next.
+                                i--;
                             }
                         }
 
@@ -394,12 +396,12 @@ public class GameController : BaseController
                             currentSelectedRoomIdx = 0;
                         }
 
-                        // Highlights slot idx and takes the selected room id from that slot.
+                        // Highlights the selected slot and takes the selected room id from it.
                         for (int i = 0; i < _uiGame.listMultiRoom.Count; i++)
                         {
-                            _uiGame.listMultiRoom[i].SetEnable(idx.Equals(i));
+                            _uiGame.listMultiRoom[i].SetEnable(currentSelectedRoomIdx.Equals(i));
 
-                            if (idx.Equals(i))
+                            if (currentSelectedRoomIdx.Equals(i))
                             {
                                 SoundsManager.currentSelectedRoomId = _uiGame.listMultiRoom[i].multiRoomState.roomId;
                                 currentSelectedRoomId = _uiGame.listMultiRoom[i].multiRoomState.roomId;

@@ -237,7 +237,8 @@ public class PomeloSocket : MonoBehaviour
                     {
                         eventManager.InvokeOnEvent(msg.route, msg.data);
                     }
-                    heartbeatService.resetTimeout();
+                    if (heartbeatService != null)
+                        heartbeatService.resetTimeout();
                 }
                 break;
 
@@ -251,7 +252,8 @@ public class PomeloSocket : MonoBehaviour
                 break;
 
             case PackageType.PKG_HEARTBEAT:
-                heartbeatService.resetTimeout();
+                if (heartbeatService != null)
+                    heartbeatService.resetTimeout();
                 break;
             case PackageType.PKG_KICK:
                 if (OnMaintenanceListener != null)
@@ -305,14 +307,14 @@ public class PomeloSocket : MonoBehaviour
         // Replaces the empty protocol from construction, so later messages are encoded and decoded
         // with the server's route dictionary and protos.
         mProtocol = new MessageProtocol(dict, serverProtos, clientProtos);
-        // Without a server value the interval stays 0.
+        // Without a server value the interval stays 0 and no heartbeat runs, so nothing times out.
         int heartbeat = 0;
         if (sys.ContainsKey("heartbeat"))
         {
             heartbeat = Convert.ToInt32(sys["heartbeat"]);
         }
 
-        heartbeatService = new HeartBeatService(heartbeat, webSocket, OnHeartbeatTimeout);
+        heartbeatService = heartbeat > 0 ? new HeartBeatService(heartbeat, webSocket, OnHeartbeatTimeout) : null;
         // The ack goes out before the handshake callback runs. That callback clears isConnecting
         // and raises OnConnectionListener.
         handshakeService.ack();
@@ -367,6 +369,13 @@ public class PomeloSocket : MonoBehaviour
 
     private void OnHeartbeatTimeout()
     {
+        // The timed-out socket is unsubscribed before the reconnect, so its late close or error
+        // cannot reach the next socket.
+        webSocket.OnOpen -= OnOpen;
+        webSocket.OnMessage -= OnMessageReceived;
+        webSocket.OnBinary -= OnBinaryReceived;
+        webSocket.OnClosed -= OnClosed;
+        webSocket.OnError -= OnError;
         OnClosed(true);
     }
 

@@ -50,7 +50,8 @@ namespace Server
 
     public partial class GameServer
     {
-        const int Heartbeat = 10;
+        /// <summary>Seconds; 0 leaves it out of the handshake, and a silent peer is then kept.</summary>
+        public int Heartbeat = 10;
         const int Handshake = 1, HeartbeatPkg = 3, DataPkg = 4, Kick = 5;
         // The push events the client listens for (ResourceList.ServerRoutes EVT_*), so they go compressed.
         static readonly string[] Events = { "onRoomInfo", "onSit", "onSitOut", "onTest", "onTableClear", "onRoundBetted",
@@ -210,7 +211,7 @@ namespace Server
                 {
                     var frame = new MemoryStream();
                     WebSocketReceiveResult r;
-                    using (var cts = new CancellationTokenSource(TimeSpan.FromSeconds(2 * Heartbeat)))
+                    using (var cts = new CancellationTokenSource(Heartbeat > 0 ? TimeSpan.FromSeconds(2 * Heartbeat) : Timeout.InfiniteTimeSpan))
                         do
                         {
                             r = await session.Socket.ReceiveAsync(new ArraySegment<byte>(buffer), cts.Token);
@@ -249,7 +250,8 @@ namespace Server
                     object reply = maintenance ? new { code = 500 }
                         : minVersion != null && new Version((string)msg["sys"]["version"]) < minVersion
                         ? (object)new { code = 501 }
-                        : new { code = 200, sys = new { heartbeat = Heartbeat, dict, protos = new { server = new { }, client = new { } } } };
+                        : new { code = 200, sys = Heartbeat > 0 ? (object)new { heartbeat = Heartbeat, dict, protos = new { server = new { }, client = new { } } }
+                            : new { dict, protos = new { server = new { }, client = new { } } } };
                     Send(s, Handshake, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply)));
                     break;
                 case HeartbeatPkg:

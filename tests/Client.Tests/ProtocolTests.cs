@@ -121,6 +121,45 @@ public class ProtocolTests : IDisposable
         Until(() => asked);
     }
 
+    static void Frames(double seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        Until(() => DateTime.Now > end);
+    }
+
+    [Fact]
+    public void WithoutAHeartbeatInTheHandshakeTheConnectionStays()
+    {
+        Serve();
+        server.Heartbeat = 0;
+        int reconnects = 0;
+        PomeloSocket.checkInstance().OnReconnectionListener = () => reconnects++;
+        Connect();
+        Frames(2);
+        Assert.Equal(0, reconnects);
+        Assert.True(NetworkManager.socket.isConnected());
+    }
+
+    // The server goes silent past the heartbeat timeout, on a connection old enough to be retried at once.
+    [Fact]
+    public void AfterAHeartbeatTimeoutTheNewConnectionOpensAndStays()
+    {
+        Serve();
+        server.Heartbeat = 1;
+        int connects = 0, reconnects = 0;
+        PomeloSocket.checkInstance().OnReconnectionListener = () => reconnects++;
+        NetworkManager.Instance.ConnectServer(ok => connects++, false);
+        Frames(5);
+        Assert.Equal(0, reconnects);
+        lock (server.Sync) Until(() => reconnects == 1);
+        Until(() => connects == 2);
+        Frames(1);
+        Assert.Equal(1, reconnects);
+        string reply = null;
+        NetworkManager.socket.Request("connector.noHandler.onNothing", null, r => reply = r);
+        Until(() => reply != null);
+    }
+
     [Fact]
     public void KickReachesTheClient()
     {

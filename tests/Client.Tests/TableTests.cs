@@ -121,6 +121,36 @@ public class TableTests
         p.Click("btnMenuClose");
         p.WaitFor(_ => p.Active("listMultiRoom[0]/objAlert"), 40);
         lock (g.Server.Sync) Assert.Equal(new[] { "c3", "c4" }, g.Server.JoinedRooms("u1"));
+
+        // Leaving the second table selects the first, so leaving again leaves that one.
+        p.Click("btnMenu");
+        p.Click("btnExitTable");
+        p.Click("btnCommonOk");
+        p.WaitFor(s => !Player.Has(s, T + "labelTitle: c4"));
+        p.Click("btnExitTable");
+        p.Click("btnCommonOk");
+        g.WaitForLobby("u1");
+        lock (g.Server.Sync) Assert.Empty(g.Server.JoinedRooms("u1"));
+    }
+
+    [Fact]
+    public void TablesJoinedAndLeftElsewhereAreAddedWithTheirInfoAndDropped()
+    {
+        using Game g = Seated();
+        Player p = g.Player;
+        string[] two = { "c1", "c2" };
+        // Joined on the server as from another device; the add-table popup's close reloads the list.
+        lock (g.Server.Sync) foreach (string r in two) g.Server.JoinTable(g.Server.User("u1"), g.Server.TableOf(r));
+        p.Click("listMultiRoom[1]");
+        p.Click("UI_Popup_AddGameRoom(Clone)/objBtnClose");
+        p.WaitFor(s => Player.Has(s, T + "labelTitle: c1") && Player.Has(s, T + "labelTitle: c2"));
+
+        // Both left on the server, next to each other in the list: both go and c3 stays.
+        lock (g.Server.Sync) foreach (string r in two) { g.Server.TableOf(r).Leave("u1"); g.Server.JoinedRooms("u1").Remove(r); }
+        p.Click("listMultiRoom[3]");
+        p.Click("UI_Popup_AddGameRoom(Clone)/objBtnClose");
+        p.WaitFor(s => !s.Any(l => l.Contains(T + "labelTitle: c1") || l.Contains(T + "labelTitle: c2")));
+        Assert.True(Player.Has(p.Show(), T + "labelTitle: c3"));
     }
 
     [Fact]
