@@ -140,6 +140,10 @@ public class PopupProfileController : BaseController {
 						// 로컬 데이터는 갱신 해주자. - 내 정보 갱신해주자. (로비에 초기화 떄린다)
 						Config.USERINFO_ME.nickName = _uiPopupProfile.nickname;		// 닉네임 변경
 						GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupProfileController> (this);
+						// The account id is released only once the popup closes, so a failed save
+						// leaves it open with the id kept for the next close.
+						currentAccessId = string.Empty;
+						currentUserObj = null;
 					}
 				}, _uiPopupProfile.isMotifyPicture, _uiPopupProfile.texture2DUserImg, _uiPopupProfile.nickname, -1);
 
@@ -150,11 +154,11 @@ public class PopupProfileController : BaseController {
 					Utils.SetUserTag (currentUserObj);
 				}
 				GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupProfileController> (this);		// 다른계정 닫기
-			}
 
-			// 닫을 때 했던 약속들 다 풀어 주자.
-			currentAccessId = string.Empty;
-			currentUserObj = null;
+				// 닫을 때 했던 약속들 다 풀어 주자.
+				currentAccessId = string.Empty;
+				currentUserObj = null;
+			}
 		}));
 
 		// 내 티켓

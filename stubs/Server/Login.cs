@@ -123,10 +123,13 @@ namespace Server
             });
         }
 
+        /// <summary>A nickname that another player has is refused (result false), and nothing is saved.</summary>
         [Route("connector.userHandler.onUpdateUserInfo")]
         object OnUpdateUserInfo(Session s, JObject body)
         {
             JObject user = Me(s);
+            if (Users.Any(u => u != user && body.ContainsKey("nickName") && (string)u["nickName"] == (string)body["nickName"]))
+                return new JObject { ["result"] = false };
             if (body.ContainsKey("img")) user["usePhoto"] = body["img"].Type == JTokenType.String;
             foreach (string key in new[] { "nickName", "gender" })
                 if (body.ContainsKey(key)) user[key] = body[key];

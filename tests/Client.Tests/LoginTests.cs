@@ -74,12 +74,12 @@ public class LoginTests
         p.Shows("/verify_labelCurrentState: Text_Exception_VerifCodeNotMatched");
         EnterSmsCode(g);
         p.WaitForShown("objPageProfile");
-        p.Enter("profile_objBtnUserName", "Carol");
+        p.Enter("profile_objBtnUserName", "Dave");
         p.Click("profile_objBtnSave");
         JObject user;
         lock (g.Server.Sync) user = g.Server.Users.Cast<JObject>().Single(u => (string)u["mobile"] == "+8613900000003");
         g.WaitForLobby((string)user["accessId"]);
-        Assert.Equal("Carol", (string)g.User((string)user["accessId"])["nickName"]);
+        Assert.Equal("Dave", (string)g.User((string)user["accessId"])["nickName"]);
     }
 
     [Fact]

@@ -132,9 +132,13 @@ public class SocialTests
         p.Shows("career_labelWinningRate: 10%");
         p.Click("objTabCareer");
         p.Shows("career_labelWinningRate: 52%");
-        p.Click("objBtnModifyNickName");
-        p.Type("Alicia");
-        p.Click("UI_Popup_Profile[50](Clone)/objBtnClose");
+        // Bob's nickname is refused: the popup stays open, and the next close saves the next edit.
+        foreach (string name in new[] { "Bob", "Alicia" })
+        {
+            p.Click("objBtnModifyNickName");
+            p.Type(name);
+            p.Click("UI_Popup_Profile[50](Clone)/objBtnClose");
+        }
         p.WaitFor(_ => (string)g.User("u1")["nickName"] == "Alicia");
     }
 
