@@ -62,7 +62,7 @@ public class PopupLeaderboardsController : BaseController
 		switch(tabNum)
 		{
 		case 0:
-			if(isDailyLoaded == false)
+			if(isDailyLoaded == false && leadersList != null)
 			{
 				isDailyLoaded = true;
 				_uiPopupLeaderboards.CreateDailyList((string _obj) =>
@@ -73,7 +73,7 @@ public class PopupLeaderboardsController : BaseController
 			}
 			break;
 		case 1:
-			if(isWeeklyLoaded == false)
+			if(isWeeklyLoaded == false && leadersList != null)
 			{
 				isWeeklyLoaded = true;
 				_uiPopupLeaderboards.CreateWeeklyList((string _obj) =>

@@ -112,7 +112,12 @@ public class SocialTests
     {
         using Game g = Menu();
         Player p = g.Player;
-        p.Click("objBtnRankings");
+        // The weekly tab tapped before the list arrives is built when tapped again.
+        lock (g.Server.Sync)
+        {
+            p.Click("objBtnRankings");
+            p.Click("objTabWeekly");
+        }
         p.Shows("tableDaily/ItemLeaders(Clone)/labelScore: + 1,200");
         p.Click("objTabWeekly");
         p.Shows("tableWeekly/ItemLeaders(Clone)/objPrize/labelRankTitle: Text_2ndPrize");
