@@ -109,8 +109,8 @@ public class LoginController : BaseController
                     }
                     else
                     {
-                        // Only the two listed codes get a response here; any other failure code
-                        // leaves the screen as it is.
+                        // Any code but the two listed opens the login page, so the player can
+                        // log in by hand.
                         switch (_obj)
                         {
                             // This code logs the game out through GameSystem rather than showing a
@@ -127,6 +127,9 @@ public class LoginController : BaseController
                                     GameSystem.Instance.SoundsManager.PlayAudioBtn();
                                     Application.Quit();
                                 }, String.Empty, String.Empty);
+                                break;
+                            default:
+                                _uiLogin.objPageLogin.SetActive(true);
                                 break;
                         }
                     }

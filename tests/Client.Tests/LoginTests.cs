@@ -62,6 +62,15 @@ public class LoginTests
     }
 
     [Fact]
+    public void AStoredTokenLoginThatTheServerFailsOpensTheLoginPage()
+    {
+        using var g = new Game(loggedInAs: "u1");
+        // An account record the server can't read fails the login with 500.
+        lock (g.Server.Sync) g.Server.User("u1")["proCardExpiry"] = "unreadable";
+        g.Player.WaitForShown("UILogin(Clone)/objPageLogin");
+    }
+
+    [Fact]
     public void RegisterWithSmsCodeThenProfile()
     {
         using var g = new Game();
