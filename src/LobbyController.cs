@@ -230,7 +230,7 @@ public class LobbyController : BaseController
             OnClickTopBtn (currentLobbyDisplayed);
 
             // upadte check
-            if (_obj.latestClientVersion.CompareTo(Config.APP_VERSION) > 0)
+            if (new Version(_obj.latestClientVersion) > new Version(Config.APP_VERSION))
             {
                 GameSystem.Instance.OpenCommonPopup(8, null, delegate()
                     {

@@ -577,9 +577,9 @@ public class LoginController : BaseController
                     ConnectionModel.Instance.ReqVerificationSms((obj, errorCode) =>
                     {
                         GameSystem.Instance.CloseLoading();
-                        // The resend callback ignores the result and the error code, and updates
-                        // the verify page in every case.
-                        _uiLogin.OnClickVerifyResend();
+                        // The verify page is updated only when a new code was sent.
+                        if (obj == true)
+                            _uiLogin.OnClickVerifyResend();
 
                     }, _uiLogin.register_countryCode + _uiLogin.register_mobileNum.Replace(" ", String.Empty));
                 }));
@@ -732,9 +732,13 @@ public class LoginController : BaseController
                     {
                         GameSystem.Instance.CloseLoading();
                         // On resend in the reset flow the verify page is re-initialised before the
-                        // resend update, while the registration flow skips the Init call.
-                        _uiLogin.Init("VERIFY");
-                        _uiLogin.OnClickVerifyResend();
+                        // resend update, while the registration flow skips the Init call. Both
+                        // happen only when a new code was sent.
+                        if (obj == true)
+                        {
+                            _uiLogin.Init("VERIFY");
+                            _uiLogin.OnClickVerifyResend();
+                        }
                     }, _uiLogin.reset_countryCode + _uiLogin.reset_mobileNum.Replace(" ", String.Empty));
                 }));
             }
@@ -849,12 +853,16 @@ public class LoginController : BaseController
             GameSystem.Instance.objBtnAdminScene.GetComponent<UIEventTrigger>().onClick.Clear();
             GameSystem.Instance.objBtnAdminScene.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
             {
-                // Admin mode is set before the login request, and the callback goes straight to
-                // GameController, storing whatever user object comes back.
+                // Admin mode is set before the login request. A refused login leaves admin mode
+                // and stays here; otherwise the callback stores the user and goes straight to
+                // GameController.
                 Config.IS_ADMIN_MODE = true;
 
                 ConnectionModel.Instance.DoLogin((obj, _obj) =>
                 {
+                    Config.IS_ADMIN_MODE = obj != null;
+                    if (obj == null)
+                        return;
                     Config.USERINFO_ME = obj;
 
                     GameSystem.Instance.Transition<GameController>(this);

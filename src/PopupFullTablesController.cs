@@ -64,14 +64,15 @@ public class PopupFullTablesController : BaseController
 	
 	public void ExitTable()
 	{
+		int leftCnt = 0;
 		for(int i =0; i < exitTableList.Count; i++)
 		{
 			int idx = i;
 			GameRoomModel.Instance.ReqLeaveGameRoom((bool _tf) =>
 	        {
-				// Rejoining starts only from the callback of the last leave request, and only if
-				// that leave succeeded; earlier results are not checked.
-				if(_tf == true && idx.Equals(exitTableList.Count - 1) == true)
+				// Rejoining starts only once every leave request has succeeded, in whatever order
+				// the replies arrive.
+				if(_tf == true && ++leftCnt == exitTableList.Count)
 				{
 					for(int j =0; j < joinRoomList.Count; j++)
 					{

@@ -159,6 +159,7 @@ public class UIGame : MonoBehaviour
         if (!isFirstText)
         {
             objPopupMissionAlarm.GetComponent<TweenPosition>().PlayForward();
+            CancelInvoke("CloseMissionAlarm");
             Invoke("CloseMissionAlarm", Config.TIME.MISSION_POPUP_AUTOCLOSE);
         }
     }

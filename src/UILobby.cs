@@ -400,9 +400,9 @@ public class UILobby : MonoBehaviour {
 
     public void RefreshMonthlyLeaderboardTimer()
     {
-        // At zero the labels are left as they were, so the last drawn time stays on screen. The
-        // bold styling below is still applied.
-        if (monthlyLeaderboardTotalSecond == 0)
+        // At zero or below the labels are left as they were, so the last drawn time stays on
+        // screen. The bold styling below is still applied.
+        if (monthlyLeaderboardTotalSecond <= 0)
         {
         }
         else

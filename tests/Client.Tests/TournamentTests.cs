@@ -148,7 +148,8 @@ public class TournamentTests
         lock (g.Server.Sync)
             ((JArray)g.Server.Tournaments[1]["players"]).Add(new JObject { ["accessId"] = "u1", ["grade"] = 0, ["isRetire"] = false, ["roomId"] = "", ["buyInCoins"] = 20000 });
         g.WaitForLobby("u1");
-        g.Server.Command("push u1 onStartedTournament [{\"tidx\":\"t2\",\"roomId\":\"m7\",\"level\":2,\"matchType\":1}]");
+        // Two start together (t9 is only pushed): the first one's table opens.
+        g.Server.Command("push u1 onStartedTournament [{\"tidx\":\"t2\",\"roomId\":\"m7\",\"level\":2,\"matchType\":1},{\"tidx\":\"t9\",\"roomId\":\"m9\",\"level\":1,\"matchType\":0}]");
         // The alarm's Open is bound once the joined rooms are read: tapped until the table shows.
         g.Player.WaitFor(s => Player.Has(s, T + "objMe/labelCoin: [b]20,000[-]") || !g.Player.Active("objMttAlarm/objBtnOpen"));
         g.Player.Shows(T + "labelTitle: Text_Mtt Lv2 Text_Deep");
