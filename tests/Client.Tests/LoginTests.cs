@@ -62,6 +62,15 @@ public class LoginTests
     }
 
     [Fact]
+    public void AStoredTokenLoginThatTheServerFailsOpensTheLoginPage()
+    {
+        using var g = new Game(loggedInAs: "u1");
+        // An account record the server can't read fails the login with 500.
+        lock (g.Server.Sync) g.Server.User("u1")["proCardExpiry"] = "unreadable";
+        g.Player.WaitForShown("UILogin(Clone)/objPageLogin");
+    }
+
+    [Fact]
     public void RegisterWithSmsCodeThenProfile()
     {
         using var g = new Game();
@@ -74,12 +83,12 @@ public class LoginTests
         p.Shows("/verify_labelCurrentState: Text_Exception_VerifCodeNotMatched");
         EnterSmsCode(g);
         p.WaitForShown("objPageProfile");
-        p.Enter("profile_objBtnUserName", "Carol");
+        p.Enter("profile_objBtnUserName", "Dave");
         p.Click("profile_objBtnSave");
         JObject user;
         lock (g.Server.Sync) user = g.Server.Users.Cast<JObject>().Single(u => (string)u["mobile"] == "+8613900000003");
         g.WaitForLobby((string)user["accessId"]);
-        Assert.Equal("Carol", (string)g.User((string)user["accessId"])["nickName"]);
+        Assert.Equal("Dave", (string)g.User((string)user["accessId"])["nickName"]);
     }
 
     [Fact]
