@@ -58,11 +58,14 @@ public class PopupLeaderboardsController : BaseController
 		// themselves.
 		GameSystem.Instance.SoundsManager.PlayAudioBtn();
 		_uiPopupLeaderboards.SetTabPointer(tabNum);
+		// Before the list arrives no tab is built; its arrival builds the daily one.
+		if(leadersList == null)
+			return;
 
 		switch(tabNum)
 		{
 		case 0:
-			if(isDailyLoaded == false && leadersList != null)
+			if(isDailyLoaded == false)
 			{
 				isDailyLoaded = true;
 				_uiPopupLeaderboards.CreateDailyList((string _obj) =>
@@ -73,7 +76,7 @@ public class PopupLeaderboardsController : BaseController
 			}
 			break;
 		case 1:
-			if(isWeeklyLoaded == false && leadersList != null)
+			if(isWeeklyLoaded == false)
 			{
 				isWeeklyLoaded = true;
 				_uiPopupLeaderboards.CreateWeeklyList((string _obj) =>
