@@ -47,7 +47,8 @@ public class TableTests
     [Fact]
     public void AHandIsPlayedWithEachActionAndThePotGoesToTheWinner()
     {
-        using Game g = Seated();
+        // the bot takes 3 s, so that its turn's check stays up to be pre-selected
+        using Game g = Seated(s => s.TableOf("c3").BotSeconds = 3);
         Player p = g.Player;
         // Hand 1: the bot deals and calls; my check is pre-selected, then I bet, raise by the presets and fold.
         p.Shows("objReserveCheck/labelText1: ");

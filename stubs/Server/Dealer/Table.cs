@@ -22,7 +22,9 @@ namespace Server
 
     public class Table
     {
-        public const double TurnSeconds = 15, BotSeconds = 1, StreetSeconds = 1.5, HandSeconds = 4;
+        public const double TurnSeconds = 15, StreetSeconds = 1.5, HandSeconds = 4;
+        /// <summary>How long the table's player takes to act.</summary>
+        public double BotSeconds = 1;
         static readonly string[] Streets = { "PREFLOP", "FLOP", "TURN", "RIVER" };
 
         public readonly string RoomId;
