@@ -121,12 +121,6 @@ public class ProtocolTests : IDisposable
         Until(() => asked);
     }
 
-    static void Frames(double seconds)
-    {
-        DateTime end = DateTime.Now.AddSeconds(seconds);
-        Until(() => DateTime.Now > end);
-    }
-
     [Fact]
     public void WithoutAHeartbeatInTheHandshakeTheConnectionStays()
     {
@@ -135,7 +129,7 @@ public class ProtocolTests : IDisposable
         int reconnects = 0;
         PomeloSocket.checkInstance().OnReconnectionListener = () => reconnects++;
         Connect();
-        Frames(2);
+        EngineHost.Run(2);
         Assert.Equal(0, reconnects);
         Assert.True(NetworkManager.socket.isConnected());
     }
@@ -149,11 +143,11 @@ public class ProtocolTests : IDisposable
         int connects = 0, reconnects = 0;
         PomeloSocket.checkInstance().OnReconnectionListener = () => reconnects++;
         NetworkManager.Instance.ConnectServer(ok => connects++, false);
-        Frames(5);
+        EngineHost.Run(5);
         Assert.Equal(0, reconnects);
         lock (server.Sync) Until(() => reconnects == 1);
         Until(() => connects == 2);
-        Frames(1);
+        EngineHost.Run(1);
         Assert.Equal(1, reconnects);
         string reply = null;
         NetworkManager.socket.Request("connector.noHandler.onNothing", null, r => reply = r);
