@@ -121,19 +121,19 @@ public static class Utils
     public static Texture2D ScaleTexture(Texture2D source, int targetWidth, int targetHeight)
     {
         var scaledTexture = new Texture2D(targetWidth, targetHeight, source.format, true);
-        Color[] argmentPixels = scaledTexture.GetPixels(0);
+        Color[] scaledPixels = scaledTexture.GetPixels(0);
 
         // Step sizes in normalized UV space, e.g. 1/119 ≈ 0.0084 per pixel for a 119-wide target.
         var incX = (1F / targetWidth);
         var incY = (1F / targetHeight);
 
-        for (int pixelNum = 0; pixelNum < argmentPixels.Length; pixelNum++)
+        for (int pixelNum = 0; pixelNum < scaledPixels.Length; pixelNum++)
         {
             // The flat index is split into column and row: with width 119, index 120 gives x = 1,
             // y = 1, so it samples UV (1/119, 1/119).
-            argmentPixels[pixelNum] = source.GetPixelBilinear(incX * ((float)pixelNum % targetWidth), incY * Mathf.Floor(pixelNum / targetWidth));
+            scaledPixels[pixelNum] = source.GetPixelBilinear(incX * ((float)pixelNum % targetWidth), incY * Mathf.Floor(pixelNum / targetWidth));
         }
-        scaledTexture.SetPixels(argmentPixels, 0);
+        scaledTexture.SetPixels(scaledPixels, 0);
         // Apply uploads level 0 and, by default, regenerates the lower mip levels from it.
         scaledTexture.Apply();
         return scaledTexture;
@@ -233,16 +233,14 @@ public static class Utils
             }
         }
 
-        var value = HandsEvaluator.getStrength(handDeck.ToArray());
         // The strength name is shown with underscores turned into spaces.
-        return value.ToString().Replace('_', ' ');
+        return HandsEvaluator.getStrength(handDeck.ToArray()).ToString().Replace('_', ' ');
     }
 
     // 7장읜 카드가 들어와도 최상의 조합을 결정하기 때문에 이 함수 사용 가능함
     public static string GetHandDescription(string[] cards)
     {
-        var value = HandsEvaluator.getStrength(cards);
-        return value.ToString().Replace('_', ' ');
+        return HandsEvaluator.getStrength(cards).ToString().Replace('_', ' ');
     }
 
     /// <summary>
@@ -250,8 +248,7 @@ public static class Utils
     /// </summary>
     public static void SetLabelBold(UILabel label)
     {
-        string text = label.text;
-        label.text = "[b]" + text + "[-]";
+        label.text = "[b]" + label.text + "[-]";
     }
 
     /// <summary>
@@ -394,15 +391,15 @@ public static class Utils
     /// </summary>
     public static void SetMultiTableBtnCards(string card, UISprite sprite, UILabel label)
     {
-        string s = card.Substring(0, 1);
-        string t = card.Substring(1, 1);
-        if (s.Equals("T"))
+        string rank = card.Substring(0, 1);
+        string suit = card.Substring(1, 1);
+        if (rank.Equals("T"))
             label.text = "10";
         else
-            label.text = s.ToUpper();
+            label.text = rank.ToUpper();
 
         // An unknown suit leaves the current sprite unchanged.
-        switch (t)
+        switch (suit)
         {
             case "h":
                 sprite.spriteName = "icon_heart";
@@ -453,8 +450,7 @@ public static class Utils
         System.Globalization.CultureInfo provider = new System.Globalization.CultureInfo("en-US");
         System.DateTime dt = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
         dt = dt.AddSeconds(timestamp);
-        string pleaseConsoleMe = dt.ToString("MMM, ", provider) + ChangeOrdinalNumber(dt.Day.ToString(provider)) + " " + dt.ToString("yyyy", provider);
-        return pleaseConsoleMe;
+        return dt.ToString("MMM, ", provider) + ChangeOrdinalNumber(dt.Day.ToString(provider)) + " " + dt.ToString("yyyy", provider);
     }
 
     /// <summary>
@@ -532,7 +528,7 @@ public static class Utils
         {
             // Everything from one trillion up is shown in trillions with two decimals; there is no
             // larger unit.
-            return string.Format("{0:#,,,,.##}T", value - (ulong)5000000000);
+            return string.Format("{0:#,,,,.##}T", value - 5000000000);
         }
     }
 
