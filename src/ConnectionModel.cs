@@ -29,11 +29,11 @@ public class ConnectionModel
     }
     public void DoGuestLogin(Action<JsonClass.UserInfo> evt)
     {
-        NetworkManager.socket.Request("connector.loginHandler.onCreateGuest", null, (obj) => {
+        NetworkManager.socket.Request("connector.loginHandler.onCreateGuest", null, (json) => {
             // When the response carries an error code, evt is never called, so callers get no
             // callback on failure.
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(obj);
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(json);
                 evt(info);
             }
         });
@@ -48,15 +48,15 @@ public class ConnectionModel
         // "ANDROID".
         param.Add("version", Config.APP_VERSION);
         param.Add("platform", "ANDROID");
-        NetworkManager.socket.Request("connector.loginHandler.onLogin", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onLogin", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(json);
 				// MOBILE_ME is set before evt runs, so the callback already sees the user's mobile
 				// number.
 				Config.MOBILE_ME = info.mobile;
                 evt(info, "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 // On failure, evt receives a null UserInfo and the server's errorCode as a string.
                 // On success the string is empty.
                 evt(null, result["errorCode"].ToString());
@@ -71,13 +71,13 @@ public class ConnectionModel
         param.Add("password", passwd);
         param.Add("version", Config.APP_VERSION);
         param.Add("platform", "ANDROID");
-        NetworkManager.socket.Request("connector.loginHandler.onLoginByPhone", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onLoginByPhone", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(json);
                 Config.MOBILE_ME = info.mobile;
                 evt(info, "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt(null, result["errorCode"].ToString());
             }
         });
@@ -85,14 +85,14 @@ public class ConnectionModel
 
     public void ReqLogout(Action<bool, string> evt)
     {
-        NetworkManager.socket.Request("connector.loginHandler.onLogout", null, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onLogout", null, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 // The explicit bool cast on JsonData throws if "result" is missing or not a
                 // boolean.
                 evt((bool)result["result"], "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt(false, result["errorCode"].ToString());
             }
         });
@@ -102,12 +102,12 @@ public class ConnectionModel
     {
         SimpleJson.JsonObject param = new SimpleJson.JsonObject();
         param.Add("phoneNumber", mobileNum);
-        NetworkManager.socket.Request("connector.loginHandler.onReqVerificationSms", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onReqVerificationSms", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 // This error path reads both "result" and "errorCode", so an error response
                 // without either key throws instead of calling evt.
                 evt((bool)result["result"], result["errorCode"].ToString());
@@ -120,12 +120,12 @@ public class ConnectionModel
         SimpleJson.JsonObject param = new SimpleJson.JsonObject();
         // Only the code is sent; no phone number goes with it.
         param.Add("verificationCode", code);
-        NetworkManager.socket.Request("connector.loginHandler.onVerificationSms", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onVerificationSms", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], result["errorCode"].ToString());
             }
         });
@@ -137,12 +137,12 @@ public class ConnectionModel
         param.Add("phoneNumber", mobileNum);
         param.Add("password", passwd);
         param.Add("verificationCode", code);
-        NetworkManager.socket.Request("connector.userHandler.onResetPassword", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+        NetworkManager.socket.Request("connector.userHandler.onResetPassword", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], result["errorCode"].ToString());
             }
         });
@@ -152,12 +152,12 @@ public class ConnectionModel
     {
         SimpleJson.JsonObject param = new SimpleJson.JsonObject();
         param.Add("password", passwd);
-        NetworkManager.socket.Request("connector.userHandler.onChangePassword", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+        NetworkManager.socket.Request("connector.userHandler.onChangePassword", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt((bool)result["result"], result["errorCode"].ToString());
             }
         });
@@ -169,12 +169,12 @@ public class ConnectionModel
         param.Add("password", passwd);
         param.Add("nickName", nickname);
         param.Add("gender", gender);
-        NetworkManager.socket.Request("connector.loginHandler.onCreateAccount", param, (obj) => {
-            if(NetworkManager.Instance.CheckErrorCode(obj)){
-                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(obj);
+        NetworkManager.socket.Request("connector.loginHandler.onCreateAccount", param, (json) => {
+            if(NetworkManager.Instance.CheckErrorCode(json)){
+                JsonClass.UserInfo info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.UserInfo >(json);
                 evt(info, "");
             }else{
-                LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                 evt(null, result["errorCode"].ToString());
             }
         });
@@ -216,10 +216,10 @@ public class ConnectionModel
         // this method returns.
         if(param.Count > 0)
         {
-            NetworkManager.socket.Request("connector.userHandler.onUpdateUserInfo", param, (obj) => {
+            NetworkManager.socket.Request("connector.userHandler.onUpdateUserInfo", param, (json) => {
                 // An error response does not call evt.
-                if(NetworkManager.Instance.CheckErrorCode(obj)){
-                    LitJson.JsonData result = LitJson.JsonMapper.ToObject(obj);
+                if(NetworkManager.Instance.CheckErrorCode(json)){
+                    LitJson.JsonData result = LitJson.JsonMapper.ToObject(json);
                     evt((bool)result["result"]);
                 }
             });
@@ -235,11 +235,11 @@ public class ConnectionModel
 	///"{"name":"onStartedTournament","roomId":"1","level":"1", tidx:"xxx"}"
 	public void SetEvt_StartedMtt(System.Action<JsonClass.MttAlarmInfo[]> evt)
 	{
-		NetworkManager.socket.On("onStartedTournament", ( _obj ) => {
-			if(NetworkManager.Instance.CheckErrorCode(_obj)){
+		NetworkManager.socket.On("onStartedTournament", ( json ) => {
+			if(NetworkManager.Instance.CheckErrorCode(json)){
 				// The payload must be a JSON array of MttAlarmInfo. A single object fails to
 				// deserialize into the array type.
-				JsonClass.MttAlarmInfo[] info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.MttAlarmInfo[] >(_obj);
+				JsonClass.MttAlarmInfo[] info = Newtonsoft.Json.JsonConvert.DeserializeObject< JsonClass.MttAlarmInfo[] >(json);
 				evt(info);
 			}
 		});

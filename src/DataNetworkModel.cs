@@ -44,22 +44,22 @@ public class DataNetworkModel
     /// <param name="accessId">Access identifier.</param>
     public void ReqFriend(Action<bool> evt, string accessId)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // The friend's access id is sent under the key "friendId". The parameter name and the wire
         // key differ.
-        obj.Add("friendId", accessId);
-        NetworkManager.socket.Request("connector.userHandler.onReqFriend", (obj), (_obj) =>
+        param.Add("friendId", accessId);
+        NetworkManager.socket.Request("connector.userHandler.onReqFriend", param, (json) =>
         {
             // The callback runs only when CheckErrorCode accepts the reply. On a rejected reply
             // evt is never called, so a caller that waits on it, for example to close a spinner,
             // needs its own timeout or error path. The same rule holds for every request in this
             // class.
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 // "result" must be a JSON boolean for this cast to succeed. Any other type throws
                 // inside the socket callback, and evt is then not called.
-                evt(((bool)jd["result"]));
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -72,16 +72,16 @@ public class DataNetworkModel
     /// <param name="color">Color.</param>
     public void ReqTagColor(Action<bool> evt, string accessId, int color)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // The tag colour is sent as a plain int for the friend named by "friendId".
-        obj.Add("friendId", accessId);
-        obj.Add("color", color);
-        NetworkManager.socket.Request("connector.userHandler.onSetTagColor", (obj), (_obj) =>
+        param.Add("friendId", accessId);
+        param.Add("color", color);
+        NetworkManager.socket.Request("connector.userHandler.onSetTagColor", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -94,15 +94,15 @@ public class DataNetworkModel
     /// <param name="memo">Memo.</param>
     public void ReqTagMemo(Action<bool> evt, string accessId, string memo)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("friendId", accessId);
-        obj.Add("memo", memo);
-        NetworkManager.socket.Request("connector.userHandler.onSetTagMemo", (obj), (_obj) =>
+        JsonObject param = new JsonObject();
+        param.Add("friendId", accessId);
+        param.Add("memo", memo);
+        NetworkManager.socket.Request("connector.userHandler.onSetTagMemo", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -114,17 +114,17 @@ public class DataNetworkModel
     /// <param name="tidx">Tidx.</param>
     public void ReqMttRegister(Action<bool> evt, string tidx, int buyInMethod)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("tidx", tidx);
+        JsonObject param = new JsonObject();
+        param.Add("tidx", tidx);
         // buyInMethod is sent as the raw int. Its meaning is decided by the server, not checked
         // here.
-        obj.Add("buyInMethod", buyInMethod);
-        NetworkManager.socket.Request("connector.tournamentHandler.onRegisterTournament", (obj), (_obj) =>
+        param.Add("buyInMethod", buyInMethod);
+        NetworkManager.socket.Request("connector.tournamentHandler.onRegisterTournament", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -136,15 +136,15 @@ public class DataNetworkModel
     /// <param name="tidx">Tidx.</param>
     public void ReqMttUnRegister(Action<bool> evt, string tidx)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // Unregistering sends only the tournament id. No buy-in method is needed to cancel.
-        obj.Add("tidx", tidx);
-        NetworkManager.socket.Request("connector.tournamentHandler.onUnRegisterTournament", (obj), (_obj) =>
+        param.Add("tidx", tidx);
+        NetworkManager.socket.Request("connector.tournamentHandler.onUnRegisterTournament", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -156,14 +156,14 @@ public class DataNetworkModel
     public void GetCommonInfo(Action<JsonClass.CommonInfo> evt)
     {
         // Requests that take no parameters pass null as the payload instead of an empty object.
-        NetworkManager.socket.Request("connector.commonHandler.onGetCommonInfo", null, (_obj) =>
+        NetworkManager.socket.Request("connector.commonHandler.onGetCommonInfo", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
                 // Newtonsoft leaves any field missing from the reply at its default value. A
                 // partial CommonInfo is still handed to the callback.
-                JsonClass.CommonInfo cInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.CommonInfo>(_obj);
-                evt((cInfo));
+                JsonClass.CommonInfo commonInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.CommonInfo>(json);
+                evt(commonInfo);
             }
         });
     }
@@ -174,15 +174,15 @@ public class DataNetworkModel
     /// <param name="tidx">Tidx.</param>
     public void GetMttInfo(Action<JsonClass.MttInfo> evt, string tidx)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("tidx", tidx);
+        JsonObject param = new JsonObject();
+        param.Add("tidx", tidx);
         // The same "tidx" key used for registration identifies the tournament here.
-        NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentData", (obj), (_obj) =>
+        NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentData", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.MttInfo roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttInfo>(_obj);
-                evt((roomInfo));
+                JsonClass.MttInfo mttInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttInfo>(json);
+                evt(mttInfo);
             }
         });
     }
@@ -199,27 +199,27 @@ public class DataNetworkModel
         // branches call the same route and parse the reply the same way.
         if (roomId == string.Empty)
         {
-            NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentList", null, (_obj) =>
+            NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentList", null, (json) =>
             {
-                if (NetworkManager.Instance.CheckErrorCode(_obj))
+                if (NetworkManager.Instance.CheckErrorCode(json))
                 {
                     // A JSON array reply becomes a MttRoomInfo array. An empty list from the
                     // server arrives as a zero-length array.
-                    JsonClass.MttRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttRoomInfo[]>(_obj);
-                    evt((roomInfo));
+                    JsonClass.MttRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttRoomInfo[]>(json);
+                    evt(roomInfo);
                 }
             });
         }
         else
         {
-            JsonObject obj = new JsonObject();
-            obj.Add("roomId", roomId);
-            NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentList", obj, (_obj) =>
+            JsonObject param = new JsonObject();
+            param.Add("roomId", roomId);
+            NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentList", param, (json) =>
             {
-                if (NetworkManager.Instance.CheckErrorCode(_obj))
+                if (NetworkManager.Instance.CheckErrorCode(json))
                 {
-                    JsonClass.MttRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttRoomInfo[]>(_obj);
-                    evt((roomInfo));
+                    JsonClass.MttRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttRoomInfo[]>(json);
+                    evt(roomInfo);
                 }
             });
         }
@@ -231,12 +231,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetMttStructure(Action<JsonClass.MttStructure> evt)
     {
-        NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentStructure", null, (_obj) =>
+        NetworkManager.socket.Request("connector.tournamentHandler.onGetTournamentStructure", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.MttStructure adminRoomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttStructure>(_obj);
-                evt((adminRoomInfo));
+                JsonClass.MttStructure structure = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.MttStructure>(json);
+                evt(structure);
             }
         });
     }
@@ -247,16 +247,16 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetUserInfo(Action<JsonClass.UserInfo> evt, string _accessId)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // The target user's id goes under "accessId", unlike the friend routes, which use
         // "friendId".
-        obj.Add("accessId", _accessId);
-        NetworkManager.socket.Request("connector.userHandler.onGetUserInfo", obj, (_obj) =>
+        param.Add("accessId", _accessId);
+        NetworkManager.socket.Request("connector.userHandler.onGetUserInfo", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.UserInfo userInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.UserInfo>(_obj);
-                evt((userInfo));
+                JsonClass.UserInfo userInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.UserInfo>(json);
+                evt(userInfo);
             }
         });
     }
@@ -267,11 +267,11 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetUserBalance(Action<ulong> evt)
     {
-        NetworkManager.socket.Request("connector.userHandler.onGetUserBalance", null, (_obj) =>
+        NetworkManager.socket.Request("connector.userHandler.onGetUserBalance", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 // "coins" goes through ToString before Convert.ToUInt64, so it parses the same
                 // whether LitJson stored it as an int, a long or a string. For example, a reply of
                 // {"coins": 1500} gives 1500UL. A negative or non-numeric value throws inside the
@@ -287,12 +287,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetFriendList(Action<JsonClass.FriendInfo[]> evt)
     {
-        NetworkManager.socket.Request("connector.userHandler.onGetFriendList", null, (_obj) =>
+        NetworkManager.socket.Request("connector.userHandler.onGetFriendList", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.FriendInfo[] _friendList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.FriendInfo[]>(_obj);
-                evt((_friendList));
+                JsonClass.FriendInfo[] _friendList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.FriendInfo[]>(json);
+                evt(_friendList);
             }
         });
     }
@@ -304,15 +304,15 @@ public class DataNetworkModel
     /// <param name="friendId">Friend identifier.</param>
     public void ReqSendCoin(Action<bool> evt, string friendId)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // Only the recipient is sent. The amount is not part of the request.
-        obj.Add("friendId", friendId);
-        NetworkManager.socket.Request("connector.userHandler.onSendCoinToFriend", (obj), (_obj) =>
+        param.Add("friendId", friendId);
+        NetworkManager.socket.Request("connector.userHandler.onSendCoinToFriend", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -322,12 +322,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetLeadersList(Action<JsonClass.LeadersList> evt)
     {
-        NetworkManager.socket.Request("connector.userHandler.onGetLeaderList", null, (_obj) =>
+        NetworkManager.socket.Request("connector.userHandler.onGetLeaderList", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.LeadersList _leadersList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.LeadersList>(_obj);
-                evt((_leadersList));
+                JsonClass.LeadersList _leadersList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.LeadersList>(json);
+                evt(_leadersList);
             }
         });
     }
@@ -338,12 +338,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetMessageList(Action<JsonClass.Message[]> evt)
     {
-        NetworkManager.socket.Request("connector.userHandler.onGetMailList", null, (_obj) =>
+        NetworkManager.socket.Request("connector.userHandler.onGetMailList", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.Message[] _messageList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.Message[]>(_obj);
-                evt((_messageList));
+                JsonClass.Message[] _messageList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.Message[]>(json);
+                evt(_messageList);
             }
         });
     }
@@ -355,16 +355,16 @@ public class DataNetworkModel
     /// <param name="messageId">Message identifier.</param>
     public void ReceiveMessage(Action<bool> evt, string messageId, bool tf)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("mailId", messageId);
+        JsonObject param = new JsonObject();
+        param.Add("mailId", messageId);
         // isRcv carries the caller's tf flag unchanged. The same mailId route is used for both
         // values.
-        obj.Add("isRcv", tf);
-        NetworkManager.socket.Request("connector.userHandler.onRcvMail", (obj), (_obj) =>
+        param.Add("isRcv", tf);
+        NetworkManager.socket.Request("connector.userHandler.onRcvMail", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 evt((bool)jd["result"]);
             }
         });
@@ -377,14 +377,14 @@ public class DataNetworkModel
     /// <param name="type">Type.</param>
     public void ReceiveAllMessage(Action<bool> evt, string type)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // type is passed through as given. Which mails count as "all" is decided by the server.
-        obj.Add("type", type);
-        NetworkManager.socket.Request("connector.userHandler.onRcvAllMail", (obj), (_obj) =>
+        param.Add("type", type);
+        NetworkManager.socket.Request("connector.userHandler.onRcvAllMail", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 evt((bool)jd["result"]);
             }
         });
@@ -396,12 +396,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetCashRoomList(Action<JsonClass.GameRoomInfo[]> evt)
     {
-        NetworkManager.socket.Request("connector.roomHandler.onGetCashRoomList", null, (_obj) =>
+        NetworkManager.socket.Request("connector.roomHandler.onGetCashRoomList", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.GameRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.GameRoomInfo[]>(_obj);
-                evt((roomInfo));
+                JsonClass.GameRoomInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.GameRoomInfo[]>(json);
+                evt(roomInfo);
             }
         });
     }
@@ -413,14 +413,14 @@ public class DataNetworkModel
     /// <param name="roomId">Room ID.</param>
     public void GetCashRoomUserList(Action<JsonClass.GameRoomUserInfo[]> evt, string roomId)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("roomId", roomId);
-        NetworkManager.socket.Request("connector.roomHandler.onGetCashRoomUserList", (obj), (_obj) =>
+        JsonObject param = new JsonObject();
+        param.Add("roomId", roomId);
+        NetworkManager.socket.Request("connector.roomHandler.onGetCashRoomUserList", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.GameRoomUserInfo[] roomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.GameRoomUserInfo[]>(_obj);
-                evt((roomInfo));
+                JsonClass.GameRoomUserInfo[] userList = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.GameRoomUserInfo[]>(json);
+                evt(userList);
             }
         });
     }
@@ -431,14 +431,14 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetMttRoomListOnlyAdmin(Action<string[]> evt)
     {
-        NetworkManager.socket.Request("connector.roomHandler.onGetActiveTournamentList", null, (_obj) =>
+        NetworkManager.socket.Request("connector.roomHandler.onGetActiveTournamentList", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
                 // This list is bound to plain strings, not to a room type, so the reply must be a
                 // flat JSON array of strings.
-                string[] adminRoomInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(_obj);
-                evt((adminRoomInfo));
+                string[] roomIds = Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(json);
+                evt(roomIds);
             }
         });
     }
@@ -449,12 +449,12 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void GetMissionInfo(Action<JsonClass.Mission[]> evt)
     {
-        NetworkManager.socket.Request("connector.userHandler.onGetMissionInfo", null, (_obj) =>
+        NetworkManager.socket.Request("connector.userHandler.onGetMissionInfo", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                JsonClass.Mission[] missionInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.Mission[]>(_obj);
-                evt((missionInfo));
+                JsonClass.Mission[] missionInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.Mission[]>(json);
+                evt(missionInfo);
             }
         });
     }
@@ -466,15 +466,15 @@ public class DataNetworkModel
     /// <param name="name">Name.</param>
     public void ReqMissionReward(Action<bool> evt, string name)
     {
-        JsonObject obj = new JsonObject();
+        JsonObject param = new JsonObject();
         // The mission is identified by its name string, not by a numeric id.
-        obj.Add("name", name);
-        NetworkManager.socket.Request("connector.userHandler.onReqMissionReward", (obj), (_obj) =>
+        param.Add("name", name);
+        NetworkManager.socket.Request("connector.userHandler.onReqMissionReward", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -488,15 +488,15 @@ public class DataNetworkModel
     {
         // Key order inside the payload does not matter to a JSON object. Only the key names
         // "productId" and "category" must match the server.
-        JsonObject obj = new JsonObject();
-        obj.Add("productId", productId);
-        obj.Add("category", category);
-        NetworkManager.socket.Request("connector.storeHandler.onPurchaseItems", (obj), (_obj) =>
+        JsonObject param = new JsonObject();
+        param.Add("productId", productId);
+        param.Add("category", category);
+        NetworkManager.socket.Request("connector.storeHandler.onPurchaseItems", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-                evt(((bool)jd["result"]));
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+                evt((bool)jd["result"]);
             }
         });
     }
@@ -513,19 +513,19 @@ public class DataNetworkModel
     {
         // All four fields are sent even when empty. Any check of name, phone or address has to
         // happen before this call.
-        JsonObject obj = new JsonObject();
-        obj.Add("productId", productId);
-        obj.Add("name", name);
-        obj.Add("phoneNumber", phoneNumber);
-        obj.Add("address", address);
-        NetworkManager.socket.Request("connector.storeHandler.onExchangeProduct", (obj), (_obj) =>
+        JsonObject param = new JsonObject();
+        param.Add("productId", productId);
+        param.Add("name", name);
+        param.Add("phoneNumber", phoneNumber);
+        param.Add("address", address);
+        NetworkManager.socket.Request("connector.storeHandler.onExchangeProduct", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 // "code" is passed through ToString, so the caller always gets text whatever JSON
                 // type the server used. The callback also receives it when "result" is false.
-                evt(((bool)jd["result"]), jd["code"].ToString());
+                evt((bool)jd["result"], jd["code"].ToString());
             }
         });
     }
@@ -536,16 +536,16 @@ public class DataNetworkModel
     /// <param name="evt">Evt.</param>
     public void ReqExchangeHistory(Action<bool, JsonClass.TxHistory[]> evt)
     {
-        NetworkManager.socket.Request("connector.storeHandler.onGetExchangedProduct", null, (_obj) =>
+        NetworkManager.socket.Request("connector.storeHandler.onGetExchangedProduct", null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 // The reply is parsed twice. LitJson reads "result" and "data", then "data" is
                 // written back to JSON text so Newtonsoft can bind it to the typed TxHistory
                 // array. The callback gets both the flag and the list.
                 JsonClass.TxHistory[] txHistoryInfo = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.TxHistory[]>(jd["data"].ToJson());
-                evt(((bool)jd["result"]), txHistoryInfo);
+                evt((bool)jd["result"], txHistoryInfo);
             }
         });
     }
@@ -559,18 +559,18 @@ public class DataNetworkModel
     /// <param name="type">Type.</param>
     public void ReqErrorLog(string userId, string condition, string stackTrase, LogType type)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("userId", userId);
-        obj.Add("condition", condition);
-        obj.Add("stackTrase", stackTrase);
+        JsonObject param = new JsonObject();
+        param.Add("userId", userId);
+        param.Add("condition", condition);
+        param.Add("stackTrase", stackTrase);
         // The LogType enum is added directly. How it appears on the wire depends on SimpleJson's
         // enum handling.
-        obj.Add("type", type);
+        param.Add("type", type);
         // The caller passes no callback and gets no outcome. The reply is only run through
         // CheckErrorCode.
-        NetworkManager.socket.Request("connector.commonHandler.onError", (obj), (_obj) =>
+        NetworkManager.socket.Request("connector.commonHandler.onError", param, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
             }
         });

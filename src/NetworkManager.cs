@@ -34,9 +34,9 @@ public class NetworkManager
     /// <summary>
     /// True when the reply carries no errorCode.
     /// </summary>
-    public bool CheckErrorCode(string obj)
+    public bool CheckErrorCode(string json)
     {
-        Newtonsoft.Json.Linq.JObject reply = Newtonsoft.Json.Linq.JToken.Parse(obj) as Newtonsoft.Json.Linq.JObject;
+        Newtonsoft.Json.Linq.JObject reply = Newtonsoft.Json.Linq.JToken.Parse(json) as Newtonsoft.Json.Linq.JObject;
         return reply == null || reply["errorCode"] == null;
     }
 }
