@@ -40,14 +40,14 @@ public class PomeloSocket : MonoBehaviour
     /// </summary>
     public static PomeloSocket checkInstance()
     {
-        GameObject obj = GameObject.Find("Pomelo Update Delegator");
+        GameObject delegator = GameObject.Find("Pomelo Update Delegator");
 
-        if (obj == null)
+        if (delegator == null)
         {
-            obj = new GameObject("Pomelo Update Delegator");
-            obj.AddComponent<PomeloSocket>();
+            delegator = new GameObject("Pomelo Update Delegator");
+            delegator.AddComponent<PomeloSocket>();
         }
-        return obj.GetComponent<PomeloSocket>();
+        return delegator.GetComponent<PomeloSocket>();
     }
 
     public void ClearEvent()
@@ -213,7 +213,7 @@ public class PomeloSocket : MonoBehaviour
         handshakeService.request(null, OnDoneHandShake);
     }
 
-    void OnDoneHandShake(JsonObject obj)
+    void OnDoneHandShake(JsonObject data)
     {
         isConnecting = false;
         if (OnConnectionListener != null)
@@ -222,11 +222,11 @@ public class PomeloSocket : MonoBehaviour
 
     void OnBinaryReceived(WebSocket ws, byte[] data)
     {
-        Package ps = PackageProtocol.decode(data);
-        switch (ps.type)
+        Package package = PackageProtocol.decode(data);
+        switch (package.type)
         {
             case PackageType.PKG_DATA:
-                Message msg = mProtocol.decode(ps.body);
+                Message msg = mProtocol.decode(package.body);
                 if (msg != null)
                 {
                     if (msg.type == MessageType.MSG_RESPONSE)
@@ -243,9 +243,7 @@ public class PomeloSocket : MonoBehaviour
                 break;
 
             case PackageType.PKG_HANDSHAKE:
-                JsonObject jsonObj =
-                (JsonObject)SimpleJson.SimpleJson.DeserializeObject(System.Text.Encoding.UTF8.GetString(ps.body));
-                processHandshakeData(jsonObj);
+                processHandshakeData((JsonObject)SimpleJson.SimpleJson.DeserializeObject(System.Text.Encoding.UTF8.GetString(package.body)));
                 break;
 
             case PackageType.PKG_HANDSHAKE_ACK:

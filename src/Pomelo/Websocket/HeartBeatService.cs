@@ -38,7 +38,7 @@ namespace Pomelo.Websocket
             heartBeatTimer = new System.Threading.Timer(new System.Threading.TimerCallback(this.OnHeartBeatTimer),null,this.interval,this.interval);
         }
 
-        private void OnHeartBeatTimer(System.Object obj)
+        private void OnHeartBeatTimer(System.Object state)
         {
             if (heartBeatEnable == true)
             {
