@@ -445,7 +445,7 @@ public class Manager : MonoBehaviour {
 
 	public void OnClickBlackBox()
 	{
-		GameObject obj = NGUITools.AddChild(objTable,  objPrefab);
+		NGUITools.AddChild(objTable,  objPrefab);
 		// UITable does not lay out a newly added child by itself. Without Reposition, the new
 		// instance stays at its default position.
 		objTable.GetComponent<UITable>().Reposition();
