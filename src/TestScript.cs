@@ -66,9 +66,7 @@ public class TestScript : MonoBehaviour {
     //double roomTap Test
     public void OnClick6() {
 
-        string[] testt = new string[] { "roomA", "roomB" };
-
-        SetMultiRoomList((int test1, string test2) => Test18(test1, test2), testt);
+        SetMultiRoomList((int test1, string test2) => Test18(test1, test2), new string[] { "roomA", "roomB" });
     }
 
     public void Test18(int a, string b) {
@@ -85,12 +83,12 @@ public class TestScript : MonoBehaviour {
         // first missing button.
         for (int i = 0; i < roomIdList.Length; i++) {
 
-            int temp1 = i;
-            string temp2 = roomIdList[i];
+            int index = i;
+            string roomId = roomIdList[i];
             // Handlers are added, not replaced, so calling this twice makes each button fire twice
             // per click.
             listTestBtn[i].gameObject.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
-                evt(temp1, temp2);
+                evt(index, roomId);
             }));
         }
     }
