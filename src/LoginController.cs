@@ -16,8 +16,7 @@ public class LoginController : BaseController
         // instead of stacking a second copy under ParentRoot.
         if (_uiLogin == null)
         {
-            var node = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UILogin"));
-            _uiLogin = node.GetComponent<UILogin>();
+            _uiLogin = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UILogin")).GetComponent<UILogin>();
         }
 
         base.OnLoad();
@@ -51,9 +50,9 @@ public class LoginController : BaseController
     /// </summary>
     public void DoGuestLogin()
     {
-        ConnectionModel.Instance.DoGuestLogin((obj) =>
+        ConnectionModel.Instance.DoGuestLogin((userInfo) =>
         {
-            Config.USERINFO_ME = obj;
+            Config.USERINFO_ME = userInfo;
             EncryptPrefs.SetString("accessId", Config.USERINFO_ME.accessId);
             EncryptPrefs.SetString("accessToken", Config.USERINFO_ME.accessToken);
 
@@ -99,11 +98,11 @@ public class LoginController : BaseController
             // second request is sent with the stored token.
             if (Config.USERINFO_ME == null)
             {
-                ConnectionModel.Instance.DoLogin((obj, _obj) =>
+                ConnectionModel.Instance.DoLogin((userInfo, errorCode) =>
                 {
-                    if (obj != null)
+                    if (userInfo != null)
                     {
-                        Config.USERINFO_ME = obj;
+                        Config.USERINFO_ME = userInfo;
 
                         GameSystem.Instance.Transition<LobbyController>(this);
                     }
@@ -111,7 +110,7 @@ public class LoginController : BaseController
                     {
                         // Any code but the two listed opens the login page, so the player can
                         // log in by hand.
-                        switch (_obj)
+                        switch (errorCode)
                         {
                             // This code logs the game out through GameSystem rather than showing a
                             // message.
@@ -269,22 +268,22 @@ public class LoginController : BaseController
             // uses the fixed test number and password held by GameSystem.
             if (GameSystem.Instance.isTestMode == true)
             {
-                ConnectionModel.Instance.ReqLoginByPhone((_obj, __errorCode) =>
+                ConnectionModel.Instance.ReqLoginByPhone((userInfo, errorCode) =>
                 {
                     GameSystem.Instance.CloseLoading();
 
                     // On success the credentials are saved before the move to the lobby, so the
                     // next launch can log in automatically through DoLogin.
-                    if (_obj != null)
+                    if (userInfo != null)
                     {
-                        Config.USERINFO_ME = _obj;
+                        Config.USERINFO_ME = userInfo;
                         EncryptPrefs.SetString("accessId", Config.USERINFO_ME.accessId);
                         EncryptPrefs.SetString("accessToken", Config.USERINFO_ME.accessToken);
                         GameSystem.Instance.Transition<LobbyController>(this);
                     }
                     else
                     {
-                        switch (__errorCode)
+                        switch (errorCode)
                         {
                             // A wrong number or password stays on this page with a localized
                             // message, so the player can try again.
@@ -313,20 +312,20 @@ public class LoginController : BaseController
                     bool isAgreed = _uiLogin.CheckAgreed();
                     if (isAgreed == true)
                     {
-                        ConnectionModel.Instance.ReqLoginByPhone((_obj, __errorCode) =>
+                        ConnectionModel.Instance.ReqLoginByPhone((userInfo, errorCode) =>
                         {
                             GameSystem.Instance.CloseLoading();
 
-                            if (_obj != null)
+                            if (userInfo != null)
                             {
-                                Config.USERINFO_ME = _obj;
+                                Config.USERINFO_ME = userInfo;
                                 EncryptPrefs.SetString("accessId", Config.USERINFO_ME.accessId);
                                 EncryptPrefs.SetString("accessToken", Config.USERINFO_ME.accessToken);
                                 GameSystem.Instance.Transition<LobbyController>(this);
                             }
                             else
                             {
-                                switch (__errorCode)
+                                switch (errorCode)
                                 {
                                     case "207":
                                         _uiLogin.login_labelCurrentState.text = Localization.Get("Text_Exception_WrongNumberOrPasswd");
@@ -468,11 +467,11 @@ public class LoginController : BaseController
             {
                 // 인증요청
                 GameSystem.Instance.GlobalTime = 90;
-                ConnectionModel.Instance.ReqVerificationSms((obj, errorCode) =>
+                ConnectionModel.Instance.ReqVerificationSms((isSent, errorCode) =>
                 {
                     GameSystem.Instance.CloseLoading();
 
-                    if (obj == true)
+                    if (isSent == true)
                     {
                         _uiLogin.Init("VERIFY");
                         _uiLogin.objPageRegister.SetActive(false);
@@ -493,11 +492,11 @@ public class LoginController : BaseController
                             bool isSubmit = _uiLogin.OnClickVerifySubmit();
                             if (isSubmit == true)
                             {
-                                ConnectionModel.Instance.ReqVerificationCode((__obj, _errorCode) =>
+                                ConnectionModel.Instance.ReqVerificationCode((isVerified, verifyErrorCode) =>
                                 {
                                     GameSystem.Instance.CloseLoading();
 
-                                    if (__obj == true)
+                                    if (isVerified == true)
                                     {
                                         // The profile is set before the account is created,
                                         // because the create request carries the nickname and
@@ -507,9 +506,9 @@ public class LoginController : BaseController
                                         // This callback never closes the loading overlay; the
                                         // overlay was already closed when the verification code
                                         // came back.
-                                        ConnectionModel.Instance.ReqCreateAccount((_obj, __errorCode) =>
+                                        ConnectionModel.Instance.ReqCreateAccount((userInfo, createErrorCode) =>
                                         {
-                                            if (_obj != null)
+                                            if (userInfo != null)
                                             {
                                                 // Credentials are stored as soon as the account
                                                 // exists, so if the app closes before the profile is
@@ -518,13 +517,13 @@ public class LoginController : BaseController
                                                 _uiLogin.objPageVerify.SetActive(false);
                                                 _uiLogin.objPageProfile.SetActive(true);
 
-                                                Config.USERINFO_ME = _obj;
+                                                Config.USERINFO_ME = userInfo;
                                                 EncryptPrefs.SetString("accessId", Config.USERINFO_ME.accessId);
                                                 EncryptPrefs.SetString("accessToken", Config.USERINFO_ME.accessToken);
                                             }
                                             else
                                             {
-                                                switch (__errorCode)
+                                                switch (createErrorCode)
                                                 {
                                                     case "206":
                                                         _uiLogin.verify_labelCurrentState.text = Localization.Get("Text_Exception_AlreadyRegisterd");
@@ -535,7 +534,7 @@ public class LoginController : BaseController
                                     }
                                     else
                                     {
-                                        switch (_errorCode)
+                                        switch (verifyErrorCode)
                                         {
                                             case "201":
                                                 _uiLogin.verify_labelCurrentState.text = Localization.Get("Text_Exception_VerifCodeExpired");
@@ -574,11 +573,11 @@ public class LoginController : BaseController
 
                     // 인증재요청
                     GameSystem.Instance.GlobalTime = 90;
-                    ConnectionModel.Instance.ReqVerificationSms((obj, errorCode) =>
+                    ConnectionModel.Instance.ReqVerificationSms((isSent, errorCode) =>
                     {
                         GameSystem.Instance.CloseLoading();
                         // The verify page is updated only when a new code was sent.
-                        if (obj == true)
+                        if (isSent == true)
                             _uiLogin.OnClickVerifyResend();
 
                     }, _uiLogin.register_countryCode + _uiLogin.register_mobileNum.Replace(" ", String.Empty));
@@ -654,11 +653,11 @@ public class LoginController : BaseController
             {
                 // 인증요청
                 GameSystem.Instance.GlobalTime = 90;
-                ConnectionModel.Instance.ReqVerificationSms((obj, errorCode) =>
+                ConnectionModel.Instance.ReqVerificationSms((isSent, errorCode) =>
                 {
                     GameSystem.Instance.CloseLoading();
 
-                    if (obj == true)
+                    if (isSent == true)
                     {
                         _uiLogin.Init("VERIFY");
                         _uiLogin.objPageResetPasswd.SetActive(false);
@@ -677,11 +676,11 @@ public class LoginController : BaseController
                                 // The password reset sends the number, the new password and the
                                 // code together in one request, with no separate code check before
                                 // it.
-                                ConnectionModel.Instance.ReqResetPassword((__obj, _errorCode) =>
+                                ConnectionModel.Instance.ReqResetPassword((isReset, resetErrorCode) =>
                                 {
                                     GameSystem.Instance.CloseLoading();
 
-                                    if (__obj == true)
+                                    if (isReset == true)
                                     {
                                         // After a successful reset the player goes back to the
                                         // login page and logs in with the new password; no
@@ -692,7 +691,7 @@ public class LoginController : BaseController
                                     }
                                     else
                                     {
-                                        switch (_errorCode)
+                                        switch (resetErrorCode)
                                         {
                                             case "201":
                                                 _uiLogin.verify_labelCurrentState.text = Localization.Get("Text_Exception_VerifCodeExpired");
@@ -728,13 +727,13 @@ public class LoginController : BaseController
 
                     // 인증재요청
                     GameSystem.Instance.GlobalTime = 90;
-                    ConnectionModel.Instance.ReqVerificationSms((obj, errorCode) =>
+                    ConnectionModel.Instance.ReqVerificationSms((isSent, errorCode) =>
                     {
                         GameSystem.Instance.CloseLoading();
                         // On resend in the reset flow the verify page is re-initialised before the
                         // resend update, while the registration flow skips the Init call. Both
                         // happen only when a new code was sent.
-                        if (obj == true)
+                        if (isSent == true)
                         {
                             _uiLogin.Init("VERIFY");
                             _uiLogin.OnClickVerifyResend();
@@ -814,11 +813,11 @@ public class LoginController : BaseController
             // The save sends the picture flag, the texture, the nickname and the gender. Only on
             // success is the local nickname updated and the lobby opened; a failure leaves the
             // profile page as it is.
-            ConnectionModel.Instance.ReqUpdateAccount((_obj) =>
+            ConnectionModel.Instance.ReqUpdateAccount((isSaved) =>
             {
                 GameSystem.Instance.CloseLoading();
 
-                if (_obj == true)
+                if (isSaved == true)
                 {
                     Config.USERINFO_ME.nickName = _uiLogin.nickname;
                     GameSystem.Instance.Transition<LobbyController>(this);
@@ -858,12 +857,12 @@ public class LoginController : BaseController
                 // GameController.
                 Config.IS_ADMIN_MODE = true;
 
-                ConnectionModel.Instance.DoLogin((obj, _obj) =>
+                ConnectionModel.Instance.DoLogin((userInfo, errorCode) =>
                 {
-                    Config.IS_ADMIN_MODE = obj != null;
-                    if (obj == null)
+                    Config.IS_ADMIN_MODE = userInfo != null;
+                    if (userInfo == null)
                         return;
-                    Config.USERINFO_ME = obj;
+                    Config.USERINFO_ME = userInfo;
 
                     GameSystem.Instance.Transition<GameController>(this);
                 }, "ADMIN_ACCESS_ID", "ADMIN_ACCESS_TOKEN");
