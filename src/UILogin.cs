@@ -126,8 +126,7 @@ public class UILogin : MonoBehaviour {
 		{
 			if (keyboard.done)
 			{
-				string s = keyboard.text.Replace(" ", string.Empty);
-				InputKeyboard(inputType, s != string.Empty ? keyboard.text : string.Empty, true);
+				InputKeyboard(inputType, keyboard.text.Replace(" ", string.Empty) != string.Empty ? keyboard.text : string.Empty, true);
 				keyboard = null;
 			}
 			else
@@ -226,8 +225,8 @@ public class UILogin : MonoBehaviour {
 	private void SetPassword(UILabel label, string password, bool isFinished, bool isReEnter = false)
 	{
 		label.text = string.Empty;
-		foreach (char i in password) {
-			if ((i >= '!' && i <= '~') || (i >= 'A' && i <= 'Z') || (i >= 'a' && i <= 'z')) {
+		foreach (char c in password) {
+			if ((c >= '!' && c <= '~') || (c >= 'A' && c <= 'Z') || (c >= 'a' && c <= 'z')) {
 				label.text += "●";
 			}
 		}
@@ -326,17 +325,17 @@ public class UILogin : MonoBehaviour {
 	{
 		Utils.ClearChildrenList(country_grid);
 		for (int i=0; i< Config.COUNTRY_CODE_LIST.Count; i++) {
-			GameObject obj = NGUITools.AddChild(country_grid, Resources.Load<GameObject>(ResourceList.Prefabs.PREFAB_ITEM_COUNTRYCODE));
-			obj.name = Config.COUNTRY_CODE_LIST[i].sName;
-			obj.GetComponent<ItemCountryCode>().SetItem(Config.COUNTRY_CODE_LIST[i]);
-			int temp = i;
-			obj.GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				string code = "+" + Config.COUNTRY_CODE_LIST[temp].code;
+			GameObject item = NGUITools.AddChild(country_grid, Resources.Load<GameObject>(ResourceList.Prefabs.PREFAB_ITEM_COUNTRYCODE));
+			item.name = Config.COUNTRY_CODE_LIST[i].sName;
+			item.GetComponent<ItemCountryCode>().SetItem(Config.COUNTRY_CODE_LIST[i]);
+			int index = i;
+			item.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				string code = "+" + Config.COUNTRY_CODE_LIST[index].code;
 				if (objPageLogin.activeSelf) login_countryCode = code;
 				if (objPageRegister.activeSelf) register_countryCode = code;
 				if (objPageResetPasswd.activeSelf) reset_countryCode = code;
-				evt(temp);
+				evt(index);
 			}));
 		}
 
@@ -348,8 +347,8 @@ public class UILogin : MonoBehaviour {
 	/// </summary>
 	public void SetProfile()
 	{
-		string num = register_mobileNum.Replace(" ", string.Empty);
-		nickname = "Player" + num.Substring(Math.Max(0, num.Length - 4));
+		string mobileNum = register_mobileNum.Replace(" ", string.Empty);
+		nickname = "Player" + mobileNum.Substring(Math.Max(0, mobileNum.Length - 4));
 		gender = 0;
 		isMotifyPicture = false;
 		SetLabels(null);
