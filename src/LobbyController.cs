@@ -25,9 +25,7 @@ public class LobbyController : BaseController
         // instance until OnUnload destroys it.
         if (_uiLobby == null)
         {
-            GameObject tempObj = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UILobby"));
-
-            _uiLobby = tempObj.GetComponent<UILobby> ();
+            _uiLobby = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UILobby")).GetComponent<UILobby> ();
         }
 
         base.OnLoad ();
@@ -92,13 +90,13 @@ public class LobbyController : BaseController
         // in Config is reused.
         if (Config.MTT_STRUCTURE == null)
         {
-            DataNetworkModel.Instance.GetMttStructure((MttStructure _obj) => {
-                Config.MTT_STRUCTURE = _obj;
+            DataNetworkModel.Instance.GetMttStructure((MttStructure structure) => {
+                Config.MTT_STRUCTURE = structure;
             });
         }
 
-        DataNetworkModel.Instance.GetCashRoomList((GameRoomInfo[] _obj) => {
-            Config.CASH_ROOMINFO = _obj;
+        DataNetworkModel.Instance.GetCashRoomList((GameRoomInfo[] roomList) => {
+            Config.CASH_ROOMINFO = roomList;
 
             // Check featured cash table
             if (Config.USERINFO_ME != null)
@@ -119,7 +117,7 @@ public class LobbyController : BaseController
 
                         // The id is copied into a local so the click handler keeps this room, not
                         // a later value of i.
-                        string tempRoomId = Config.CASH_ROOMINFO[i].roomId;
+                        string featuredRoomId = Config.CASH_ROOMINFO[i].roomId;
 
                         _uiLobby.objBtnFeaturedTable.GetComponent<UIEventTrigger>().onClick.Clear();
                         _uiLobby.objBtnFeaturedTable.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
@@ -131,7 +129,7 @@ public class LobbyController : BaseController
                             if (PopupFullTablesController.fullRoomList.Length > 3)
                             {
                                 PopupFullTablesController.joinRoomList = new System.Collections.Generic.List<string>();
-                                PopupFullTablesController.joinRoomList.Add(tempRoomId);
+                                PopupFullTablesController.joinRoomList.Add(featuredRoomId);
 
                                 GameSystem.Instance.Transition_GhostMode<PopupFullTablesController>(this);
                             }
@@ -139,7 +137,7 @@ public class LobbyController : BaseController
                             {
                                 // The transition to the game runs only when the server accepts the
                                 // join.
-                                GameRoomModel.Instance.ReqJoinGameRoom(delegate (bool tf) { if (tf) { GameSystem.Instance.Transition<GameController> (this); }}, tempRoomId);
+                                GameRoomModel.Instance.ReqJoinGameRoom(delegate (bool isJoined) { if (isJoined) { GameSystem.Instance.Transition<GameController> (this); }}, featuredRoomId);
                             }
                         }));
                         
@@ -156,13 +154,13 @@ public class LobbyController : BaseController
                 // fullRoomList is refreshed here, and every join check in this class compares
                 // against its length. Until this reply arrives, those checks use the previous
                 // value.
-                GameRoomModel.Instance.GetJoinedGameRooms(delegate(string[] __obj)
+                GameRoomModel.Instance.GetJoinedGameRooms(delegate(string[] joinedRoomIds)
            {
                // One table has to be left before joining another from the lobby. The MTT alarm
                // raises this count when several tournaments start together.
                PopupFullTablesController.minRemoveCnt = 1;
-               PopupFullTablesController.fullRoomList = __obj;
-               if (__obj.Length > 0)
+               PopupFullTablesController.fullRoomList = joinedRoomIds;
+               if (joinedRoomIds.Length > 0)
                {
                    _uiLobby.objBtnBackToTable.SetActive(true);
                }
@@ -174,40 +172,40 @@ public class LobbyController : BaseController
 
         _uiLobby.SetLobbyInfo();
 
-        DataNetworkModel.Instance.GetCommonInfo((CommonInfo _obj) => {
-            Config.SERVER_ENV = _obj.env;
+        DataNetworkModel.Instance.GetCommonInfo((CommonInfo commonInfo) => {
+            Config.SERVER_ENV = commonInfo.env;
 
-            Config.GIFT_LIST = _obj.giftList;
-            Config.STORE_INFO = _obj.storeInfo;
+            Config.GIFT_LIST = commonInfo.giftList;
+            Config.STORE_INFO = commonInfo.storeInfo;
 
             // The tagged list is rebuilt on every load, so entries from an earlier reply do not
             // pile up.
             Config.TAGGED_USERLIST  = new System.Collections.Generic.List<TagInfo>();
 
-            for (int i = 0; i < _obj.taggedUserList.Length; i ++)
+            for (int i = 0; i < commonInfo.taggedUserList.Length; i ++)
             {
-                Config.TAGGED_USERLIST.Add(_obj.taggedUserList[i]);
+                Config.TAGGED_USERLIST.Add(commonInfo.taggedUserList[i]);
             }
 
             // Check notification time
             if (Config.SETTINGS.NOTIFICATION_TIME.Equals ("0/0/0"))
             {
-                _uiLobby.OpenNotice (_obj.noticeImgUrl, _obj.noticeUrl);
+                _uiLobby.OpenNotice (commonInfo.noticeImgUrl, commonInfo.noticeUrl);
             }
             else
             {
                 // Each part is compared with today on its own, year first, then month, then day.
                 // The notice opens as soon as one part is lower than the current value.
-                string[] arr = Config.SETTINGS.NOTIFICATION_TIME.Split ('/');
+                string[] dateParts = Config.SETTINGS.NOTIFICATION_TIME.Split ('/');
 
-                if (Convert.ToInt32 (arr [0]) < DateTime.Now.Year) {
-                    _uiLobby.OpenNotice (_obj.noticeImgUrl, _obj.noticeUrl);
+                if (Convert.ToInt32 (dateParts [0]) < DateTime.Now.Year) {
+                    _uiLobby.OpenNotice (commonInfo.noticeImgUrl, commonInfo.noticeUrl);
                 }
-                else if (Convert.ToInt32 (arr [1]) < DateTime.Now.Month) {
-                    _uiLobby.OpenNotice (_obj.noticeImgUrl, _obj.noticeUrl);
+                else if (Convert.ToInt32 (dateParts [1]) < DateTime.Now.Month) {
+                    _uiLobby.OpenNotice (commonInfo.noticeImgUrl, commonInfo.noticeUrl);
                 }
-                else if (Convert.ToInt32 (arr [2]) < DateTime.Now.Day) {
-                    _uiLobby.OpenNotice (_obj.noticeImgUrl, _obj.noticeUrl);
+                else if (Convert.ToInt32 (dateParts [2]) < DateTime.Now.Day) {
+                    _uiLobby.OpenNotice (commonInfo.noticeImgUrl, commonInfo.noticeUrl);
                 }
             }
 
@@ -230,7 +228,7 @@ public class LobbyController : BaseController
             OnClickTopBtn (currentLobbyDisplayed);
 
             // upadte check
-            if (new Version(_obj.latestClientVersion) > new Version(Config.APP_VERSION))
+            if (new Version(commonInfo.latestClientVersion) > new Version(Config.APP_VERSION))
             {
                 GameSystem.Instance.OpenCommonPopup(8, null, delegate()
                     {
@@ -239,9 +237,9 @@ public class LobbyController : BaseController
             }
             
             // DailyBonus
-            if (_obj.dailyBonus.Length > 0)
+            if (commonInfo.dailyBonus.Length > 0)
             {
-                _uiLobby.OpenDailyBonus (_obj.dailyBonus);
+                _uiLobby.OpenDailyBonus (commonInfo.dailyBonus);
             }
 
             // Clicking a leader opens that player's profile. The access id is set before the
@@ -250,13 +248,13 @@ public class LobbyController : BaseController
                 PopupProfileController.currentAccessId = accessId;
 
                 GameSystem.Instance.Transition_GhostMode<PopupProfileController> (null);
-            }, _obj.monthlyLeaderList);
+            }, commonInfo.monthlyLeaderList);
         });
 
-        DataNetworkModel.Instance.GetMessageList ((Message[] _obj) => {
+        DataNetworkModel.Instance.GetMessageList ((Message[] messages) => {
             // The menu badge is only ever switched on here. Closing the menu is what clears it,
             // before these lists are fetched again.
-            if (_obj.Length > 0)
+            if (messages.Length > 0)
             {
                 _uiLobby.objMessagesAlert.SetActive (true);
                 _uiLobby.objMenuAlert.SetActive (true);
@@ -267,14 +265,14 @@ public class LobbyController : BaseController
             }
         });
 
-        DataNetworkModel.Instance.GetMissionInfo((Mission[] _obj) => {
+        DataNetworkModel.Instance.GetMissionInfo((Mission[] missions) => {
             bool isMission = false;
 
-            for (int i = 0; i < _obj.Length; i ++)
+            for (int i = 0; i < missions.Length; i ++)
             {
                 // A mission counts as ready to claim when it has not been received and its
                 // progress (min) has reached its target (max).
-                if (!_obj[i].isRcv &&_obj[i].min >= _obj[i].max)
+                if (!missions[i].isRcv &&missions[i].min >= missions[i].max)
                 {
                     isMission = true;
                 }
@@ -374,7 +372,7 @@ public class LobbyController : BaseController
         // _isHome. The callback builds the cash table lists.
         isHome = _uiLobby.OnClickNavigator(_isHome, delegate()
             {
-                DataNetworkModel.Instance.GetCashRoomList((GameRoomInfo[] _obj) => {
+                DataNetworkModel.Instance.GetCashRoomList((GameRoomInfo[] roomList) => {
                     _uiLobby.objCashTableLoadingIcon.SetActive (false);
 
                     _uiLobby.CreateCashGameCategoryList (delegate(string groupId)
@@ -401,17 +399,17 @@ public class LobbyController : BaseController
                                     // the full-tables popup first.
                                     if (PopupFullTablesController.fullRoomList.Length > 3)
                                     {
-                                        bool flagJoin = false;
+                                        bool isAlreadyJoined = false;
 
                                         for (int i = 0; i < PopupFullTablesController.fullRoomList.Length; i ++)
                                         {
                                             if (roomId.Equals(PopupFullTablesController.fullRoomList[i]))
                                             {
-                                                flagJoin = true;
+                                                isAlreadyJoined = true;
                                             }
                                         }
 
-                                        if(flagJoin)
+                                        if(isAlreadyJoined)
                                         {
                                             GameSystem.Instance.Transition<GameController> (this);
                                         }
@@ -425,10 +423,10 @@ public class LobbyController : BaseController
                                     }
                                     else
                                     {
-                                        GameRoomModel.Instance.ReqJoinGameRoom(delegate (bool tf) { if(tf){ GameSystem.Instance.Transition<GameController> (this); }}, roomId);
+                                        GameRoomModel.Instance.ReqJoinGameRoom(delegate (bool isJoined) { if(isJoined){ GameSystem.Instance.Transition<GameController> (this); }}, roomId);
                                     }
-                                }, _obj, groupId);
-                        }, _obj);
+                                }, roomList, groupId);
+                        }, roomList);
                 });
             });
     }
@@ -451,7 +449,7 @@ public class LobbyController : BaseController
             
             break;
         case "MTT":
-            DataNetworkModel.Instance.GetMttRoomList ((MttRoomInfo[] _obj) => {
+            DataNetworkModel.Instance.GetMttRoomList ((MttRoomInfo[] mttRoomList) => {
                 // idx indexes listGameRoom_Mtt, so it must match the order in which
                 // CreateMttRoomList built the items.
                 _uiLobby.CreateMttRoomList (delegate(string tidx, string roomId, int idx) {
@@ -460,19 +458,19 @@ public class LobbyController : BaseController
                     PopupMttDetailController.mttRoomInfo_InDetail = _uiLobby.listGameRoom_Mtt[idx].mttRoomInfo;
                     PopupMttDetailController.mttRoomInfo_InDetail.isFromTable = false;
                     GameSystem.Instance.Transition_GhostMode<PopupMttDetailController> (null);
-                }, _obj);
+                }, mttRoomList);
         
                 // If a tournament detail is open, its cached info is replaced with the fresh entry
                 // that has the same tidx, and the entry is marked as opened from the lobby.
                 if (PopupMttDetailController.currentTidx != string.Empty)
                 {
-                    for (int i = 0; i < _obj.Length; i ++)
+                    for (int i = 0; i < mttRoomList.Length; i ++)
                     {
-                        if (_obj [i].tidx.Equals (PopupMttDetailController.currentTidx))
+                        if (mttRoomList [i].tidx.Equals (PopupMttDetailController.currentTidx))
                         {
-                            PopupMttDetailController.currentTidx = _obj[i].tidx;
-                            PopupMttDetailController.currentRoomId = _obj[i].roomId;
-                            PopupMttDetailController.mttRoomInfo_InDetail = _obj [i];
+                            PopupMttDetailController.currentTidx = mttRoomList[i].tidx;
+                            PopupMttDetailController.currentRoomId = mttRoomList[i].roomId;
+                            PopupMttDetailController.mttRoomInfo_InDetail = mttRoomList [i];
                             PopupMttDetailController.mttRoomInfo_InDetail.isFromTable = false;
                         }
                     }
@@ -582,8 +580,8 @@ public class LobbyController : BaseController
             GameSystem.Instance.SoundsManager.PlayAudioBtn();
             _uiLobby.objMenuAlert.SetActive (false);
 
-            DataNetworkModel.Instance.GetMessageList ((Message[] _obj) => {
-                if (_obj.Length > 0)
+            DataNetworkModel.Instance.GetMessageList ((Message[] messages) => {
+                if (messages.Length > 0)
                 {
                     _uiLobby.objMessagesAlert.SetActive (true);
                     _uiLobby.objMenuAlert.SetActive (true);
@@ -594,12 +592,12 @@ public class LobbyController : BaseController
                 }
             });
 
-            DataNetworkModel.Instance.GetMissionInfo((Mission[] _obj) => {
+            DataNetworkModel.Instance.GetMissionInfo((Mission[] missions) => {
                 bool isMission = false;
 
-                for (int i = 0; i < _obj.Length; i ++)
+                for (int i = 0; i < missions.Length; i ++)
                 {
-                    if (!_obj[i].isRcv &&_obj[i].min >= _obj[i].max)
+                    if (!missions[i].isRcv &&missions[i].min >= missions[i].max)
                     {
                         isMission = true;
                     }
@@ -622,8 +620,8 @@ public class LobbyController : BaseController
             GameSystem.Instance.SoundsManager.PlayAudioBtn();
             _uiLobby.objMenuAlert.SetActive (false);
 
-            DataNetworkModel.Instance.GetMessageList ((Message[] _obj) => {
-                if (_obj.Length > 0)
+            DataNetworkModel.Instance.GetMessageList ((Message[] messages) => {
+                if (messages.Length > 0)
                 {
                     _uiLobby.objMessagesAlert.SetActive (true);
                     _uiLobby.objMenuAlert.SetActive (true);
@@ -634,12 +632,12 @@ public class LobbyController : BaseController
                 }
             });
             
-            DataNetworkModel.Instance.GetMissionInfo((Mission[] _obj) => {
+            DataNetworkModel.Instance.GetMissionInfo((Mission[] missions) => {
                 bool isMission = false;
                 
-                for (int i = 0; i < _obj.Length; i ++)
+                for (int i = 0; i < missions.Length; i ++)
                 {
-                    if (!_obj[i].isRcv &&_obj[i].min >= _obj[i].max)
+                    if (!missions[i].isRcv &&missions[i].min >= missions[i].max)
                     {
                         isMission = true;
                     }
@@ -760,14 +758,14 @@ public class LobbyController : BaseController
         };
 
         // Mtt Alarm
-        ConnectionModel.Instance.SetEvt_StartedMtt ((MttAlarmInfo[] _obj) => {
+        ConnectionModel.Instance.SetEvt_StartedMtt ((MttAlarmInfo[] alarmList) => {
             // A non-empty currentTidx means a tournament detail is selected. In that case no alarm
             // is shown, and only the selected tournament's room id is updated.
-            bool flagJoin = PopupMttDetailController.currentTidx != string.Empty;
+            bool isDetailSelected = PopupMttDetailController.currentTidx != string.Empty;
 
-            if (!flagJoin)
+            if (!isDetailSelected)
             {
-                GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().OpenPopup (_obj);
+                GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().OpenPopup (alarmList);
 
                 GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnIgnore.GetComponent<UIEventTrigger>().onClick.Clear();
                 GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnIgnore.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
@@ -780,7 +778,7 @@ public class LobbyController : BaseController
                 // This is the number of tables the player would hold after joining every started
                 // tournament. For example, 3 joined plus 2 started makes 5, which is over the
                 // limit of 4, so minRemoveCnt is 1.
-                int curRoomLen = _obj.Length + PopupFullTablesController.fullRoomList.Length;
+                int curRoomLen = alarmList.Length + PopupFullTablesController.fullRoomList.Length;
 
                 if(curRoomLen > 4)
                 {
@@ -788,11 +786,11 @@ public class LobbyController : BaseController
 
                     PopupFullTablesController.joinRoomList = new System.Collections.Generic.List<string>();
 
-                    for (int i = 0; i < _obj.Length; i ++)
+                    for (int i = 0; i < alarmList.Length; i ++)
                     {
                         // Every started tournament room is queued, so the full-tables popup can
                         // join them once enough tables have been left.
-                        PopupFullTablesController.joinRoomList.Add(_obj[i].roomId);
+                        PopupFullTablesController.joinRoomList.Add(alarmList[i].roomId);
                     }
                     
                     GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
@@ -803,18 +801,18 @@ public class LobbyController : BaseController
                 }
                 else
                 {
-                    if (_obj.Length > 0)
+                    if (alarmList.Length > 0)
                     {
                         // Only the first started tournament is joined; once it is, the alarm
                         // closes and the game opens.
-                        string roomId = _obj[0].roomId;
-                        string tidx = _obj[0].tidx;
+                        string roomId = alarmList[0].roomId;
+                        string tidx = alarmList[0].tidx;
 
                         GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
                             GameSystem.Instance.SoundsManager.PlayAudioBtn();
                             
-                            GameRoomModel.Instance.ReqJoinGameRoom(delegate(bool tf){
-                                if(tf)
+                            GameRoomModel.Instance.ReqJoinGameRoom(delegate(bool isJoined){
+                                if(isJoined)
                                 {
                                     GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().ClosePopup ();
                                     GameSystem.Instance.Transition <GameController>(this);
@@ -837,11 +835,11 @@ public class LobbyController : BaseController
             }
             else
             {
-                if (_obj.Length > 0)
+                if (alarmList.Length > 0)
                 {
-                    string roomId = _obj [0].roomId;
+                    string roomId = alarmList [0].roomId;
 
-                    if (PopupMttDetailController.currentTidx.Equals (_obj[0].tidx))
+                    if (PopupMttDetailController.currentTidx.Equals (alarmList[0].tidx))
                     {
                         PopupMttDetailController.currentRoomId = roomId;
                     }
