@@ -185,7 +185,7 @@ public class UILobby : MonoBehaviour {
         //탭 변경시 버튼 position,alpha 변경
         float offset = panelLobbyMain.GetComponent<UIPanel>().clipOffset.x;
         float naviAlpha = 0f;
-        float aaa = Mathf.Abs(offset);
+        float absOffset = Mathf.Abs(offset);
 
         // The factor 0.44270834 is 255/576, so a full page swipe of 576 in clip offset slides
         // every tab button by exactly one button spacing of 255. For example, at offset 576 the
@@ -203,22 +203,21 @@ public class UILobby : MonoBehaviour {
         objBtnNavigator.GetComponent<UISprite>().color = new Color(78f/255, 101f/255, 133f/255, naviAlpha/255);
         // The home button does the opposite and fades in with the swipe distance. At |offset| 288
         // its alpha is 288/576 = 0.5.
-        objBtnHome.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 255 * (aaa / 576) / 255);
+        objBtnHome.GetComponent<UISprite>().color = new Color(1f, 1f, 1f, 255 * (absOffset / 576) / 255);
         // The side tab gradients blend from (78,101,133) at rest toward (255,255,226) on top and
         // (255,254,136) on the bottom at a full 576 swipe. The top and bottom lines of each button
-        // must keep the same blend factor aaa/576.
-        objBtnPrivateRoom.GetComponent<UISprite>().gradientTop = new Color((78f + 177f * (aaa / 576f))/255, (101f + 154f * (aaa / 576f))/ 255, (133f + 93f * (aaa / 576f))/255);
-        objBtnPrivateRoom.GetComponent<UISprite>().gradientBottom= new Color((78f + 177f * (aaa / 576f)) / 255, (101f + 153f * (aaa / 576f)) / 255, (133f + 3f * (aaa / 576f)) / 255);
-        objBtnMtt.GetComponent<UISprite>().gradientTop = new Color((78f + 177f * (aaa / 576f)) / 255, (101f + 154f * (aaa / 576f)) / 255, (133f + 93f * (aaa / 576f)) / 255);
-        objBtnMtt.GetComponent<UISprite>().gradientBottom = new Color((78f + 177f * (aaa / 576f)) / 255, (101f + 153f * (aaa / 576f)) / 255, (133f + 3f * (aaa / 576f)) / 255);
+        // must keep the same blend factor absOffset/576.
+        objBtnPrivateRoom.GetComponent<UISprite>().gradientTop = new Color((78f + 177f * (absOffset / 576f))/255, (101f + 154f * (absOffset / 576f))/ 255, (133f + 93f * (absOffset / 576f))/255);
+        objBtnPrivateRoom.GetComponent<UISprite>().gradientBottom= new Color((78f + 177f * (absOffset / 576f)) / 255, (101f + 153f * (absOffset / 576f)) / 255, (133f + 3f * (absOffset / 576f)) / 255);
+        objBtnMtt.GetComponent<UISprite>().gradientTop = new Color((78f + 177f * (absOffset / 576f)) / 255, (101f + 154f * (absOffset / 576f)) / 255, (133f + 93f * (absOffset / 576f)) / 255);
+        objBtnMtt.GetComponent<UISprite>().gradientBottom = new Color((78f + 177f * (absOffset / 576f)) / 255, (101f + 153f * (absOffset / 576f)) / 255, (133f + 3f * (absOffset / 576f)) / 255);
 
         // The countdown only runs after SetMonthlyLeaders has supplied a starting value. The cast
         // to int truncates, so 90061.7 seconds left is shown as 90061.
         if (isRankingTimerOn)
         {
             monthlyRankingTime -= Time.deltaTime;
-            int RankingRemainedSecond = (int)TimeSpan.FromSeconds(monthlyRankingTime).TotalSeconds;
-            monthlyLeaderboardTotalSecond = RankingRemainedSecond;
+            monthlyLeaderboardTotalSecond = (int)TimeSpan.FromSeconds(monthlyRankingTime).TotalSeconds;
             RefreshMonthlyLeaderboardTimer();
         }
     }
@@ -299,9 +298,9 @@ public class UILobby : MonoBehaviour {
                         listGameRoom_Cash[i].userObjList[j].GetComponent<UIEventTrigger>().onClick.Clear();
                         if (userList[j].accessId != null)
                         {
-                            var temp = userList[j].accessId;
+                            var accessId = userList[j].accessId;
                             listGameRoom_Cash[i].userObjList[j].GetComponent<UIEventTrigger>().onClick.Add(
-                            new EventDelegate(() => { evt(temp); })
+                            new EventDelegate(() => { evt(accessId); })
                             );
                             listGameRoom_Cash[i].userObjList[j].SetItem(userList[j]);
                         }
@@ -359,7 +358,7 @@ public class UILobby : MonoBehaviour {
     /// <summary>
     /// 몬슬리 리더보드 UI 셋팅
     /// </summary>
-    public void SetMonthlyLeaders(Action<string> evt1, JsonClass.LeadersList leadersList)
+    public void SetMonthlyLeaders(Action<string> evt, JsonClass.LeadersList leadersList)
     {
         var myCulture = new System.Globalization.CultureInfo("en-US");
         DateTime time = DateTime.Now;
@@ -373,21 +372,21 @@ public class UILobby : MonoBehaviour {
             // are built as new children of tableRanking. An empty list leaves that row unchanged.
             if (i == 0)
             {
-                string temp = leadersList.monthlyLeaders[i].accessId;
+                string accessId = leadersList.monthlyLeaders[i].accessId;
                 myMonthlyRanking.SetItem(leadersList.monthlyLeaders[i]);
                 myMonthlyRanking.GetComponent<UIEventTrigger>().onClick.Clear();
                 myMonthlyRanking.GetComponent<UIEventTrigger>().onClick.Add(
-                    new EventDelegate(() => { evt1(temp); })
+                    new EventDelegate(() => { evt(accessId); })
                     );
             }
             else
             {
-                string temp = leadersList.monthlyLeaders[i].accessId;
-                GameObject obj = NGUITools.AddChild(tableRanking, Resources.Load<GameObject>("Prefabs/Items/ItemElrinorLeaders"));
-                obj.GetComponent<ItemElrinorLeaders>().SetItem(leadersList.monthlyLeaders[i]);
-                obj.GetComponent<ItemElrinorLeaders>().GetComponent<UIEventTrigger>().onClick.Clear();
-                obj.GetComponent<ItemElrinorLeaders>().GetComponent<UIEventTrigger>().onClick.Add(
-                    new EventDelegate(() => { evt1(temp); })
+                string accessId = leadersList.monthlyLeaders[i].accessId;
+                GameObject item = NGUITools.AddChild(tableRanking, Resources.Load<GameObject>("Prefabs/Items/ItemElrinorLeaders"));
+                item.GetComponent<ItemElrinorLeaders>().SetItem(leadersList.monthlyLeaders[i]);
+                item.GetComponent<ItemElrinorLeaders>().GetComponent<UIEventTrigger>().onClick.Clear();
+                item.GetComponent<ItemElrinorLeaders>().GetComponent<UIEventTrigger>().onClick.Add(
+                    new EventDelegate(() => { evt(accessId); })
                     );
             }
         }
@@ -427,7 +426,7 @@ public class UILobby : MonoBehaviour {
     /// <summary>
     /// 캐시게임 방 카테고리(네임스페이스) 리스트 생성
     /// </summary>
-    public void CreateCashGameCategoryList(Action<string> evt1, JsonClass.GameRoomInfo[] roomList)
+    public void CreateCashGameCategoryList(Action<string> evt, JsonClass.GameRoomInfo[] roomList)
     {
         panelCashTableCategory.SetActive(true);
         panelGameListUI.SetActive(false);
@@ -455,13 +454,13 @@ public class UILobby : MonoBehaviour {
 
         for (int i = 0; i < newRoomList.Count; i++)
         {
-            GameObject gObj = NGUITools.AddChild(tableCashTableCategory, Resources.Load<GameObject>("Prefabs/Items/ItemGameRoom_CashCategoryInLobby"));
+            GameObject item = NGUITools.AddChild(tableCashTableCategory, Resources.Load<GameObject>("Prefabs/Items/ItemGameRoom_CashCategoryInLobby"));
             // Here i is the position in the merged category list, not in roomList.
-            gObj.GetComponent<ItemGameRoom_CashCategoryInLobby>().SetItem(panelLobbyMain, i, newRoomList[i]);
-            string temp = newRoomList[i].groupId;
-            gObj.GetComponent<UIEventTrigger>().onClick.Clear();
-            gObj.GetComponent<UIEventTrigger>().onClick.Add(
-                new EventDelegate(() => { evt1(temp); }));
+            item.GetComponent<ItemGameRoom_CashCategoryInLobby>().SetItem(panelLobbyMain, i, newRoomList[i]);
+            string groupId = newRoomList[i].groupId;
+            item.GetComponent<UIEventTrigger>().onClick.Clear();
+            item.GetComponent<UIEventTrigger>().onClick.Add(
+                new EventDelegate(() => { evt(groupId); }));
         }
         tableCashTableCategory.GetComponent<UITable>().Reposition();
     }
@@ -469,7 +468,7 @@ public class UILobby : MonoBehaviour {
     /// <summary>
     /// 캐시게임 방 리스트 생성
     /// </summary>
-    public void CreateCashGameRoomList(Action<string> evt1, Action<string> evt2, JsonClass.GameRoomInfo[] roomList, string groupId)
+    public void CreateCashGameRoomList(Action<string> evtSelect, Action<string> evtOpen, JsonClass.GameRoomInfo[] roomList, string groupId)
     {
         objBtnBackToCategory.SetActive(true);
         panelCashTableCategory.SetActive(false);
@@ -483,27 +482,26 @@ public class UILobby : MonoBehaviour {
         {
             if (roomList[i].groupId.Equals(groupId))
             {
-                GameObject gObj = NGUITools.AddChild(tableGameListTable, Resources.Load<GameObject>("Prefabs/Items/Item_GameRoom_Cash_InLobby"));
+                GameObject item = NGUITools.AddChild(tableGameListTable, Resources.Load<GameObject>("Prefabs/Items/Item_GameRoom_Cash_InLobby"));
                 // Here i is the index in the full roomList, so filtered items can get gaps in
                 // their index, such as 0, 3 and 5.
-                gObj.GetComponent<ItemGameRoom_CashInLobby>().SetItem(panelLobbyMain, i, roomList[i]);
+                item.GetComponent<ItemGameRoom_CashInLobby>().SetItem(panelLobbyMain, i, roomList[i]);
                 // The id is copied into a local so that each closure keeps its own room. Capturing
                 // the loop variable would make every button use the final value.
-                string temp = roomList[i].roomId;
-                gObj.GetComponent<UIEventTrigger>().onClick.Clear();
-                gObj.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evt1(temp); }));
-                gObj.GetComponent<ItemGameRoom_CashInLobby>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Clear();
-                gObj.GetComponent<ItemGameRoom_CashInLobby>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evt2(temp); }));
+                string roomId = roomList[i].roomId;
+                item.GetComponent<UIEventTrigger>().onClick.Clear();
+                item.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evtSelect(roomId); }));
+                item.GetComponent<ItemGameRoom_CashInLobby>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Clear();
+                item.GetComponent<ItemGameRoom_CashInLobby>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evtOpen(roomId); }));
                 // The background button closes its own item through this captured reference, not
                 // through listGameRoom_Cash.
-                GameObject tempGo = gObj;
-                gObj.GetComponent<ItemGameRoom_CashInLobby>().objBtnBg.GetComponent<UIEventTrigger>().onClick.Clear();
-                gObj.GetComponent<ItemGameRoom_CashInLobby>().objBtnBg.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
+                item.GetComponent<ItemGameRoom_CashInLobby>().objBtnBg.GetComponent<UIEventTrigger>().onClick.Clear();
+                item.GetComponent<ItemGameRoom_CashInLobby>().objBtnBg.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
                 {
-                    tempGo.GetComponent<UIPlayTween>().Play(false);
-                    tempGo.GetComponent<ItemGameRoom_CashInLobby>().ClearItem();
+                    item.GetComponent<UIPlayTween>().Play(false);
+                    item.GetComponent<ItemGameRoom_CashInLobby>().ClearItem();
                 }));
-                listGameRoom_Cash.Add(gObj.GetComponent<ItemGameRoom_CashInLobby>());
+                listGameRoom_Cash.Add(item.GetComponent<ItemGameRoom_CashInLobby>());
             }
         }
         tableGameListTable.GetComponent<UITable>().Reposition();
@@ -512,7 +510,7 @@ public class UILobby : MonoBehaviour {
     /// <summary>
     /// Mtt방 리스트 생성
     /// </summary>
-    public void CreateMttRoomList(Action<string, string, int> evt1, JsonClass.MttRoomInfo[] roomList)
+    public void CreateMttRoomList(Action<string, string, int> evt, JsonClass.MttRoomInfo[] roomList)
     {
         objMttLoadingIcon.SetActive(false);
         Utils.ClearChildrenList(tableMttListTable);
@@ -520,15 +518,15 @@ public class UILobby : MonoBehaviour {
 
         for (int i = 0; i < roomList.Length; i++)
         {
-            GameObject gObj = NGUITools.AddChild(tableMttListTable, Resources.Load<GameObject>("Prefabs/Items/ItemGameRoom_Mtt_InLobby"));
-            gObj.GetComponent<ItemGameRoom_MttInLobby>().SetItem(panelLobbyMain, i, roomList[i]);
-            string temp = roomList[i].tidx;
-            string temp1 = roomList[i].roomId;
-            // i is copied so that each click passes its own list position to evt1.
-            int temp2 = i;
-            gObj.GetComponent<UIEventTrigger>().onClick.Clear();
-            gObj.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evt1(temp, temp1, temp2); }));
-            listGameRoom_Mtt.Add(gObj.GetComponent<ItemGameRoom_MttInLobby>());
+            GameObject item = NGUITools.AddChild(tableMttListTable, Resources.Load<GameObject>("Prefabs/Items/ItemGameRoom_Mtt_InLobby"));
+            item.GetComponent<ItemGameRoom_MttInLobby>().SetItem(panelLobbyMain, i, roomList[i]);
+            string tidx = roomList[i].tidx;
+            string roomId = roomList[i].roomId;
+            // i is copied so that each click passes its own list position to evt.
+            int index = i;
+            item.GetComponent<UIEventTrigger>().onClick.Clear();
+            item.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => { evt(tidx, roomId, index); }));
+            listGameRoom_Mtt.Add(item.GetComponent<ItemGameRoom_MttInLobby>());
         }
         tableMttListTable.GetComponent<UITable>().Reposition();
         // The timers are started after the items exist, since SetMttTimer only reaches what is in
@@ -536,11 +534,11 @@ public class UILobby : MonoBehaviour {
         SetMttTimer(true);
     }
 
-    public void SetMttTimer(bool tf)
+    public void SetMttTimer(bool isOn)
     {
         for (int i = 0; i < listGameRoom_Mtt.Count; i++)
         {
-            listGameRoom_Mtt[i].SetTimer(tf);
+            listGameRoom_Mtt[i].SetTimer(isOn);
         }
     }
 
@@ -627,16 +625,16 @@ public class UILobby : MonoBehaviour {
     /// <summary>
     /// 데일리 보너스 팝업 열기
     /// </summary>
-    public void OpenDailyBonus(JsonClass.DailyBonus[] _obj)
+    public void OpenDailyBonus(JsonClass.DailyBonus[] dailyBonus)
     {
         int idx = 0;
-        // listDailyBonusLabel and listDailyBonusCheck must be at least as long as _obj. idx ends
+        // listDailyBonusLabel and listDailyBonusCheck must be at least as long as dailyBonus. idx ends
         // at the last received day. If no day is received, idx is 0.
-        for (int i = 0; i < _obj.Length; i++)
+        for (int i = 0; i < dailyBonus.Length; i++)
         {
-            listDailyBonusLabel[i].text = Utils.ConvertUlongToString(_obj[i].coins, 4);
+            listDailyBonusLabel[i].text = Utils.ConvertUlongToString(dailyBonus[i].coins, 4);
             Utils.SetLabelBold(listDailyBonusLabel[i]);
-            if (_obj[i].isRcv)
+            if (dailyBonus[i].isRcv)
             {
                 listDailyBonusCheck[i].SetActive(true);
                 idx = i;
