@@ -124,25 +124,25 @@ public class ItemGameRoom_MttInLobby : MonoBehaviour
 				labelRegMid.text =  Localization.Get("Text_ClosesIn");
 				labelRegRemainedTime.color = Config.COLOR.MTT_LATEREG;
 
-				TimeSpan timeSpan1 = TimeSpan.FromSeconds((mttRoomInfo.lateRegisterExpire*60) - _remainedTime);
+				TimeSpan closesIn = TimeSpan.FromSeconds((mttRoomInfo.lateRegisterExpire*60) - _remainedTime);
 				// Days are not shown here, so a span of a day or more loses its days.
-				if(timeSpan1.Hours > 0) {
-					labelRegRemainedTime.text = timeSpan1.Hours + "h " + timeSpan1.Minutes + "m";
+				if(closesIn.Hours > 0) {
+					labelRegRemainedTime.text = closesIn.Hours + "h " + closesIn.Minutes + "m";
 				} else {
-					labelRegRemainedTime.text = timeSpan1.Minutes + "m " + timeSpan1.Seconds + "s";
+					labelRegRemainedTime.text = closesIn.Minutes + "m " + closesIn.Seconds + "s";
 				}
 			} else {
-				TimeSpan timeSpan1 = TimeSpan.FromSeconds(_remainedTime);
+				TimeSpan runningFor = TimeSpan.FromSeconds(_remainedTime);
 
 				labelRegState.color = Config.COLOR.MTT_RUNNING;
 				labelRegState.text = Localization.Get("Text_Running_B");
 				labelRegMid.text =  Localization.Get("Text_For");
 				labelRegRemainedTime.color = Config.COLOR.MTT_RUNNING;
 
-				if(timeSpan1.Hours > 0) {
-					labelRegRemainedTime.text = timeSpan1.Hours + "h " + timeSpan1.Minutes + "m";
+				if(runningFor.Hours > 0) {
+					labelRegRemainedTime.text = runningFor.Hours + "h " + runningFor.Minutes + "m";
 				} else {
-					labelRegRemainedTime.text = timeSpan1.Minutes + "m " + timeSpan1.Seconds + "s";
+					labelRegRemainedTime.text = runningFor.Minutes + "m " + runningFor.Seconds + "s";
 				}
 			}
 		}
@@ -160,13 +160,13 @@ public class ItemGameRoom_MttInLobby : MonoBehaviour
 			SetTime(totalSeconds);
 		}
 	}
-	public void SetTimer(bool tf)
+	public void SetTimer(bool isOn)
 	{
 		// Turning the timer on again while it runs does not reload remainedTime from mttRoomInfo.
-		if(tf == true && isTimerOn == false) {
+		if(isOn == true && isTimerOn == false) {
 			remainedTime = mttRoomInfo.remainedTime;
 			isTimerOn = true;
-		} else if(tf == false) {
+		} else if(isOn == false) {
 			isTimerOn = false;
 		}
 	}
