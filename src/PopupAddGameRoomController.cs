@@ -10,8 +10,7 @@ public class PopupAddGameRoomController : BaseController
 		// creates a second copy.
 		if(_uiPopupAddGameRoom == null)
 		{
-			GameObject root = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UI_Popups/UI_Popup_AddGameRoom"));
-			_uiPopupAddGameRoom = root.GetComponent<UIPopupAddGameRoom>();
+			_uiPopupAddGameRoom = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UI_Popups/UI_Popup_AddGameRoom")).GetComponent<UIPopupAddGameRoom>();
 		}
 		
 		base.OnLoad();
@@ -58,22 +57,22 @@ public class PopupAddGameRoomController : BaseController
 	{
 		// Joined rooms are fetched first so the cash list can be built with both the available
 		// rooms and the player's current rooms.
-		GameRoomModel.Instance.GetJoinedGameRooms((string[] __obj) =>
+		GameRoomModel.Instance.GetJoinedGameRooms((string[] joinedRoomIds) =>
 		{
-			DataNetworkModel.Instance.GetCashRoomList((JsonClass.GameRoomInfo[] _obj) =>
+			DataNetworkModel.Instance.GetCashRoomList((JsonClass.GameRoomInfo[] roomList) =>
 			{
 				_uiPopupAddGameRoom.CreateCashRoomList((string roomId) =>
 				{
-					GameRoomModel.Instance.ReqJoinGameRoom((bool tf) =>
+					GameRoomModel.Instance.ReqJoinGameRoom((bool isJoined) =>
 					{
 			            GameSystem.Instance.SoundsManager.PlayAudioBtn();
 						
-						if(tf == true) 
+						if(isJoined == true) 
 						{
 							GameSystem.Instance.MoveBackReverse();
 						}
 					}, roomId);
-				}, _obj, __obj);
+				}, roomList, joinedRoomIds);
 			});
 		});
 	}
@@ -82,18 +81,18 @@ public class PopupAddGameRoomController : BaseController
 	{
 		// The tournament tab is built from the same cash room request as the cash tab, with no
 		// joined-room list passed.
-		DataNetworkModel.Instance.GetCashRoomList((JsonClass.GameRoomInfo[] _obj) =>
+		DataNetworkModel.Instance.GetCashRoomList((JsonClass.GameRoomInfo[] roomList) =>
 		{
 			_uiPopupAddGameRoom.CreateMttRoomList((string roomId) =>
 			{
-				GameRoomModel.Instance.ReqJoinGameRoom((bool tf) =>
+				GameRoomModel.Instance.ReqJoinGameRoom((bool isJoined) =>
 				{
-					if(tf == true) 
+					if(isJoined == true) 
 					{
 						GameSystem.Instance.MoveBackReverse();
 					}
 				}, roomId);
-			}, _obj);
+			}, roomList);
 		});
 	}
 	

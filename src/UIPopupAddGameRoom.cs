@@ -68,11 +68,11 @@ public class UIPopupAddGameRoom : MonoBehaviour
 				gameRoomItem.GetComponent<ItemGameRoom_Cash>().SetItem(count, roomList[j]);
 				// Copied into a local so each closure keeps its own roomId instead of sharing the
 				// loop variable.
-				string temp = roomList[j].roomId;
+				string roomId = roomList[j].roomId;
 				gameRoomItem.GetComponent<ItemGameRoom_Cash>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Clear();
 				gameRoomItem.GetComponent<ItemGameRoom_Cash>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 				{
-					evt(temp);
+					evt(roomId);
 				}));
 				// listGameRoom_Cash is added to but never cleared here, so repeated calls keep
 				// references to rows removed from the table.
@@ -95,11 +95,11 @@ public class UIPopupAddGameRoom : MonoBehaviour
 		{
 			gameRoomItem = NGUITools.AddChild(tableGameRoom_Mtt, Resources.Load<GameObject>("Prefabs/Items/Item_GameRoom_Cash"));
 			gameRoomItem.GetComponent<ItemGameRoom_Cash>().SetItem(i, roomList[i]);
-			string temp = roomList[i].roomId;
+			string roomId = roomList[i].roomId;
 			gameRoomItem.GetComponent<ItemGameRoom_Cash>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Clear();
 			gameRoomItem.GetComponent<ItemGameRoom_Cash>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 			{
-				evt(temp);
+				evt(roomId);
 			}));
 			listGameRoom_Mtt.Add(gameRoomItem.GetComponent<ItemGameRoom_Cash>());
 		}
