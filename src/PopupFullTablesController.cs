@@ -19,8 +19,7 @@ public class PopupFullTablesController : BaseController
 		
 		if(_uiPopupFullTables == null)
 		{
-			GameObject root = NGUITools.AddChild(GameSystem.Instance.ParentRootSub, Resources.Load<GameObject>("Prefabs/UI_Popups/UI_Popup_FullTables"));
-			_uiPopupFullTables = root.GetComponent<UIPopupFullTables>();
+			_uiPopupFullTables = NGUITools.AddChild(GameSystem.Instance.ParentRootSub, Resources.Load<GameObject>("Prefabs/UI_Popups/UI_Popup_FullTables")).GetComponent<UIPopupFullTables>();
 		}
 		
 		base.OnLoad();
@@ -54,9 +53,9 @@ public class PopupFullTablesController : BaseController
 			// The index is copied so each asynchronous callback fills its own slot and not the
 			// final loop value.
 			int idx = i;
-            GameRoomModel.Instance.GetRoomInfo((JsonClass.OnRoomInfo _obj) =>
+            GameRoomModel.Instance.GetRoomInfo((JsonClass.OnRoomInfo roomInfo) =>
 			{
-				_uiPopupFullTables.itemList[idx].SetItem(fullRoomList[idx], _obj);
+				_uiPopupFullTables.itemList[idx].SetItem(fullRoomList[idx], roomInfo);
 			}
 			, fullRoomList[idx]);
 		}
@@ -67,28 +66,27 @@ public class PopupFullTablesController : BaseController
 		int leftCnt = 0;
 		for(int i =0; i < exitTableList.Count; i++)
 		{
-			int idx = i;
-			GameRoomModel.Instance.ReqLeaveGameRoom((bool _tf) =>
+			GameRoomModel.Instance.ReqLeaveGameRoom((bool isLeft) =>
 	        {
 				// Rejoining starts only once every leave request has succeeded, in whatever order
 				// the replies arrive.
-				if(_tf == true && ++leftCnt == exitTableList.Count)
+				if(isLeft == true && ++leftCnt == exitTableList.Count)
 				{
 					for(int j =0; j < joinRoomList.Count; j++)
 					{
-						int idx2 = j;
-						GameRoomModel.Instance.ReqJoinGameRoom((bool tf) =>
+						int joinIndex = j;
+						GameRoomModel.Instance.ReqJoinGameRoom((bool isJoined) =>
 						{
 							// The game screen opens only when the callback for the last join
 							// reports success.
-							if(tf == true && idx2.Equals(joinRoomList.Count - 1) == true)
+							if(isJoined == true && joinIndex.Equals(joinRoomList.Count - 1) == true)
 							{
 								GameSystem.Instance.Transition<GameController>(this);
 							}
 						}, joinRoomList[j]);
 					}
 				}
-			}, exitTableList[idx]);
+			}, exitTableList[i]);
 		}
 	}
 

@@ -14,11 +14,11 @@ public class UIPopupFullTables : MonoBehaviour
 	/// Switches the exit button's collider on or off and swaps its sprite and colours, so clicks
 	/// are blocked whenever it looks disabled.
 	/// </summary>
-	public void SetExitTableBtn (bool tf)
+	public void SetExitTableBtn (bool isEnabled)
 	{
-		objBtnExitTable.GetComponent<BoxCollider>().enabled = tf;
+		objBtnExitTable.GetComponent<BoxCollider>().enabled = isEnabled;
 
-		if (tf)
+		if (isEnabled)
 		{
 			spriteExitTableBox.spriteName = "box_ellipse_stroke3";
 			spriteExitTableBox.color = Config.COLOR.BTN_BOX_ENABLE;
