@@ -30,8 +30,7 @@ public class PopupMttDetailController : BaseController {
 		GameSystem.Instance.SetBlur (true);
 		
 		if (_uiPopupMttDetail == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_MttDetail[50]"));
-			_uiPopupMttDetail = obj.GetComponent<UIPopupMttDetail> ();
+			_uiPopupMttDetail = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_MttDetail[50]")).GetComponent<UIPopupMttDetail> ();
 		}
 
 		base.OnLoad ();
@@ -93,8 +92,8 @@ public class PopupMttDetailController : BaseController {
 			if (mttInfo != null) {
 
 				_uiPopupMttDetail.SetRealTimeInfo (mttInfo, delegate(string openRoomId) {
-					GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool tf) {
-						if (tf) {
+					GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool isJoined) {
+						if (isJoined) {
 							// The popup is left silently first, then the scene moves to the game,
 							// but only once the server accepts the join.
 							GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupMttDetailController>(this);
@@ -194,8 +193,8 @@ public class PopupMttDetailController : BaseController {
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
 			
 			if (buyMethod != -1) {
-				DataNetworkModel.Instance.ReqMttRegister (delegate(bool _obj) {
-					if (_obj) {
+				DataNetworkModel.Instance.ReqMttRegister (delegate(bool isRegistered) {
+					if (isRegistered) {
 						// Only the local copy changes. The UI sees the new status on its next
 						// refresh.
 						mttRoomInfo_InDetail.myStatus = 1;		//	등록상태
@@ -218,8 +217,8 @@ public class PopupMttDetailController : BaseController {
 		_uiPopupMttDetail.objBtnUnRegister.GetComponent<UIEventTrigger> ().onClick.Add (new EventDelegate (delegate() {
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
 			
-			DataNetworkModel.Instance.ReqMttUnRegister (delegate(bool _obj) {
-				if (_obj) {
+			DataNetworkModel.Instance.ReqMttUnRegister (delegate(bool isUnregistered) {
+				if (isUnregistered) {
 					mttRoomInfo_InDetail.myStatus = 0;		// 미등록상태
 				}
 			}, mttRoomInfo_InDetail.tidx);
@@ -232,8 +231,8 @@ public class PopupMttDetailController : BaseController {
 			
 			// Joins the room held in the static currentRoomId. That value is set elsewhere and
 			// cleared on unload.
-			GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool tf) {
-				if (tf) {
+			GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool isJoined) {
+				if (isJoined) {
 					GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupMttDetailController>(this);
 					GameSystem.Instance.ClearControllerAndTransition<GameController> ((int)Config.eTransitionType.Scale);
 				}
@@ -250,8 +249,8 @@ public class PopupMttDetailController : BaseController {
 		if (pollingCnt >= 5) {		// 폴링이 5와 같거나 큰 경우
 			pollingCnt = 0;		// pollingCnt를 0으로 초기화한다.
 
-			DataNetworkModel.Instance.GetMttInfo (delegate(JsonClass.MttInfo _obj) {
-				mttInfo = _obj;
+			DataNetworkModel.Instance.GetMttInfo (delegate(JsonClass.MttInfo info) {
+				mttInfo = info;
 
 				// The tournament is gone, so the popup closes itself using the same back rule as
 				// the close button.
@@ -263,10 +262,10 @@ public class PopupMttDetailController : BaseController {
 					}
 				} else {
 					// A finished tournament keeps the live panel as it was last drawn.
-					if (_obj.isEnd == false) {			// 종료된 대회가 아님(진행중)
+					if (info.isEnd == false) {			// 종료된 대회가 아님(진행중)
 						_uiPopupMttDetail.SetRealTimeInfo (mttInfo, delegate(string openRoomId) {
-							GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool tf) {
-								if (tf) {
+							GameRoomModel.Instance.ReqJoinGameRoom (delegate(bool isJoined) {
+								if (isJoined) {
 									GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupMttDetailController> (this);
 									GameSystem.Instance.ClearControllerAndTransition<GameController> ((int)Config.eTransitionType.Scale);
 								}
