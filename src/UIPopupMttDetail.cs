@@ -368,8 +368,8 @@ public class UIPopupMttDetail : MonoBehaviour {
 		// startingTime is a timestamp converted to device-local time. Month names use en-US no
 		// matter what the device culture is.
 		DateTime dt = Utils.ConvertTimeStampToDatetime((ulong)PopupMttDetailController.mttRoomInfo_InDetail.startingTime).ToLocalTime();
-		System.Globalization.CultureInfo us = new System.Globalization.CultureInfo("en-US");
-		labelStartTime.text = dt.ToString("MMM d", us) + ", " + dt.ToString("HH:mm", us);
+		System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo("en-US");
+		labelStartTime.text = dt.ToString("MMM d", culture) + ", " + dt.ToString("HH:mm", culture);
 
 		// Ticket-only entries show just the ticket, and mixed entries show coins or ticket. The
 		// "L" to "Lv" replace turns a code such as "L3" into "Lv3".
@@ -402,7 +402,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 		}
 		
 		if(PopupMttDetailController.mttRoomInfo_InDetail.addOnTimes > 0) {
-			labelAddOn.text = Localization.Get("Text_Available") + " (" + Utils.ConvertUlongToString((ulong)matchType.addonCoins, 14) + System.Text.RegularExpressions.Regex.Unescape("\\u0020") + Localization.Get("Text_Coins") + ")";
+			labelAddOn.text = Localization.Get("Text_Available") + " (" + Utils.ConvertUlongToString(matchType.addonCoins, 14) + System.Text.RegularExpressions.Regex.Unescape("\\u0020") + Localization.Get("Text_Coins") + ")";
 		} else {
 			labelAddOn.text = Localization.Get("Text_NotAvailable");
 		}
@@ -451,14 +451,14 @@ public class UIPopupMttDetail : MonoBehaviour {
 		
 		// Breaks do not advance the displayed level number. For example, the entry after the first
 		// break gets index i - 1.
-		int breakTime = 0;
+		int breakCount = 0;
 		for(int i = 0; i < matchType.blindLevel.Length; i++) {
 			if(matchType.blindLevel[i].isBreakTime) {
-				breakTime += 1;
+				breakCount += 1;
 			}
 
 			GameObject item = NGUITools.AddChild(tableBlinds, Resources.Load<GameObject>("Prefabs/Items/ItemMttBlind"));
-			item.GetComponent<ItemMttBlind>().SetItem(i - breakTime, matchType.blindLevel[i], PopupMttDetailController.mttRoomInfo_InDetail.rebuyTimes, PopupMttDetailController.mttRoomInfo_InDetail.addOnTimes);
+			item.GetComponent<ItemMttBlind>().SetItem(i - breakCount, matchType.blindLevel[i], PopupMttDetailController.mttRoomInfo_InDetail.rebuyTimes, PopupMttDetailController.mttRoomInfo_InDetail.addOnTimes);
 		}
 
 		tableBlinds.GetComponent<UITable>().Reposition();
@@ -484,13 +484,13 @@ public class UIPopupMttDetail : MonoBehaviour {
 
 				// The for-loop variable is shared by all closures, so each click handler needs its
 				// own copy to open the right room.
-				int temp = i;
+				int index = i;
 				// The click list is cleared before adding, so any delegate the prefab already
 				// carries is dropped and each click fires only this one.
 				item.GetComponent<ItemMttPlayer>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Clear();
 				item.GetComponent<ItemMttPlayer>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
 					GameSystem.Instance.SoundsManager.PlayAudioBtn();
-					evt(mttInfo.players[temp].roomId);
+					evt(mttInfo.players[index].roomId);
 				}));
 			}
 
@@ -503,7 +503,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 	/// which is why the sign is flipped below.
 	/// </summary>
 	public void SetTime(int _remainedTime) {
-		TimeSpan remainedTime = TimeSpan.FromSeconds(_remainedTime);
+		TimeSpan timeSpan = TimeSpan.FromSeconds(_remainedTime);
 
 		if(_remainedTime > 0) {
 			isStarted = false;
@@ -516,12 +516,12 @@ public class UIPopupMttDetail : MonoBehaviour {
 
 			labelRegRemainedTime.color = Config.COLOR.MTT_REGISTERING;
 
-			if(remainedTime.Days > 0) {
-				labelRegRemainedTime.text = remainedTime.Days + "d " + remainedTime.Hours + "h";
-			} else if(remainedTime.Hours > 0) {
-				labelRegRemainedTime.text = remainedTime.Hours + "h " + remainedTime.Minutes + "m";
+			if(timeSpan.Days > 0) {
+				labelRegRemainedTime.text = timeSpan.Days + "d " + timeSpan.Hours + "h";
+			} else if(timeSpan.Hours > 0) {
+				labelRegRemainedTime.text = timeSpan.Hours + "h " + timeSpan.Minutes + "m";
 			} else {
-				labelRegRemainedTime.text = remainedTime.Minutes + "m " + remainedTime.Seconds + "s";
+				labelRegRemainedTime.text = timeSpan.Minutes + "m " + timeSpan.Seconds + "s";
 			}
 		} else {
 			isStarted = true;
@@ -541,17 +541,17 @@ public class UIPopupMttDetail : MonoBehaviour {
 
 				// Only the Hours component is checked here, so a remainder of one day or more is
 				// not shown as days.
-				TimeSpan remainedTime2 = TimeSpan.FromSeconds(PopupMttDetailController.mttRoomInfo_InDetail.lateRegisterExpire * 60 - _remainedTime);
+				TimeSpan closesIn = TimeSpan.FromSeconds(PopupMttDetailController.mttRoomInfo_InDetail.lateRegisterExpire * 60 - _remainedTime);
 
-				if(remainedTime2.Hours > 0) {
-					labelRegRemainedTime.text = remainedTime2.Hours + "h " + remainedTime2.Minutes + "m";
+				if(closesIn.Hours > 0) {
+					labelRegRemainedTime.text = closesIn.Hours + "h " + closesIn.Minutes + "m";
 				} else {
-					labelRegRemainedTime.text = remainedTime2.Minutes + "m " + remainedTime2.Seconds + "s";
+					labelRegRemainedTime.text = closesIn.Minutes + "m " + closesIn.Seconds + "s";
 				}
 			} else {
 				isLateReg = false;
 
-				TimeSpan remainedTime2 = TimeSpan.FromSeconds(_remainedTime);
+				TimeSpan runningFor = TimeSpan.FromSeconds(_remainedTime);
 
 				labelRegState.color = Config.COLOR.MTT_RUNNING;
 				labelRegState.text = Localization.Get("Text_Running_B");
@@ -560,10 +560,10 @@ public class UIPopupMttDetail : MonoBehaviour {
 
 				labelRegRemainedTime.color = Config.COLOR.MTT_RUNNING;
 
-				if(remainedTime2.Hours > 0) {
-					labelRegRemainedTime.text = remainedTime2.Hours + "h " + remainedTime2.Minutes + "m";
+				if(runningFor.Hours > 0) {
+					labelRegRemainedTime.text = runningFor.Hours + "h " + runningFor.Minutes + "m";
 				} else {
-					labelRegRemainedTime.text = remainedTime2.Minutes + "m " + remainedTime2.Seconds + "s";
+					labelRegRemainedTime.text = runningFor.Minutes + "m " + runningFor.Seconds + "s";
 				}
 			}
 
@@ -573,8 +573,8 @@ public class UIPopupMttDetail : MonoBehaviour {
 			TimeSpan timeLeft = TimeSpan.FromSeconds(0);
 			TimeSpan timeInBreak = TimeSpan.FromSeconds(0);
 
-			int breakTime1 = 0;
-			int breakTime2 = 0;
+			int breaksSoFar = 0;
+			int breaksPassed = 0;
 
 			int breakCount = 0;
 
@@ -583,21 +583,21 @@ public class UIPopupMttDetail : MonoBehaviour {
 			// blindLevel[i].time is in minutes and totalTime is the start of entry i. Every entry
 			// that has started by now is counted. For example, with levels 10, 10, break 5, 10 and
 			// 1300 s elapsed, entries 0–2 have started. That gives currentLevel = 3 - 1 = 2,
-			// breakTime2 = 1 and timeLeft = 25 min.
+			// breaksPassed = 1 and timeLeft = 25 min.
 			for(int i = 0; i < matchType.blindLevel.Length; i++) {
 				if(matchType.blindLevel[i].isBreakTime) {
-					breakTime1 += 1;
+					breaksSoFar += 1;
 				}
 
 				if(totalTime * 60 < _remainedTime) {
 					// Breaks are subtracted so that the level number skips them, matching the
 					// numbering in SetBlinds.
-					currentLevel = i + 1 - breakTime1;
+					currentLevel = i + 1 - breaksSoFar;
 
 					timeLeft = TimeSpan.FromSeconds(timeLeft.TotalSeconds + (matchType.blindLevel[i].time * 60));
 
 					if(matchType.blindLevel[i].isBreakTime) {
-						breakTime2 += 1;
+						breaksPassed += 1;
 					}
 				}
 				
@@ -608,7 +608,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 			// break, the result is the total schedule length.
 			for(int i = 0; i < matchType.blindLevel.Length; i++) {
 				if(matchType.blindLevel[i].isBreakTime) {
-					if(breakCount == breakTime2) {
+					if(breakCount == breaksPassed) {
 						break;
 					}
 
@@ -625,14 +625,14 @@ public class UIPopupMttDetail : MonoBehaviour {
 			if(currentLevel > 0) {
 				// The index re-adds the breaks already passed to get back to the raw blindLevel
 				// entry. In the example, 2 - 1 + 1 = 2 is the break.
-				if(matchType.blindLevel[currentLevel - 1 + breakTime2].isBreakTime) {
+				if(matchType.blindLevel[currentLevel - 1 + breaksPassed].isBreakTime) {
 					labelCurrentLevel.text = Localization.Get("Text_BreakTime");
 					labelCurrentBlinds.text = Localization.Get("Text_BreakTime");
 					labelCurrentAnte.text = Localization.Get("Text_BreakTime");
 				} else {
 					labelCurrentLevel.text = Localization.Get("Text_LevelAmt").Replace("%n", currentLevel.ToString());
-					labelCurrentBlinds.text = Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breakTime2].stake.sb, 5) + " / " + Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breakTime2].stake.bb, 5);
-					labelCurrentAnte.text = Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breakTime2].stake.ante, 5);
+					labelCurrentBlinds.text = Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breaksPassed].stake.sb, 5) + " / " + Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breaksPassed].stake.bb, 5);
+					labelCurrentAnte.text = Utils.ConvertUlongToString((ulong)matchType.blindLevel[currentLevel - 1 + breaksPassed].stake.ante, 5);
 				}
 			}
 
@@ -670,14 +670,14 @@ public class UIPopupMttDetail : MonoBehaviour {
 		if(isPollingOn) {
 			remainedTime -= Time.deltaTime;
 			
-			int _remainedTime = (int)TimeSpan.FromSeconds(remainedTime).TotalSeconds;
+			int remainedSeconds = (int)TimeSpan.FromSeconds(remainedTime).TotalSeconds;
 
-			SetTime(_remainedTime);
+			SetTime(remainedSeconds);
 
 			// Only when opened from a table is the countdown written back to the shared room info,
 			// so the value survives a reopen.
 			if(PopupMttDetailController.mttRoomInfo_InDetail.isFromTable) {
-				PopupMttDetailController.mttRoomInfo_InDetail.remainedTime = _remainedTime;
+				PopupMttDetailController.mttRoomInfo_InDetail.remainedTime = remainedSeconds;
 			}
 		}
 	}
@@ -686,15 +686,15 @@ public class UIPopupMttDetail : MonoBehaviour {
 	/// The !isPollingOn guard keeps a repeated SetPolling(true) from starting a second coroutine or
 	/// resetting the countdown.
 	/// </summary>
-	public void SetPolling(bool tf, PopupMttDetailController _parent) {
+	public void SetPolling(bool isOn, PopupMttDetailController _parent) {
 		parent = _parent;
 
-		if(tf && !isPollingOn) {
+		if(isOn && !isPollingOn) {
 			remainedTime = PopupMttDetailController.mttRoomInfo_InDetail.remainedTime;
 
 			isPollingOn = true;
 			pollingRoutine = StartCoroutine(Polling());
-		} else if(!tf) {
+		} else if(!isOn) {
 			isPollingOn = false;
 			if(pollingRoutine != null) {
 				StopCoroutine(pollingRoutine);
