@@ -17,7 +17,7 @@ public class ItemMttBlind : MonoBehaviour
 	public GameObject objRebuysX;
 	public GameObject objAddOnX;
 
-	public void SetItem(int idx, JsonClass.BlindInfo blindInfo, int rebuyTime, int addOnTime)
+	public void SetItem(int idx, JsonClass.BlindInfo blindInfo, int rebuyTimes, int addOnTimes)
 	{
 		// A negative index leaves the row untouched.
 		if (idx < 0) return;
@@ -55,7 +55,7 @@ public class ItemMttBlind : MonoBehaviour
 
 			// A rebuy or add-on time of 0 or less means the tournament has none, so the X mark
 			// replaces the icon for every level.
-			if (rebuyTime > 0)
+			if (rebuyTimes > 0)
 			{
 				objRebuys.SetActive(blindInfo.rebuy);
 			}
@@ -65,7 +65,7 @@ public class ItemMttBlind : MonoBehaviour
 				objRebuys.SetActive(false);
 			}
 
-			if (addOnTime > 0)
+			if (addOnTimes > 0)
 			{
 				objAddOn.SetActive(blindInfo.addOn);
 			}

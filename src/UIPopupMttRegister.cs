@@ -139,11 +139,11 @@ public class UIPopupMttRegister : MonoBehaviour
 
 	// buyInIndex 0 : ticket
 	// buyInIndex 1 : coin
-	public bool OnClickBuyInMethod(int idx)
+	public bool OnClickBuyInMethod(int buyInIndex)
 	{
 		// Returns whether the chosen option is usable. Any other index changes nothing and returns
 		// false.
-		switch (idx)
+		switch (buyInIndex)
 		{
 			// ticket selected
 			case 0:
