@@ -23,8 +23,7 @@ public class PopupMyTicketsController : BaseController {
 		GameSystem.Instance.SetBlur (true);
 		
 		if (_uiPopupMyTickets == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_MyTickets[60]"));
-			_uiPopupMyTickets = obj.GetComponent<UIPopupMyTickets> ();
+			_uiPopupMyTickets = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_MyTickets[60]")).GetComponent<UIPopupMyTickets> ();
 		}
 
 		base.OnLoad ();
