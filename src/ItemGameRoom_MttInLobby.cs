@@ -37,15 +37,15 @@ public class ItemGameRoom_MttInLobby : MonoBehaviour
 		objRegFinished.SetActive(false);
 		objRegPlaying.SetActive(false);
 		switch(mttRoomInfo.myStatus) {
-		case 0:
+		case Config.MtsUserStatus.observe:
 			break;
-		case 1:
+		case Config.MtsUserStatus.waiting:
 			objRegistered.SetActive(true);
 			break;
-		case 2:
+		case Config.MtsUserStatus.playing:
 			objRegPlaying.SetActive(true);
 			break;
-		case 3:
+		case Config.MtsUserStatus.retire:
 			objRegFinished.SetActive(true);
 			break;
 		}

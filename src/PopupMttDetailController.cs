@@ -197,7 +197,7 @@ public class PopupMttDetailController : BaseController {
 					if (isRegistered) {
 						// Only the local copy changes. The UI sees the new status on its next
 						// refresh.
-						mttRoomInfo_InDetail.myStatus = 1;		//	등록상태
+						mttRoomInfo_InDetail.myStatus = Config.MtsUserStatus.waiting;		//	등록상태
 						_uiPopupMttDetail._uiPopupMttRegister.ClosePopup();
 					}
 				}, mttRoomInfo_InDetail.tidx, buyMethod);
@@ -219,7 +219,7 @@ public class PopupMttDetailController : BaseController {
 			
 			DataNetworkModel.Instance.ReqMttUnRegister (delegate(bool isUnregistered) {
 				if (isUnregistered) {
-					mttRoomInfo_InDetail.myStatus = 0;		// 미등록상태
+					mttRoomInfo_InDetail.myStatus = Config.MtsUserStatus.observe;		// 미등록상태
 				}
 			}, mttRoomInfo_InDetail.tidx);
 		}));

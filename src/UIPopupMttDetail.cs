@@ -152,7 +152,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 			objBtnOpenTable.SetActive(false);
 		} else {
 			switch(PopupMttDetailController.mttRoomInfo_InDetail.myStatus) {
-			case 0:
+			case Config.MtsUserStatus.observe:
 				objBtnRegisterDisable.SetActive(false);
 				objBtnRegister.SetActive(false);
 				objBtnUnRegister.SetActive(false);
@@ -174,7 +174,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 				objRegPlaying.SetActive(false);
 				
 				break;
-			case 1:
+			case Config.MtsUserStatus.waiting:
 				objBtnRegisterDisable.SetActive(false);
 				objBtnRegister.SetActive(false);
 				objBtnUnRegister.SetActive(true);
@@ -195,7 +195,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 				objRegPlaying.SetActive(false);
 
 				break;
-			case 2:
+			case Config.MtsUserStatus.playing:
 				objBtnRegisterDisable.SetActive(true);
 				objBtnRegister.SetActive(false);
 				objBtnUnRegister.SetActive(false);
@@ -217,7 +217,7 @@ public class UIPopupMttDetail : MonoBehaviour {
 				objRegPlaying.SetActive(true);
 				
 				break;
-			case 3:
+			case Config.MtsUserStatus.retire:
 				objBtnRegisterDisable.SetActive(true);
 				objBtnRegister.SetActive(false);
 				objBtnUnRegister.SetActive(false);
@@ -330,15 +330,15 @@ public class UIPopupMttDetail : MonoBehaviour {
 
 		// The status badge here mirrors SetBtn: 1 registered, 2 playing, 3 finished.
 		switch(PopupMttDetailController.mttRoomInfo_InDetail.myStatus) {
-		case 0:
+		case Config.MtsUserStatus.observe:
 			break;
-		case 1:
+		case Config.MtsUserStatus.waiting:
 			objRegistered.SetActive(true);
 			break;
-		case 2:
+		case Config.MtsUserStatus.playing:
 			objRegPlaying.SetActive(true);
 			break;
-		case 3:
+		case Config.MtsUserStatus.retire:
 			objRegFinished.SetActive(true);
 			break;
 		default:
