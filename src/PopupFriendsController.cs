@@ -39,11 +39,11 @@ public class PopupFriendsController : BaseController
 
 	public void GetFriendList()
 	{
-		DataNetworkModel.Instance.GetFriendList((JsonClass.FriendInfo[] _obj) =>
+		DataNetworkModel.Instance.GetFriendList((JsonClass.FriendInfo[] friends) =>
 		{
 			// The full list is cached here and paging only slices it, so page changes do not hit
 			// the network.
-			friendList = _obj;
+			friendList = friends;
 			PagingFriendList(1);
 		});
 	}
@@ -156,9 +156,9 @@ public class PopupFriendsController : BaseController
 		{
 			Utils.Vibrate();
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
-			GameRoomModel.Instance.ReqJoinGameRoom((bool tf) =>
+			GameRoomModel.Instance.ReqJoinGameRoom((bool isSuccess) =>
 			{
-				if(tf == true) 
+				if(isSuccess == true) 
 				{
 					// The popup closes silently first, then the controller stack is cleared and
 					// the game screen opens.

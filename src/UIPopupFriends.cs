@@ -16,10 +16,10 @@ public class UIPopupFriends : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// _evt gets the friend's location (join), __evt the friend's accessId (send). Pages are
+	/// onJoin gets the friend's location (join), onSendCoin the friend's accessId (send). Pages are
 	/// 1-based with six friends each: page 2 starts at index 6.
 	/// </summary>
-	public void CreateFriendList (Action<string> _evt, Action<string> __evt, JsonClass.FriendInfo[] friendList, int pageNo)
+	public void CreateFriendList (Action<string> onJoin, Action<string> onSendCoin, JsonClass.FriendInfo[] friendList, int pageNo)
 	{
 		// Shown first and hidden inside the loop, so it stays visible only when the page has no
 		// rows.
@@ -32,19 +32,19 @@ public class UIPopupFriends : MonoBehaviour
 		GameObject friendItem;
 		for (int i = startPoint; i < friendList.Length; i ++)
 		{
-			string temp = friendList[i].accessId;
-			string temp2 = friendList[i].location;
+			string friendAccessId = friendList[i].accessId;
+			string friendLocation = friendList[i].location;
 			friendItem = NGUITools.AddChild(gridFriend, Resources.Load<GameObject>("Prefabs/Items/ItemFriend"));
 			friendItem.GetComponent<ItemFriend>().SetItem(friendList[i]);
 			friendItem.GetComponent<ItemFriend>().objBtnJoin.GetComponent<UIEventTrigger>().onClick.Clear();
 			friendItem.GetComponent<ItemFriend>().objBtnJoin.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 			{
-				_evt(temp2);
+				onJoin(friendLocation);
 			}));
 			friendItem.GetComponent<ItemFriend>().objBtnSend.GetComponent<UIEventTrigger>().onClick.Clear();
 			friendItem.GetComponent<ItemFriend>().objBtnSend.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 			{
-				__evt(temp);
+				onSendCoin(friendAccessId);
 			}));
 			listFriendItem.Add(friendItem.GetComponent<ItemFriend>());
 			count ++;
