@@ -43,11 +43,11 @@ public class PopupMessagesController : BaseController
 		// messages.
 		messageList.Clear();
 		
-		DataNetworkModel.Instance.GetMessageList((JsonClass.Message[] _obj) =>
+		DataNetworkModel.Instance.GetMessageList((JsonClass.Message[] messages) =>
 		{
-			for(int i = 0; i < _obj.Length; i++)
+			for(int i = 0; i < messages.Length; i++)
 			{
-				messageList.Add(_obj[i]);
+				messageList.Add(messages[i]);
 			}
 			
 			OnClickTab(0);
@@ -132,54 +132,54 @@ public class PopupMessagesController : BaseController
 		{
 		case 0:
 			_uiPopupMessages.CreateCollectGiftList(
-			(string _obj) =>
+			(string mailId) =>
 			{
 				Utils.Vibrate();
 				
-				DataNetworkModel.Instance.ReceiveMessage((bool __obj) =>
+				DataNetworkModel.Instance.ReceiveMessage((bool isSuccess) =>
 				{
 					GameSystem.Instance.SoundsManager.PlayAudioBtn();
-					if(__obj == true)
+					if(isSuccess == true)
 					{
-						RemoveMessage(_obj);
+						RemoveMessage(mailId);
 						OnClickTab(0);
 						// Collect All stays visible only while any coin message remains.
 						_uiPopupMessages.objBtnCollectAll.SetActive(FindRemainedMessages("coin"));
 						GameSystem.Instance.GetUserInfo(null);
 					}
-				}, _obj, true);
+				}, mailId, true);
 			}, messageList);
 			break;
 		
 		case 1:
 			_uiPopupMessages.CreateFriendReqList(
-			(string _obj) =>
+			(string mailId) =>
 			{
 				Utils.Vibrate();
 				
-				DataNetworkModel.Instance.ReceiveMessage((bool __obj) =>
+				DataNetworkModel.Instance.ReceiveMessage((bool isSuccess) =>
 				{
 					GameSystem.Instance.SoundsManager.PlayAudioBtn();
-					if(__obj == true)
+					if(isSuccess == true)
 					{
-						RemoveMessage(_obj);
+						RemoveMessage(mailId);
 						OnClickTab(1);
 						_uiPopupMessages.objBtnAcceptAll.SetActive(FindRemainedMessages("friend"));
 					}
-				}, _obj, true);
+				}, mailId, true);
 			}, 
-			(string _obj) =>
+			(string mailId) =>
 			{
-				DataNetworkModel.Instance.ReceiveMessage((bool __obj) =>
+				DataNetworkModel.Instance.ReceiveMessage((bool isSuccess) =>
 				{
 					GameSystem.Instance.SoundsManager.PlayAudioBtn();
-					if(__obj == true)
+					if(isSuccess == true)
 					{
-						RemoveMessage(_obj);
+						RemoveMessage(mailId);
 						OnClickTab(1);
 						_uiPopupMessages.objBtnAcceptAll.SetActive(FindRemainedMessages("friend"));
 					}
-				}, _obj, false);
+				}, mailId, false);
 			}, messageList);
 			break;
 		}
@@ -210,11 +210,11 @@ public class PopupMessagesController : BaseController
 		_uiPopupMessages.objBtnCollectAll.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
    	    {
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
-			DataNetworkModel.Instance.ReceiveAllMessage((bool _obj) =>
+			DataNetworkModel.Instance.ReceiveAllMessage((bool isSuccess) =>
 			{
 				Utils.Vibrate();
 				
-				if(_obj == true)
+				if(isSuccess == true)
 				{
 					_uiPopupMessages.objBtnCollectAll.SetActive(false);
 					// The view rows are cleared, then the local list, so FindRemainedMessages sees
@@ -232,11 +232,11 @@ public class PopupMessagesController : BaseController
 		_uiPopupMessages.objBtnAcceptAll.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
    	    {
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
-			DataNetworkModel.Instance.ReceiveAllMessage((bool _obj) =>
+			DataNetworkModel.Instance.ReceiveAllMessage((bool isSuccess) =>
 			{
 				Utils.Vibrate();
 				
-				if(_obj == true)
+				if(isSuccess == true)
 				{
 					_uiPopupMessages.objBtnAcceptAll.SetActive(false);
 					_uiPopupMessages.ClearAll("friend");

@@ -82,7 +82,7 @@ public class UIPopupMessages : MonoBehaviour
 	/// <summary>
 	/// Only messages of type "coin" get a row; other types are skipped.
 	/// </summary>
-	public void CreateCollectGiftList( Action<string> _evt, List<JsonClass.Message> messageList )
+	public void CreateCollectGiftList( Action<string> onCollect, List<JsonClass.Message> messageList )
 	{
 		Utils.ClearChildrenList( tableCollectGifts );
 		for( int i=0; i<messageList.Count; i++ )
@@ -91,13 +91,13 @@ public class UIPopupMessages : MonoBehaviour
 			{
 				// Copied to a local so each click handler keeps its own mail id rather than
 				// sharing the loop variable.
-				string temp = messageList[i].mailId;
+				string mailId = messageList[i].mailId;
 				GameObject newObj = NGUITools.AddChild( tableCollectGifts, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
 				newObj.GetComponent<ItemMessage>().SetItem( messageList[i] );
 				// Clearing first leaves each button with exactly one handler.
 				newObj.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Clear();
 				newObj.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
-					_evt( temp );
+					onCollect( mailId );
 				}));
 				objBtnCollectAll.SetActive( true );
 				
@@ -113,24 +113,24 @@ public class UIPopupMessages : MonoBehaviour
 	/// <summary>
 	/// The first callback handles accept and the second handles decline; both receive the mail id.
 	/// </summary>
-	public void CreateFriendReqList( Action<string> _evt, Action<string> __evt, List<JsonClass.Message> messageList )
+	public void CreateFriendReqList( Action<string> onAccept, Action<string> onDecline, List<JsonClass.Message> messageList )
 	{
 		Utils.ClearChildrenList( tableFriendRequests );
 		for( int i=0; i<messageList.Count; i++ )
 		{
 			if( messageList[i].type.Equals( "friend" ) )
 			{
-				string temp = messageList[i].mailId;
+				string mailId = messageList[i].mailId;
 				GameObject newObj = NGUITools.AddChild( tableFriendRequests, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
 				newObj.GetComponent<ItemMessage>().SetItem( messageList[i] );
 				newObj.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Clear();
 				newObj.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
-					_evt( temp );
+					onAccept( mailId );
 				}));
 				
 				newObj.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Clear();
 				newObj.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
-					__evt( temp );
+					onDecline( mailId );
 				}));
 				objBtnAcceptAll.SetActive( true );
 				
