@@ -93,7 +93,7 @@ public class ItemMessage : MonoBehaviour
             // message.category = 4 : 랭킹 보상 - 위클리
             // message.category = 5 : 데일리 보너스
             // message.category = 6 : 프로카드 보상
-            if (message.category.Equals(1))
+            if (message.category.Equals((int)Config.MESSAGE_CATEGORY.FRIEND_GIFTCOIN))
             {
                 // Only category 1 is a gift from a player, so it alone shows the sender's photo;
                 // the others show the gift image.
@@ -101,13 +101,13 @@ public class ItemMessage : MonoBehaviour
                 objGiftImage.SetActive(false);
                 labelText.text = Localization.Get("Text_SentYouChips");
             }
-            else if (message.category.Equals(2))
+            else if (message.category.Equals((int)Config.MESSAGE_CATEGORY.PROCARD_DAILYBONUS))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
                 labelText.text = Localization.Get("Text_ProCardDailyBonus");
             }
-            else if (message.category.Equals(3))
+            else if (message.category.Equals((int)Config.MESSAGE_CATEGORY.LEADERS_DAILY))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
@@ -127,7 +127,7 @@ public class ItemMessage : MonoBehaviour
                     labelText.text = Localization.Get("Message_DailyLeaders_3rd");
                 }
             }
-            else if (message.category.Equals(4))
+            else if (message.category.Equals((int)Config.MESSAGE_CATEGORY.LEADERS_WEEKLY))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
@@ -145,13 +145,13 @@ public class ItemMessage : MonoBehaviour
                     labelText.text = Localization.Get("Message_WeeklyLeaders_3rd");
                 }
             }
-            else if (message.category.Equals(5))
+            else if (message.category.Equals((int)Config.MESSAGE_CATEGORY.DAILY_BONUS))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
                 labelText.text = Localization.Get("Message_DailyBonus");
             }
-            else if (message.category.Equals(6))
+            else if (message.category.Equals((int)Config.MESSAGE_CATEGORY.PROCARD))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
@@ -163,7 +163,7 @@ public class ItemMessage : MonoBehaviour
                 objGroupCoinsAndTickets.SetActive(false);
                 objGroupProCard.SetActive(true);
             }
-            else if(message.category.Equals(9))
+            else if(message.category.Equals((int)Config.MESSAGE_CATEGORY.ETC))
             {
                 textureUserImage.gameObject.SetActive(false);
                 objGiftImage.SetActive(true);
