@@ -38,9 +38,9 @@ public class PopupMissionsController : BaseController
 	
 	public void SetData()
 	{
-		DataNetworkModel.Instance.GetMissionInfo((JsonClass.Mission[] _obj) =>
+		DataNetworkModel.Instance.GetMissionInfo((JsonClass.Mission[] missions) =>
 		{
-			missionInfo = _obj;
+			missionInfo = missions;
 
 			// The claim callback gets the mission name, which is sent to the server as the reward
 			// key.
@@ -48,9 +48,9 @@ public class PopupMissionsController : BaseController
 			                               {
 				Utils.Vibrate();
 				GameSystem.Instance.SoundsManager.PlayAudioBtn();
-				DataNetworkModel.Instance.ReqMissionReward((bool __obj) =>
+				DataNetworkModel.Instance.ReqMissionReward((bool isSuccess) =>
 				{
-					if(__obj == true)
+					if(isSuccess == true)
 					{
 						// After a successful claim the whole mission list is fetched again and
 						// rebuilt to show the new states.

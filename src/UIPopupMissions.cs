@@ -10,7 +10,7 @@ public class UIPopupMissions : MonoBehaviour
 	public GameObject objPanelMission;
 	public GameObject gridMission;
 
-	public void CreateMissionInfo( Action<string> _evt, JsonClass.Mission[] missionInfo )
+	public void CreateMissionInfo( Action<string> onClaim, JsonClass.Mission[] missionInfo )
 	{
 		// Old rows are removed first so a repeat call never duplicates missions.
 		Utils.ClearChildrenList( gridMission );
@@ -18,12 +18,12 @@ public class UIPopupMissions : MonoBehaviour
 		for( int i=0; i<missionInfo.Length; i++ )
 		{
 			// The claim callback receives the mission name, captured per row.
-			string temp = missionInfo[i].name;
+			string missionName = missionInfo[i].name;
 			GameObject newObj = NGUITools.AddChild( gridMission, Resources.Load<GameObject>("Prefabs/Items/ItemMission") );
 			newObj.GetComponent<ItemMission>().SetItem( missionInfo[i] );
 			newObj.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Clear();
 			newObj.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
-				_evt( temp );
+				onClaim( missionName );
 			}));
 		}
 		// Laying out the grid after adding all rows places them in order.
