@@ -45,9 +45,9 @@ public class PopupLeaderboardsController : BaseController
 	{
 		// The leaderboard data arrives in one response that both tabs build from; the daily tab is
 		// shown first.
-		DataNetworkModel.Instance.GetLeadersList((JsonClass.LeadersList _obj) =>
+		DataNetworkModel.Instance.GetLeadersList((JsonClass.LeadersList leaders) =>
 		{
-			leadersList = _obj;
+			leadersList = leaders;
 			OnClickTab(0);
 		});
 	}
@@ -68,9 +68,9 @@ public class PopupLeaderboardsController : BaseController
 			if(isDailyLoaded == false)
 			{
 				isDailyLoaded = true;
-				_uiPopupLeaderboards.CreateDailyList((string _obj) =>
+				_uiPopupLeaderboards.CreateDailyList((string accessId) =>
                  { 
-					 PopupProfileController.currentAccessId = _obj;
+					 PopupProfileController.currentAccessId = accessId;
 					 GameSystem.Instance.Transition_GhostMode<PopupProfileController>(null);
 				 }, leadersList);
 			}
@@ -79,9 +79,9 @@ public class PopupLeaderboardsController : BaseController
 			if(isWeeklyLoaded == false)
 			{
 				isWeeklyLoaded = true;
-				_uiPopupLeaderboards.CreateWeeklyList((string _obj) =>
+				_uiPopupLeaderboards.CreateWeeklyList((string accessId) =>
                 { 
-					 PopupProfileController.currentAccessId = _obj;
+					 PopupProfileController.currentAccessId = accessId;
 					 GameSystem.Instance.Transition_GhostMode<PopupProfileController>(null);
 				}, leadersList);
 			}

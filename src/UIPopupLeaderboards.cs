@@ -70,39 +70,39 @@ public class UIPopupLeaderboards : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each leader row sends its accessId to _evt when clicked. The daily countdown restarts from
+	/// Each leader row sends its accessId to onClickLeader when clicked. The daily countdown restarts from
 	/// dailyRemainedTime.
 	/// </summary>
-	public void CreateDailyList (Action<string> _evt, JsonClass.LeadersList leadersList)
+	public void CreateDailyList (Action<string> onClickLeader, JsonClass.LeadersList leadersList)
 	{
 		Utils.ClearChildrenList(tableDaily);
 		for (int i = 0; i < leadersList.dailyLeaders.Length; i ++)
 		{
-			string temp = leadersList.dailyLeaders[i].accessId;
+			string accessId = leadersList.dailyLeaders[i].accessId;
 			GameObject item = NGUITools.AddChild(tableDaily, Resources.Load<GameObject>("Prefabs/Items/ItemLeaders"));
 			item.GetComponent<ItemLeaders>().SetItem(leadersList.dailyLeaders[i]);
 			item.GetComponent<ItemLeaders>().GetComponent<UIEventTrigger>().onClick.Clear();
 			item.GetComponent<ItemLeaders>().GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 			{
-				_evt(temp);
+				onClickLeader(accessId);
 			}));
 		}
 		tableDaily.GetComponent<UITable>().Reposition();
 		SetDailyLeaderboardTimer (leadersList.dailyRemainedTime);
 	}
 
-	public void CreateWeeklyList (Action<string> _evt, JsonClass.LeadersList leadersList)
+	public void CreateWeeklyList (Action<string> onClickLeader, JsonClass.LeadersList leadersList)
 	{
 		Utils.ClearChildrenList(tableWeekly);
 		for (int i = 0; i < leadersList.weeklyLeaders.Length; i ++)
 		{
-			string temp = leadersList.weeklyLeaders[i].accessId;
+			string accessId = leadersList.weeklyLeaders[i].accessId;
 			GameObject item = NGUITools.AddChild(tableWeekly, Resources.Load<GameObject>("Prefabs/Items/ItemLeaders"));
 			item.GetComponent<ItemLeaders>().SetItem(leadersList.weeklyLeaders[i]);
 			item.GetComponent<ItemLeaders>().GetComponent<UIEventTrigger>().onClick.Clear();
 			item.GetComponent<ItemLeaders>().GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(()=>
 			{
-				_evt(temp);
+				onClickLeader(accessId);
 			}));
 		}
 		tableWeekly.GetComponent<UITable>().Reposition();
