@@ -45,12 +45,10 @@ public class UIPopupLeaderboards : MonoBehaviour
 
 			// The cast truncates toward zero, so 59.7 s shows as 59 and a negative time gives zero
 			// or less.
-			int floor = (int)TimeSpan.FromSeconds(dailyTime).TotalSeconds;
-			dailyLeaderboardTotalSecond = floor;
+			dailyLeaderboardTotalSecond = (int)TimeSpan.FromSeconds(dailyTime).TotalSeconds;
 			RefreshDailyLeaderboardTimer(); 
 
-			floor = (int)TimeSpan.FromSeconds(weeklyTime).TotalSeconds;
-			weeklyLeaderboardTotalSecond = floor;
+			weeklyLeaderboardTotalSecond = (int)TimeSpan.FromSeconds(weeklyTime).TotalSeconds;
 			RefreshWeeklyLeaderboardTimer();
 		}
 	}
