@@ -51,7 +51,7 @@ public class ItemElrinorLeaders : MonoBehaviour
 		}
 
 		labelScore.text = leadersInfo.score.ToString();
-		labelTournPalyed.text = Utils.ConvertUlongToString((ulong)leadersInfo.tournPlayed, 6);
+		labelTournPalyed.text = Utils.ConvertUlongToString(leadersInfo.tournPlayed, 6);
 		labelNickName.text = leadersInfo.nickName;
 
 		// Only grades 0 to 2 get the coloured badge; first place alone uses the 1st-place colour.

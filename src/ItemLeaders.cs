@@ -52,7 +52,7 @@ public class ItemLeaders : MonoBehaviour
 		// The prize group is switched on for every row and switched off again below for ranks
 		// beyond third, so a reused row cannot keep a stale state.
 		objPrize.SetActive(true);
-		labelPrize.text = Utils.ConvertUlongToString((ulong)leadersInfo.prize, 4);
+		labelPrize.text = Utils.ConvertUlongToString(leadersInfo.prize, 4);
 		Utils.SetLabelBold(labelPrize);
 
 		// Only zero-based grades 0 to 2 get a badge, a prize title and a visible prize.
