@@ -21,8 +21,8 @@ public class PopupProfileController : BaseController {
 		GameSystem.Instance.SetBlur (true);
 		
 		if (_uiPopupProfile == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_Profile[50]"));
-			_uiPopupProfile = obj.GetComponent<UIPopupProfile> ();
+			GameObject root = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> ("Prefabs/UI_Popups/UI_Popup_Profile[50]"));
+			_uiPopupProfile = root.GetComponent<UIPopupProfile> ();
 		}
 
 		base.OnLoad ();
@@ -86,8 +86,8 @@ public class PopupProfileController : BaseController {
 
 		// 태그가 체크된 상태라면, 취소 요청을 보내자.
 		if (isTag) {
-			DataNetworkModel.Instance.ReqTagColor (delegate(bool _obj) {
-				if (_obj) {
+			DataNetworkModel.Instance.ReqTagColor (delegate(bool isSuccess) {
+				if (isSuccess) {
 					// 요청 보내고, 응답 받으면 active false로 처리하고, 배열에 저장해 놓았던거 지 지워라.
 					_uiPopupProfile.objTagCheckMarkList [objNum].SetActive (false);
 					// Tag 0 means deletion, both on the server and in the local tag store.
@@ -97,8 +97,8 @@ public class PopupProfileController : BaseController {
 
 		} else {			// 태그 걸자!
 		
-			DataNetworkModel.Instance.ReqTagColor (delegate(bool _obj) {
-				if (_obj) {
+			DataNetworkModel.Instance.ReqTagColor (delegate(bool isSuccess) {
+				if (isSuccess) {
 					// 요청 보내고, 응답 받으면 active true로 처리하고, 배열에 넣자. accessId랑. color
 					_uiPopupProfile.objTagCheckMarkList [objNum].SetActive (true);
 					Utils.AddUserTag (currentAccessId, tagNum);
@@ -111,8 +111,8 @@ public class PopupProfileController : BaseController {
 	public void GetUserInfo() {
 		
 		if (currentAccessId != string.Empty) {
-			DataNetworkModel.Instance.GetUserInfo (delegate(JsonClass.UserInfo _obj) {
-				_userInfo = _obj;
+			DataNetworkModel.Instance.GetUserInfo (delegate(JsonClass.UserInfo userInfo) {
+				_userInfo = userInfo;
 				
 				_uiPopupProfile.SetPopup (_userInfo);
 				// Tab 0 is drawn only once the user data has arrived.
@@ -135,8 +135,8 @@ public class PopupProfileController : BaseController {
 			// 내 계정인 경우에만 서버 데이터 체크하자.
 			if (currentAccessId.Equals (Config.USERINFO_ME.accessId)) {
 
-				ConnectionModel.Instance.ReqUpdateAccount (delegate(bool _obj) {
-					if (_obj) {
+				ConnectionModel.Instance.ReqUpdateAccount (delegate(bool isSuccess) {
+					if (isSuccess) {
 						// 로컬 데이터는 갱신 해주자. - 내 정보 갱신해주자. (로비에 초기화 떄린다)
 						Config.USERINFO_ME.nickName = _uiPopupProfile.nickname;		// 닉네임 변경
 						GameSystem.Instance.MoveBack_SilenceMode_FromGhostMode<PopupProfileController> (this);
@@ -204,8 +204,8 @@ public class PopupProfileController : BaseController {
 		_uiPopupProfile.objBtnAddFriend.GetComponent<UIEventTrigger> ().onClick.Add (new EventDelegate (delegate() {
 			GameSystem.Instance.SoundsManager.PlayAudioBtn();
 			
-			DataNetworkModel.Instance.ReqFriend (delegate(bool tf) {
-				if(tf) {
+			DataNetworkModel.Instance.ReqFriend (delegate(bool isSuccess) {
+				if(isSuccess) {
 					// 기존 박스콜라이더 true인걸 끄고, 아이콘 inActive, 로딩 active
 					_uiPopupProfile.objBtnAddFriend.GetComponent<BoxCollider>().enabled = false;
 					_uiPopupProfile.objAddFriendIcon.SetActive(false);

@@ -104,7 +104,7 @@ public class UIPopupProfile : MonoBehaviour {
 		case "COMMENT":
 			labelComment.text = input;
 			if (isFinished) {
-				DataNetworkModel.Instance.ReqTagMemo(delegate(bool _obj) { }, inputAccessId, input);
+				DataNetworkModel.Instance.ReqTagMemo(delegate(bool isSuccess) { }, inputAccessId, input);
 			}
 			break;
 		}
