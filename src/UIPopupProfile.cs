@@ -73,8 +73,7 @@ public class UIPopupProfile : MonoBehaviour {
 		{
 			if (keyboard.done)
 			{
-				string s = keyboard.text.Replace(" ", string.Empty);
-				if (s != string.Empty)
+				if (keyboard.text.Replace(" ", string.Empty) != string.Empty)
 				{
 					InputKeyboard(inputType, keyboard.text, true);
 				}

@@ -63,8 +63,7 @@ public class UIPopupSettings : MonoBehaviour {
 		{
 			if (keyboard.done)
 			{
-				string s = keyboard.text.Replace(" ", string.Empty);
-				if (s != string.Empty)
+				if (keyboard.text.Replace(" ", string.Empty) != string.Empty)
 				{
 					InputKeyboard(inputType, keyboard.text, true);
 					keyboard = null;

@@ -230,8 +230,7 @@ public class UIPopupTicketExchange : MonoBehaviour {
 		{
 			if (keyboard.done)
 			{
-				string s = keyboard.text.Replace(" ", string.Empty);
-				if (s != string.Empty)
+				if (keyboard.text.Replace(" ", string.Empty) != string.Empty)
 				{
 					InputKeyboard(inputType, keyboard.text, true);
 					keyboard = null;
