@@ -10,8 +10,8 @@ public class PopupSettingsController : BaseController {
 
 	public override void OnLoad() {
 		if (_uiPopupSettings == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_SETTINGS));
-			_uiPopupSettings = obj.GetComponent<UIPopupSettings> ();
+			GameObject root = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_SETTINGS));
+			_uiPopupSettings = root.GetComponent<UIPopupSettings> ();
 		}
 
 		base.OnLoad ();
@@ -48,8 +48,8 @@ public class PopupSettingsController : BaseController {
 
 		// 로그아웃
 		AddClick (ui.objBtnLogout, () => {
-			ConnectionModel.Instance.ReqLogout (delegate(bool _obj, string _errorCode) {
-				if (_obj) {
+			ConnectionModel.Instance.ReqLogout (delegate(bool isSuccess, string _errorCode) {
+				if (isSuccess) {
 					GameSystem.Instance.LogoutGame ();
 				}
 			});
@@ -70,9 +70,9 @@ public class PopupSettingsController : BaseController {
 		AddClick (ui.change_objBtnNext, () => {
 			if (ui.OnClickChangePasswdNext ()) {
 				GameSystem.Instance.OpenLoading ();
-				ConnectionModel.Instance.ReqChangePassword (delegate(bool _obj, string _errorCode) {
+				ConnectionModel.Instance.ReqChangePassword (delegate(bool isSuccess, string _errorCode) {
 					GameSystem.Instance.CloseLoading ();
-					if (_obj) {
+					if (isSuccess) {
 						ui.objPageChangePasswd.SetActive (false);
 						ui.objPageSettings.SetActive (true);
 					}

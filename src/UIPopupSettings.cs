@@ -162,17 +162,17 @@ public class UIPopupSettings : MonoBehaviour {
 	{
 		label.text = string.Empty;
 
-		string temp = string.Empty;
-		foreach (char i in password) {
-			if (i >= '!' && i <= '~') {
-				temp += i;
-			} else if ( i >= 'A' && i <= 'Z') {
-				temp += i;
-			} else if (i >= 'a' && i <= 'z') {
-				temp += i;
+		string kept = string.Empty;
+		foreach (char c in password) {
+			if (c >= '!' && c <= '~') {
+				kept += c;
+			} else if ( c >= 'A' && c <= 'Z') {
+				kept += c;
+			} else if (c >= 'a' && c <= 'z') {
+				kept += c;
 			}
 		}
-		password = temp;
+		password = kept;
 
 		for (int i=0; i<password.Length; i++) {
 			label.text += "●";
@@ -304,9 +304,9 @@ public class UIPopupSettings : MonoBehaviour {
 			AvoEx.EncryptPrefs.SetString("SETTING_NOTIFICATION_TIME", "0/0/0");
 			Config.SETTINGS.NOTIFICATION_TIME = "0/0/0";
 		} else {
-			string temp = System.DateTime.Now.Year + "/" + System.DateTime.Now.Month + "/" + System.DateTime.Now.Day;
-			AvoEx.EncryptPrefs.SetString("SETTING_NOTIFICATION_TIME", temp);
-			Config.SETTINGS.NOTIFICATION_TIME = temp;
+			string today = System.DateTime.Now.Year + "/" + System.DateTime.Now.Month + "/" + System.DateTime.Now.Day;
+			AvoEx.EncryptPrefs.SetString("SETTING_NOTIFICATION_TIME", today);
+			Config.SETTINGS.NOTIFICATION_TIME = today;
 		}
 
 		// Tapjoy takes a "disabled" flag, so the setting is inverted here.
