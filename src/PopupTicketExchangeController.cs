@@ -12,8 +12,8 @@ public class PopupTicketExchangeController : BaseController {
 		GameSystem.Instance.SetBlur (true);
 
 		if (_uiPopupTicketExchange == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_TICKETEXCHANGE));
-			_uiPopupTicketExchange = obj.GetComponent<UIPopupTicketExchange> ();
+			GameObject root = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_TICKETEXCHANGE));
+			_uiPopupTicketExchange = root.GetComponent<UIPopupTicketExchange> ();
 		}
 
 		base.OnLoad ();

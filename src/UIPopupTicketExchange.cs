@@ -101,8 +101,8 @@ public class UIPopupTicketExchange : MonoBehaviour {
 			objPageProductList.SetActive(true);
 			Utils.ClearChildrenList(productList_Grid);
 			for (int i=0; i< Config.STORE_INFO.superTicketProduct.Length; i++) {
-				GameObject obj = (GameObject)NGUITools.AddChild(productList_Grid, (GameObject)Resources.Load("Prefabs/Items/ItemTxProduct"));
-				obj.GetComponent<ItemTxProduct>().SetItem(Config.STORE_INFO.superTicketProduct[i]);
+				GameObject item = NGUITools.AddChild(productList_Grid, (GameObject)Resources.Load("Prefabs/Items/ItemTxProduct"));
+				item.GetComponent<ItemTxProduct>().SetItem(Config.STORE_INFO.superTicketProduct[i]);
 			}
 
 			productList_Grid.GetComponent<UIGrid>().Reposition();
@@ -121,11 +121,11 @@ public class UIPopupTicketExchange : MonoBehaviour {
 			Utils.ClearChildrenList(exchangeHistory_Grid);
 			// The history grid is cleared at once and filled only when the request reports
 			// success. On failure it stays empty.
-			DataNetworkModel.Instance.ReqExchangeHistory( delegate( bool _obj, JsonClass.TxHistory[] __obj ) {
-				if (_obj) {
-					for (int i=0; i< __obj.Length; i++) {
-						GameObject obj = (GameObject)NGUITools.AddChild(exchangeHistory_Grid, (GameObject)Resources.Load("Prefabs/Items/ItemExchangeHistory"));
-						obj.GetComponent<ItemExchangeHistory>().SetItem(__obj[i]);
+			DataNetworkModel.Instance.ReqExchangeHistory( delegate( bool isSuccess, JsonClass.TxHistory[] history ) {
+				if (isSuccess) {
+					for (int i=0; i< history.Length; i++) {
+						GameObject item = NGUITools.AddChild(exchangeHistory_Grid, (GameObject)Resources.Load("Prefabs/Items/ItemExchangeHistory"));
+						item.GetComponent<ItemExchangeHistory>().SetItem(history[i]);
 					}
 					exchangeHistory_Grid.GetComponent<UIGrid>().Reposition();
 				}
@@ -304,8 +304,7 @@ public class UIPopupTicketExchange : MonoBehaviour {
 
 			input_countryCode = input_LabelCountry.text.Remove(0, 3);
 
-			string temp = input_mobileNum.Substring(0, 1);
-			if (temp == "0") {
+			if (input_mobileNum.Substring(0, 1) == "0") {
 				input_mobileNum = input_mobileNum.Remove(0, 1);
 			}
 
@@ -341,19 +340,19 @@ public class UIPopupTicketExchange : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The list is rebuilt on each open. i is copied to temp so each row's callback reports its own
+	/// The list is rebuilt on each open. i is copied to idx so each row's callback reports its own
 	/// index.
 	/// </summary>
 	public void OpenCountryCode(System.Action<int> evt)
 	{
 		Utils.ClearChildrenList(country_grid);
 		for (int i=0; i< Config.COUNTRY_CODE_LIST.Count; i++) {
-			GameObject obj = (GameObject)NGUITools.AddChild(country_grid, (GameObject)Resources.Load("Prefabs/Items/ItemCountryCode"));
-			obj.GetComponent<ItemCountryCode>().SetItem(Config.COUNTRY_CODE_LIST[i]);
-			int temp = i;
-			obj.GetComponent<ItemCountryCode>().GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<ItemCountryCode>().GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				evt(temp);
+			GameObject item = NGUITools.AddChild(country_grid, (GameObject)Resources.Load("Prefabs/Items/ItemCountryCode"));
+			item.GetComponent<ItemCountryCode>().SetItem(Config.COUNTRY_CODE_LIST[i]);
+			int idx = i;
+			item.GetComponent<ItemCountryCode>().GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemCountryCode>().GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				evt(idx);
 			}));
 		}
 
