@@ -10,8 +10,8 @@ public class PopupStoreController : BaseController {
 
 	public override void OnLoad() {
 		if (_uiPopupStore == null) {
-			GameObject obj = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_STORE));
-			_uiPopupStore = obj.GetComponent<UIPopupStore> ();
+			GameObject root = NGUITools.AddChild (GameSystem.Instance.ParentRootSub, Resources.Load<GameObject> (ResourceList.Prefabs.PREFAB_UI_POPUP_STORE));
+			_uiPopupStore = root.GetComponent<UIPopupStore> ();
 		}
 
 		base.OnLoad ();
