@@ -74,9 +74,8 @@ public class ItemStore : MonoBehaviour {
 		productId = _storeItem.productId;
 		objGroupCoinList[idx].SetActive(true);
 		objGroupCoinsAndGems.SetActive(true);
-		// Large amounts are formatted through ConvertUlongToString with 20 as its second argument;
-		// negative coin counts wrap around when cast to ulong.
-		labelItemName_CoinsAndGems.text = Utils.ConvertUlongToString((ulong)_storeItem.coins, 20) + " " + Localization.Get("Text_Coins");
+		// Large amounts are formatted through ConvertUlongToString with 20 as its second argument.
+		labelItemName_CoinsAndGems.text = Utils.ConvertUlongToString(_storeItem.coins, 20) + " " + Localization.Get("Text_Coins");
 		Utils.SetLabelBold(labelItemName_CoinsAndGems);
 
 
@@ -121,7 +120,7 @@ public class ItemStore : MonoBehaviour {
 		case 2:
 			labelPackage_Gold_L1_Amt.text		= "x" + _storeItem.tickets[0].amt.ToString();
 			labelPackage_Gold_L2_Amt.text		= "x" + _storeItem.tickets[1].amt.ToString();
-			labelPackage_Gold_Coins_Amt.text	= Utils.ConvertUlongToString((ulong)_storeItem.coins, 3);
+			labelPackage_Gold_Coins_Amt.text	= Utils.ConvertUlongToString(_storeItem.coins, 3);
 			Utils.SetLabelBold(labelPackage_Gold_L1_Amt);
 			Utils.SetLabelBold(labelPackage_Gold_L2_Amt);
 			Utils.SetLabelBold(labelPackage_Gold_Coins_Amt);
@@ -130,7 +129,7 @@ public class ItemStore : MonoBehaviour {
 			labelPackage_Platinum_L1_Amt.text	= "x" + _storeItem.tickets[0].amt.ToString();
 			labelPackage_Platinum_L2_Amt.text	= "x" + _storeItem.tickets[1].amt.ToString();
 			labelPackage_Platinum_L3_Amt.text	= "x" + _storeItem.tickets[2].amt.ToString();
-			labelPackage_Platinum_Coins_Amt.text	= Utils.ConvertUlongToString((ulong)_storeItem.coins, 3);
+			labelPackage_Platinum_Coins_Amt.text	= Utils.ConvertUlongToString(_storeItem.coins, 3);
 			Utils.SetLabelBold(labelPackage_Platinum_L1_Amt);
 			Utils.SetLabelBold(labelPackage_Platinum_L2_Amt);
 			Utils.SetLabelBold(labelPackage_Platinum_L3_Amt);
@@ -177,7 +176,7 @@ public class ItemStore : MonoBehaviour {
 		// amounts.
 		switch(idx){
 		case 0:
-			labelSpecial_Daily_Amt.text		= Localization.Get("Text_Daily") + " " + Utils.ConvertUlongToString((ulong)_storeItem.dailyCoins, 3);
+			labelSpecial_Daily_Amt.text		= Localization.Get("Text_Daily") + " " + Utils.ConvertUlongToString(_storeItem.dailyCoins, 3);
 			labelSpecial_Ticket_Amt.text	= "x" + _storeItem.tickets[0].amt.ToString();
 			Utils.SetLabelBold(labelSpecial_Daily_Amt);
 			Utils.SetLabelBold(labelSpecial_Ticket_Amt);
