@@ -84,7 +84,7 @@ public class ItemStore : MonoBehaviour {
 		objGem.SetActive(true);
 
 		// Only the last coin row (index 4) carries the Best Deal badge.
-		if(idx == 4)
+		if(idx == (int)Config.STORE_COINS.C5)
 			objBestDeal.SetActive(true);
 
 	}
@@ -107,17 +107,17 @@ public class ItemStore : MonoBehaviour {
 
 		// Only Gold and Platinum show a coin bonus, and only Platinum gets the Most Popular badge.
 		switch(idx){
-		case 0:
+		case (int)Config.STORE_PACKAGE.Blue:
 			labelPackage_Blue_L1_Amt.text		= "x" + _storeItem.tickets[0].amt.ToString();
 			Utils.SetLabelBold(labelPackage_Blue_L1_Amt);
 			break;
-		case 1:
+		case (int)Config.STORE_PACKAGE.Silver:
 			labelPackage_Silver_L1_Amt.text		= "x" + _storeItem.tickets[0].amt.ToString();
 			labelPackage_Silver_L2_Amt.text		= "x" + _storeItem.tickets[1].amt.ToString();
 			Utils.SetLabelBold(labelPackage_Silver_L1_Amt);
 			Utils.SetLabelBold(labelPackage_Silver_L2_Amt);
 			break;
-		case 2:
+		case (int)Config.STORE_PACKAGE.Gold:
 			labelPackage_Gold_L1_Amt.text		= "x" + _storeItem.tickets[0].amt.ToString();
 			labelPackage_Gold_L2_Amt.text		= "x" + _storeItem.tickets[1].amt.ToString();
 			labelPackage_Gold_Coins_Amt.text	= Utils.ConvertUlongToString(_storeItem.coins, 3);
@@ -125,7 +125,7 @@ public class ItemStore : MonoBehaviour {
 			Utils.SetLabelBold(labelPackage_Gold_L2_Amt);
 			Utils.SetLabelBold(labelPackage_Gold_Coins_Amt);
 			break;
-		case 3:
+		case (int)Config.STORE_PACKAGE.Platinum:
 			labelPackage_Platinum_L1_Amt.text	= "x" + _storeItem.tickets[0].amt.ToString();
 			labelPackage_Platinum_L2_Amt.text	= "x" + _storeItem.tickets[1].amt.ToString();
 			labelPackage_Platinum_L3_Amt.text	= "x" + _storeItem.tickets[2].amt.ToString();
@@ -175,7 +175,7 @@ public class ItemStore : MonoBehaviour {
 		// Only index 0 (the pro card) has content; any other index shows the group without
 		// amounts.
 		switch(idx){
-		case 0:
+		case (int)Config.STORE_SPECIAL.ProCard:
 			labelSpecial_Daily_Amt.text		= Localization.Get("Text_Daily") + " " + Utils.ConvertUlongToString(_storeItem.dailyCoins, 3);
 			labelSpecial_Ticket_Amt.text	= "x" + _storeItem.tickets[0].amt.ToString();
 			Utils.SetLabelBold(labelSpecial_Daily_Amt);
@@ -214,15 +214,15 @@ public class ItemStore : MonoBehaviour {
 		objDollor.SetActive(true);
 
 		switch(idx){
-		case 0:
+		case (int)Config.STORE_GEMS.p1:
 			break;
-		case 1:
+		case (int)Config.STORE_GEMS.p2:
 			break;
-		case 2:
+		case (int)Config.STORE_GEMS.p3:
 			break;
-		case 3:
+		case (int)Config.STORE_GEMS.p4:
 			break;
-		case 4:
+		case (int)Config.STORE_GEMS.p5:
 			break;
 		}
 	}
