@@ -21,13 +21,13 @@ public class ItemTxProduct : MonoBehaviour
 		// Categories other than 0 and 1 leave both groups and sprites as previously set.
 		switch( txProductInfo.category )
 		{
-		case 0:
+		case (int)Config.TX_CATEGORY.PRODUCT:
 			objGroupItem.SetActive( true );
 			objGroupTicket.SetActive( false );
 			// The atlas needs a sprite with this name for each product id.
 			spriteProduct.spriteName = "img_txproduct_" + txProductInfo.productId;
 			break;
-		case 1:
+		case (int)Config.TX_CATEGORY.VOUCHER:
 			objGroupItem.SetActive( false );
 			objGroupTicket.SetActive( true );
 			spriteTicket.spriteName = "img_txproduct_" + txProductInfo.productId;
