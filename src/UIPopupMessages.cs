@@ -92,11 +92,11 @@ public class UIPopupMessages : MonoBehaviour
 				// Copied to a local so each click handler keeps its own mail id rather than
 				// sharing the loop variable.
 				string mailId = messageList[i].mailId;
-				GameObject newObj = NGUITools.AddChild( tableCollectGifts, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
-				newObj.GetComponent<ItemMessage>().SetItem( messageList[i] );
+				GameObject item = NGUITools.AddChild( tableCollectGifts, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
+				item.GetComponent<ItemMessage>().SetItem( messageList[i] );
 				// Clearing first leaves each button with exactly one handler.
-				newObj.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Clear();
-				newObj.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
+				item.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Clear();
+				item.GetComponent<ItemMessage>().objBtnCollect.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
 					onCollect( mailId );
 				}));
 				objBtnCollectAll.SetActive( true );
@@ -121,15 +121,15 @@ public class UIPopupMessages : MonoBehaviour
 			if( messageList[i].type.Equals( "friend" ) )
 			{
 				string mailId = messageList[i].mailId;
-				GameObject newObj = NGUITools.AddChild( tableFriendRequests, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
-				newObj.GetComponent<ItemMessage>().SetItem( messageList[i] );
-				newObj.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Clear();
-				newObj.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
+				GameObject item = NGUITools.AddChild( tableFriendRequests, Resources.Load<GameObject>("Prefabs/Items/ItemMessages") );
+				item.GetComponent<ItemMessage>().SetItem( messageList[i] );
+				item.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Clear();
+				item.GetComponent<ItemMessage>().objBtnAccept.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
 					onAccept( mailId );
 				}));
 				
-				newObj.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Clear();
-				newObj.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
+				item.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Clear();
+				item.GetComponent<ItemMessage>().objBtnNo.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
 					onDecline( mailId );
 				}));
 				objBtnAcceptAll.SetActive( true );

@@ -19,10 +19,10 @@ public class UIPopupMissions : MonoBehaviour
 		{
 			// The claim callback receives the mission name, captured per row.
 			string missionName = missionInfo[i].name;
-			GameObject newObj = NGUITools.AddChild( gridMission, Resources.Load<GameObject>("Prefabs/Items/ItemMission") );
-			newObj.GetComponent<ItemMission>().SetItem( missionInfo[i] );
-			newObj.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Clear();
-			newObj.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
+			GameObject item = NGUITools.AddChild( gridMission, Resources.Load<GameObject>("Prefabs/Items/ItemMission") );
+			item.GetComponent<ItemMission>().SetItem( missionInfo[i] );
+			item.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemMission>().objBtnMissionSuccess.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() => {
 				onClaim( missionName );
 			}));
 		}
