@@ -73,8 +73,7 @@ public class UIPopupProfile : MonoBehaviour {
 		{
 			if (keyboard.done)
 			{
-				string s = keyboard.text.Replace(" ", string.Empty);
-				if (s != string.Empty)
+				if (keyboard.text.Replace(" ", string.Empty) != string.Empty)
 				{
 					InputKeyboard(inputType, keyboard.text, true);
 				}
@@ -104,7 +103,7 @@ public class UIPopupProfile : MonoBehaviour {
 		case "COMMENT":
 			labelComment.text = input;
 			if (isFinished) {
-				DataNetworkModel.Instance.ReqTagMemo(delegate(bool _obj) { }, inputAccessId, input);
+				DataNetworkModel.Instance.ReqTagMemo(delegate(bool isSuccess) { }, inputAccessId, input);
 			}
 			break;
 		}
