@@ -38,8 +38,7 @@ public class GameController : BaseController
 
         if (_uiGame == null)
         {
-            var temp = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UIGame"));
-            _uiGame = temp.GetComponent<UIGame>();
+            _uiGame = NGUITools.AddChild(GameSystem.Instance.ParentRoot, Resources.Load<GameObject>("Prefabs/UIGame")).GetComponent<UIGame>();
 
             // In admin mode the table list fills a 1920x1080 clip region and is laid out with
             // unlimited columns. Centering is turned off, so the table strip no longer selects a
@@ -261,13 +260,13 @@ public class GameController : BaseController
     /// </summary>
     public void SetAdmin()
     {
-        DataNetworkModel.Instance.GetMttRoomListOnlyAdmin(_obj =>
+        DataNetworkModel.Instance.GetMttRoomListOnlyAdmin(roomIds =>
         {
-            for (int i = 0; i < _obj.Length; i++)
+            for (int i = 0; i < roomIds.Length; i++)
             {
-                var roomId = _obj[i];
+                var roomId = roomIds[i];
                 // count and idx are copied per iteration so each callback compares its own index.
-                int count = _obj.Length;
+                int count = roomIds.Length;
                 int idx = i;
                 GameRoomModel.Instance.ReqJoinGameRoom(tf =>
                 {
@@ -286,10 +285,9 @@ public class GameController : BaseController
     /// </summary>
     public void GetJoinedRoom()
     {
-        GameRoomModel.Instance.GetJoinedGameRooms(_obj =>
+        GameRoomModel.Instance.GetJoinedGameRooms(serverList =>
         {
-            var serverList = _obj;
-            currentJoinedRoomIdList = _obj;
+            currentJoinedRoomIdList = serverList;
 
             if (serverList.Length > 0)
             {
@@ -299,8 +297,7 @@ public class GameController : BaseController
                 {
                     for (int i = 0; i < serverList.Length; i++)
                     {
-                        var temp = serverList[i];
-                        CreateGameRoom(temp);
+                        CreateGameRoom(serverList[i]);
                     }
 
                     _uiGame.SetMultiRoomList((_idx, _roomId) =>
@@ -312,18 +309,17 @@ public class GameController : BaseController
                     // SetEvt_RoomInfo handler does the work, which is why the callbacks are empty.
                     for (int i = 0; i < serverList.Length; i++)
                     {
-                        var roomId = serverList[i];
                         GameRoomModel.Instance.GetRoomInfo(_roomInfo =>
                         {
-                        }, roomId);
+                        }, serverList[i]);
                     }
 
                     SelectMultiRoomItem(0, serverList[0]);
                 }
                 else
                 {
-                    // m_createCount counts controllers added in this pass.
-                    var m_createCount = 0;
+                    // createCount counts controllers added in this pass.
+                    var createCount = 0;
 
                     // The server has more rooms: controllers are created from the current count
                     // upward, so new rooms are assumed to be appended at the end of the server
@@ -333,9 +329,8 @@ public class GameController : BaseController
                     {
                         for (int i = listGameRoomController.Count; i < serverList.Length; i++)
                         {
-                            var temp = serverList[i];
-                            CreateGameRoom(temp);
-                            m_createCount++;
+                            CreateGameRoom(serverList[i]);
+                            createCount++;
                         }
 
                         _uiGame.SetMultiRoomList((_idx, _roomId) =>
@@ -344,12 +339,11 @@ public class GameController : BaseController
                         }, serverList, false);
 
                         // Room info is requested for the rooms created above, from the old count onward.
-                        for (int i = serverList.Length - m_createCount; i < serverList.Length; i++)
+                        for (int i = serverList.Length - createCount; i < serverList.Length; i++)
                         {
-                            var temp = serverList[i];
                             GameRoomModel.Instance.GetRoomInfo(_roomInfo =>
                             {
-                            }, temp);
+                            }, serverList[i]);
                         }
 
                         SelectMultiRoomItem((serverList.Length - 1), serverList[serverList.Length - 1]);
@@ -417,10 +411,9 @@ public class GameController : BaseController
 
                         for (int i = 0; i < serverList.Length; i++)
                         {
-                            var temp = serverList[i];
                             GameRoomModel.Instance.GetRoomInfo(_roomInfo =>
                             {
-                            }, temp);
+                            }, serverList[i]);
                         }
                     }
                 }
@@ -441,22 +434,22 @@ public class GameController : BaseController
     /// </summary>
     public void SetEvent()
     {
-        GameRoomModel.Instance.SetEvt_RoomInfo((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_RoomInfo((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtRoomInfo(__obj);
+                    listGameRoomController[i].EvtRoomInfo(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Sit(_obj =>
+        GameRoomModel.Instance.SetEvt_Sit(roomId =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
                     // Seat state is kept on the thumbnail, which is where the sit-out menu reads
                     // isSit.
@@ -465,11 +458,11 @@ public class GameController : BaseController
             }
         });
 
-        GameRoomModel.Instance.SetEvt_SitOut(_obj =>
+        GameRoomModel.Instance.SetEvt_SitOut(roomId =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
                     listGameRoomController[i].EvtMsg("SITOUT", string.Empty);
                     _uiGame.listMultiRoom[i].SetSitAndOut(false);
@@ -477,51 +470,51 @@ public class GameController : BaseController
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Msg((_obj, cmd, __obj) =>
+        GameRoomModel.Instance.SetEvt_Msg((roomId, cmd, msg) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtMsg(cmd, __obj);
+                    listGameRoomController[i].EvtMsg(cmd, msg);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_TableClear((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_TableClear((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtTableClear(__obj);
+                    listGameRoomController[i].EvtTableClear(data);
                     _uiGame.listMultiRoom[i].CollectedCards();
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_RoundBetted((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_RoundBetted((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtRoundBetted(__obj);
+                    listGameRoomController[i].EvtRoundBetted(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_StartBet((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_StartBet((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtStartBet(__obj);
+                    listGameRoomController[i].EvtStartBet(data);
 
                     // The thumbnail alert is shown only when the betting turn belongs to the local
                     // user.
-                    if (__obj.accessId.Equals(Config.USERINFO_ME.accessId))
+                    if (data.accessId.Equals(Config.USERINFO_ME.accessId))
                     {
                         _uiGame.listMultiRoom[i].SetAlert();
                     }
@@ -529,84 +522,84 @@ public class GameController : BaseController
             }
         });
 
-        GameRoomModel.Instance.SetEvt_OnTable((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_OnTable((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtTable(__obj);
+                    listGameRoomController[i].EvtTable(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_UCard((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_UCard((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtUCard(__obj);
-                    _uiGame.listMultiRoom[i].DealedCards(__obj);
+                    listGameRoomController[i].EvtUCard(data);
+                    _uiGame.listMultiRoom[i].DealedCards(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Round((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Round((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtRound(__obj);
+                    listGameRoomController[i].EvtRound(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_CCard((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_CCard((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtCCard(__obj);
+                    listGameRoomController[i].EvtCCard(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_OpenCard((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_OpenCard((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtOpenCard(__obj);
+                    listGameRoomController[i].EvtOpenCard(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Showdown((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Showdown((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtShowdown(__obj);
+                    listGameRoomController[i].EvtShowdown(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Betted((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Betted((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtBetted(__obj);
+                    listGameRoomController[i].EvtBetted(data);
 
                     // When the local user's bet command is "F", that table's thumbnail clears its
                     // cards.
-                    if (__obj.accessId.Equals(Config.USERINFO_ME.accessId) && __obj.cmd.Equals("F"))
+                    if (data.accessId.Equals(Config.USERINFO_ME.accessId) && data.cmd.Equals("F"))
                     {
                         _uiGame.listMultiRoom[i].CollectedCards();
                     }
@@ -614,117 +607,117 @@ public class GameController : BaseController
             }
         });
 
-        GameRoomModel.Instance.SetEvt_UserList((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_UserList((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtUserList(__obj);
+                    listGameRoomController[i].EvtUserList(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Chat((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Chat((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtChat(__obj);
+                    listGameRoomController[i].EvtChat(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Gift((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Gift((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtGift(__obj);
+                    listGameRoomController[i].EvtGift(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Trans((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Trans((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
                     // After a transfer the joined list is reloaded, so tables are added or removed
                     // to match the server.
-                    listGameRoomController[i].EvtTrans(__obj);
+                    listGameRoomController[i].EvtTrans(data);
                     GetJoinedRoom();
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Rebuy((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Rebuy((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtRebuy(__obj);
+                    listGameRoomController[i].EvtRebuy(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_AddOn((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_AddOn((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtAddOn(__obj);
+                    listGameRoomController[i].EvtAddOn(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_StartRebuy((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_StartRebuy((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtStartRebuy(__obj);
+                    listGameRoomController[i].EvtStartRebuy(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_EndRebuy((_obj) =>
+        GameRoomModel.Instance.SetEvt_EndRebuy((roomId) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
                     listGameRoomController[i].EvtEndRebuy();
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_Blind((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_Blind((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
-                    listGameRoomController[i].EvtBlind(__obj);
+                    listGameRoomController[i].EvtBlind(data);
                 }
             }
         });
 
-        GameRoomModel.Instance.SetEvt_MttWinner((_obj, __obj) =>
+        GameRoomModel.Instance.SetEvt_MttWinner((roomId, data) =>
         {
             for (int i = 0; i < listGameRoomController.Count; i++)
             {
-                if (listGameRoomController[i].roomId.Equals(_obj))
+                if (listGameRoomController[i].roomId.Equals(roomId))
                 {
                     // When the winner display finishes, the joined list is reloaded, which may
                     // drop the finished room or return to the lobby.
-                    listGameRoomController[i].EvtMttWinner(__obj, (a) =>
+                    listGameRoomController[i].EvtMttWinner(data, (a) =>
                     {
                         GetJoinedRoom();
                     });
@@ -734,9 +727,9 @@ public class GameController : BaseController
 
         // An MTT has started. The alarm's buttons are rebound on every event so they act on this
         // event's rooms only.
-        ConnectionModel.Instance.SetEvt_StartedMtt(_obj =>
+        ConnectionModel.Instance.SetEvt_StartedMtt(startedMtts =>
         {
-            GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().OpenPopup(_obj);
+            GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().OpenPopup(startedMtts);
 
             GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnIgnore.GetComponent<UIEventTrigger>().onClick.Clear();
             GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnIgnore.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
@@ -752,15 +745,15 @@ public class GameController : BaseController
                 // At most 4 tables can be open. Example: 2 starting MTT rooms plus 3 joined rooms
                 // gives 5, so minRemoveCnt is 1 and the player must leave at least one table in
                 // the full-tables popup.
-                var joinCount = _obj.Length + joinList.Length;
+                var joinCount = startedMtts.Length + joinList.Length;
 
                 if (joinCount > 4)
                 {
                     PopupFullTablesController.minRemoveCnt = (joinCount - 4);
                     PopupFullTablesController.joinRoomList = new List<string>();
-                    for (int i = 0; i < _obj.Length; i++)
+                    for (int i = 0; i < startedMtts.Length; i++)
                     {
-                        PopupFullTablesController.joinRoomList.Add(_obj[i].roomId);
+                        PopupFullTablesController.joinRoomList.Add(startedMtts[i].roomId);
                     }
                     PopupFullTablesController.fullRoomList = joinList;
 
@@ -776,16 +769,16 @@ public class GameController : BaseController
                     // Otherwise one delegate per room is added to the same button, so a single
                     // click sends every join. Only the last index, if its join succeeds, closes
                     // the alarm and reloads the controller.
-                    for (int i = 0; i < _obj.Length; i++)
+                    for (int i = 0; i < startedMtts.Length; i++)
                     {
                         var idx = i;
-                        var roomId = _obj[i].roomId;
+                        var roomId = startedMtts[i].roomId;
 
                         GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().objBtnOpen.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(() =>
                         {
                             GameRoomModel.Instance.ReqJoinGameRoom(tf =>
                             {
-                                if (tf && idx.Equals(_obj.Length - 1))
+                                if (tf && idx.Equals(startedMtts.Length - 1))
                                 {
                                     GameSystem.Instance.objMttAlarm.GetComponent<UIPopupMttAlarm>().ClosePopup();
                                     GameSystem.Instance.ReloadController();
@@ -797,10 +790,10 @@ public class GameController : BaseController
             });
         });
 
-        GameRoomModel.Instance.SetEvt_Mission((_obj) =>
+        GameRoomModel.Instance.SetEvt_Mission((missionList) =>
         {
             Utils.Vibrate();
-            _uiGame.OpenMissionAlarm(_obj);
+            _uiGame.OpenMissionAlarm(missionList);
         });
     }
     public void SetBtn()
@@ -923,9 +916,9 @@ public class GameController : BaseController
             // only if that succeeds. With none, the lobby opens directly.
             if (currentJoinedRoomIdList.Length > 0)
             {
-                GameRoomModel.Instance.ReqSittingOutAllGameRoom(obj =>
+                GameRoomModel.Instance.ReqSittingOutAllGameRoom(result =>
                 {
-                    if (obj)
+                    if (result)
                     {
                         NetworkManager.socket.ClearEvent();
                         GameSystem.Instance.Transition<LobbyController>(this);
@@ -951,9 +944,9 @@ public class GameController : BaseController
             {
                 GameSystem.Instance.SoundsManager.PlayAudioBtn();
 
-                GameRoomModel.Instance.ReqLeaveGameRoom(_obj =>
+                GameRoomModel.Instance.ReqLeaveGameRoom(result =>
                 {
-                    if (_obj)
+                    if (result)
                     {
                         GetJoinedRoom();
                     }
