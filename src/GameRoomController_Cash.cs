@@ -68,9 +68,9 @@ public class GameRoomController_Cash : BaseGameRoomController
         {
             isMeSit = true;
 
-            GameRoomModel.Instance.ReqJoined((_obj) =>
+            GameRoomModel.Instance.ReqJoined((result) =>
             {
-                if (POKERUSER_ME != null && _obj)         // 소프트리부팅 후 자리가 재배치 되지 않은 경우
+                if (POKERUSER_ME != null && result)         // 소프트리부팅 후 자리가 재배치 되지 않은 경우
                 {
                     if (POKERUSER_ME.status.Equals(1))
                     {
@@ -113,9 +113,9 @@ public class GameRoomController_Cash : BaseGameRoomController
             isMeSit = _roomInfo.isSitting;
             if (isMeSit)
             {
-                GameRoomModel.Instance.ReqJoined((_obj) =>
+                GameRoomModel.Instance.ReqJoined((result) =>
                 {
-                    if (POKERUSER_ME != null && _obj)     // 소프트리부팅 후 자리가 재배치 되지 않은 경우
+                    if (POKERUSER_ME != null && result)     // 소프트리부팅 후 자리가 재배치 되지 않은 경우
                     {
                         if (POKERUSER_ME.status.Equals(1))
                         {
@@ -760,19 +760,19 @@ public class GameRoomController_Cash : BaseGameRoomController
                 }
             }
 
-            int f = 0;
+            int seatNum = 0;
             for (int i = firstUserSeatObjNum; i < _uiGameRoomCash.objSeatList.Length; i++)
             {
-                if (POKERUSER_ME != null && f.Equals(POKERUSER_ME.seatNum))
+                if (POKERUSER_ME != null && seatNum.Equals(POKERUSER_ME.seatNum))
                 {
-                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
                 else
                 {
-                    if (inGameUserList[f] != null)
+                    if (inGameUserList[seatNum] != null)
                     {
-                        inGameUserList[f].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
+                        inGameUserList[seatNum].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
                         _uiGameRoomCash.objTakeSeatBtnList[i].SetActive(false);
                     }
                     else
@@ -785,23 +785,23 @@ public class GameRoomController_Cash : BaseGameRoomController
                             }
                         }
                     }
-                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
             }
 
             for (int i = 0; i < firstUserSeatObjNum; i++)
             {
-                if (POKERUSER_ME != null && f.Equals(POKERUSER_ME.seatNum))
+                if (POKERUSER_ME != null && seatNum.Equals(POKERUSER_ME.seatNum))
                 {
-                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
                 else
                 {
-                    if (inGameUserList[f] != null)
+                    if (inGameUserList[seatNum] != null)
                     {
-                        inGameUserList[f].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
+                        inGameUserList[seatNum].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
                         _uiGameRoomCash.objTakeSeatBtnList[i].SetActive(false);
                     }
                     else
@@ -814,8 +814,8 @@ public class GameRoomController_Cash : BaseGameRoomController
                             }
                         }
                     }
-                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
             }
         }
@@ -865,19 +865,19 @@ public class GameRoomController_Cash : BaseGameRoomController
                 _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(i);
             }
 
-            int f = 0;
+            int seatNum = 0;
             for (int i = firstUserSeatObjNum; i < _uiGameRoomCash.objSeatList.Length; i++)
             {
-                if (POKERUSER_ME != null && f.Equals(POKERUSER_ME.seatNum))
+                if (POKERUSER_ME != null && seatNum.Equals(POKERUSER_ME.seatNum))
                 {
-                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
                 else
                 {
-                    if (inGameUserList[f] != null)
+                    if (inGameUserList[seatNum] != null)
                     {
-                        inGameUserList[f].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
+                        inGameUserList[seatNum].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
                         _uiGameRoomCash.objTakeSeatBtnList[i].SetActive(false);
                     }
                     else
@@ -890,23 +890,23 @@ public class GameRoomController_Cash : BaseGameRoomController
                             }
                         }
                     }
-                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
             }
 
             for (int i = 0; i < firstUserSeatObjNum; i++)
             {
-                if (POKERUSER_ME != null && f.Equals(POKERUSER_ME.seatNum))
+                if (POKERUSER_ME != null && seatNum.Equals(POKERUSER_ME.seatNum))
                 {
-                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[0].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
                 else
                 {
-                    if (inGameUserList[f] != null)
+                    if (inGameUserList[seatNum] != null)
                     {
-                        inGameUserList[f].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
+                        inGameUserList[seatNum].SetUserPosition(i, _uiGameRoomCash.objSeatList[i]);
                         _uiGameRoomCash.objTakeSeatBtnList[i].SetActive(false);
                     }
                     else
@@ -919,8 +919,8 @@ public class GameRoomController_Cash : BaseGameRoomController
                             }
                         }
                     }
-                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(f);
-                    f++;
+                    _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<ItemSeat>().SetSeatNum(seatNum);
+                    seatNum++;
                 }
             }
         }
@@ -1113,11 +1113,11 @@ public class GameRoomController_Cash : BaseGameRoomController
                 GameSystem.Instance.SoundsManager.PlayAudioBtn();
 
                 _uiGameRoomCash._uiPopupInGame_MttWin.ClosePopup();
-                GameRoomModel.Instance.ReqLeaveGameRoom((obj) =>
+                GameRoomModel.Instance.ReqLeaveGameRoom((result) =>
                 {
-                    if (obj)
+                    if (result)
                     {
-                        cb(obj);
+                        cb(result);
                     }
                 }, roomId);
             }));
@@ -1325,13 +1325,13 @@ public class GameRoomController_Cash : BaseGameRoomController
         
         if (_uiGameRoomCash.tidx == string.Empty)
         {
-            DataNetworkModel.Instance.GetMttRoomList((_obj) =>
+            DataNetworkModel.Instance.GetMttRoomList((mttRoomList) =>
             {
-                for (int i = 0; i < _obj.Length; i++)
+                for (int i = 0; i < mttRoomList.Length; i++)
                 {
-                    if (_obj[i].roomId != null && _obj[i].roomId.Equals(roomId))
+                    if (mttRoomList[i].roomId != null && mttRoomList[i].roomId.Equals(roomId))
                     {
-                        _uiGameRoomCash.OnClickMttRanking(_obj[i].tidx);
+                        _uiGameRoomCash.OnClickMttRanking(mttRoomList[i].tidx);
                     }
                 }
             }, roomId);
@@ -1347,26 +1347,26 @@ public class GameRoomController_Cash : BaseGameRoomController
     {
         GameSystem.Instance.SoundsManager.PlayAudioBtn();
 
-        GameRoomModel.Instance.ReqStraddle((_obj) =>
+        GameRoomModel.Instance.ReqStraddle((isStraddle) =>
         {
-            roomInfo.isStraddle = _obj;
-            _uiGameRoomCash.OnClickStraddle(_obj);
+            roomInfo.isStraddle = isStraddle;
+            _uiGameRoomCash.OnClickStraddle(isStraddle);
         }, roomId, !_uiGameRoomCash.objBubbleStraddle.activeSelf);
     }
 
     public void OnClickMttInfo()
     {
         GameSystem.Instance.OpenLoading();
-        DataNetworkModel.Instance.GetMttRoomList((_obj) =>
+        DataNetworkModel.Instance.GetMttRoomList((mttRoomList) =>
         {
             GameSystem.Instance.CloseLoading();
-            for (int i = 0; i < _obj.Length; i++)
+            for (int i = 0; i < mttRoomList.Length; i++)
             {
-                if (_obj[i].roomId != null && _obj[i].roomId.Equals(roomId))
+                if (mttRoomList[i].roomId != null && mttRoomList[i].roomId.Equals(roomId))
                 {
-                    PopupMttDetailController.currentTidx = _obj[i].tidx;
+                    PopupMttDetailController.currentTidx = mttRoomList[i].tidx;
                     PopupMttDetailController.currentRoomId = roomId;
-                    PopupMttDetailController.mttRoomInfo_InDetail = _obj[i];
+                    PopupMttDetailController.mttRoomInfo_InDetail = mttRoomList[i];
                     PopupMttDetailController.mttRoomInfo_InDetail.isFromTable = true;
                     GameSystem.Instance.Transition_GhostMode<PopupMttDetailController>(null);
                 }
@@ -1421,11 +1421,11 @@ public class GameRoomController_Cash : BaseGameRoomController
             _uiGameRoomCash.objTakeSeatBtnList[i].GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
             {
                 Utils.Vibrate();
-                GameRoomModel.Instance.ReqSitGameRoom((_obj, _code) =>
+                GameRoomModel.Instance.ReqSitGameRoom((result, errorCode) =>
                 {
-                    isMeSit = _obj;
+                    isMeSit = result;
 
-                    if (_obj)
+                    if (result)
                     {
                         firstUserSeatObjNum = Utils.GetSetObjNum(roomInfo.capacity, idx);
 
@@ -1436,7 +1436,7 @@ public class GameRoomController_Cash : BaseGameRoomController
                     }
                     else
                     {
-                        switch (_code)
+                        switch (errorCode)
                         {
                             case "601":
                                 GameSystem.Instance.OpenCommonPopup(6, null, null, null, string.Empty, string.Empty);
@@ -1493,9 +1493,9 @@ public class GameRoomController_Cash : BaseGameRoomController
         _uiGameRoomCash.objBtnDealMeIn.GetComponent<UIEventTrigger>().onClick.Clear();
         _uiGameRoomCash.objBtnDealMeIn.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate ()
         {
-            GameRoomModel.Instance.ReqDealMeIn((_obj) =>
+            GameRoomModel.Instance.ReqDealMeIn((result) =>
             {
-                if (_obj)
+                if (result)
                 {
                     _uiGameRoomCash.objBtnDealMeIn.SetActive(false);
                 }
