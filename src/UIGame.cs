@@ -85,8 +85,7 @@ public class UIGame : MonoBehaviour
         {
             // The trimmed copy only decides whether anything was typed; the untrimmed text is what
             // gets sent.
-            var str = keyboard.text.Trim();
-            if (str != string.Empty)
+            if (keyboard.text.Trim() != string.Empty)
             {
                 string chatLog;
 
@@ -217,18 +216,18 @@ public class UIGame : MonoBehaviour
 
         for (int i = 0; i < roomIdList.Length; i++)
         {
-            bool temp = false;
+            bool isOpen = false;
             for (int j = 0; j < listMultiRoom.Count; j++)
             {
                 // A room that is already open keeps a copy of its existing state, and a new room
                 // starts from a fresh state.
                 if (roomIdList[i].Equals(listMultiRoom[j].multiRoomState.roomId))
                 {
-                    temp = true;
+                    isOpen = true;
                     listMultiRoomState.Add((MultiRoomState)listMultiRoom[j].multiRoomState.ShallowCopy());
                 }
             }
-            if (!temp)
+            if (!isOpen)
             {
                 MultiRoomState multiRoomState = new MultiRoomState();
                 multiRoomState.roomId = roomIdList[i];
@@ -240,12 +239,12 @@ public class UIGame : MonoBehaviour
         {
             // The index and the room id are copied into locals so that each click delegate
             // captures its own values rather than the loop variable.
-            int temp1 = i;
-            string temp2 = listMultiRoomState[i].roomId;
+            int idx = i;
+            string roomId = listMultiRoomState[i].roomId;
             listMultiRoom[i].multiRoomState = listMultiRoomState[i];
-            listMultiRoom[i].SetItem(false, temp1, temp2, true);
+            listMultiRoom[i].SetItem(false, idx, roomId, true);
             listMultiRoom[i].gameObject.GetComponent<UIEventTrigger>().onClick.Clear();
-            listMultiRoom[i].gameObject.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate { evt(temp1, temp2); }));
+            listMultiRoom[i].gameObject.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate { evt(idx, roomId); }));
         }
 
         // The four slots hold the open tables in order. The first free slot becomes the "END" join
