@@ -1285,8 +1285,7 @@ public class UI_GameRoom_Cash
     /// </summary>
     public void SetOnOffCustomRiase ()
     {
-        Vector3 v3 = objGroupCustomRaise.transform.localScale;
-        if (v3.x.Equals (0f))
+        if (objGroupCustomRaise.transform.localScale.x.Equals (0f))
         {
             Utils.TweenScaleBegin (objGroupCustomRaise, Config.TIME.POPUP_SCALE_DURATION, new Vector3 (1f, 1f, 1f), 0f);
             spriteCustomRaiseSymbol.flip = UIBasicSprite.Flip.Vertically;
@@ -1456,31 +1455,31 @@ public class UI_GameRoom_Cash
 
     public void SetMttRanking ()
     {
-        DataNetworkModel.Instance.GetMttInfo ((JsonClass.MttInfo _obj) =>
+        DataNetworkModel.Instance.GetMttInfo ((JsonClass.MttInfo mttInfo) =>
         {
-            labelMttRanking_PlayersCnt.text = _obj.aliveUserCnt.ToString ();
+            labelMttRanking_PlayersCnt.text = mttInfo.aliveUserCnt.ToString ();
             Utils.SetLabelBold(labelMttRanking_PlayersCnt);
-            labelMttRanking_TablesCnt.text = _obj.tableCnt.ToString ();
+            labelMttRanking_TablesCnt.text = mttInfo.tableCnt.ToString ();
             Utils.SetLabelBold(labelMttRanking_TablesCnt);
             
             Utils.ClearChildrenList (gridMttRanking);
             
             GameObject objItemMttRanking;
-            for (int idx = 0; idx < _obj.players.Length; idx ++)
+            for (int idx = 0; idx < mttInfo.players.Length; idx ++)
             {
                 // The local player's row is added first and marked. The full list follows, so that
                 // player also shows again in order.
-                if (_obj.players [idx].accessId.Equals (Config.USERINFO_ME.accessId) == true)
+                if (mttInfo.players [idx].accessId.Equals (Config.USERINFO_ME.accessId) == true)
                 {
                     objItemMttRanking = NGUITools.AddChild (gridMttRanking, Resources.Load <GameObject> ("Prefabs/Items/ItemMttRanking"));
-                    objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (_obj.players [idx], true);
+                    objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (mttInfo.players [idx], true);
                 }
             }
             
-            for (int idx = 0; idx < _obj.players.Length; idx ++)
+            for (int idx = 0; idx < mttInfo.players.Length; idx ++)
             {
                 objItemMttRanking = NGUITools.AddChild (gridMttRanking, Resources.Load <GameObject> ("Prefabs/Items/ItemMttRanking"));
-                objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (_obj.players [idx], false);
+                objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (mttInfo.players [idx], false);
             }
             
             gridMttRanking.GetComponent <UIGrid>().Reposition();
