@@ -133,7 +133,7 @@ public class ItemTableUser : MonoBehaviour {
 		this.spriteEmoticon.spriteName = "emoticon_" + Utils.GetTwoPositionInteger(System.Convert.ToInt32(idx) + 1);
 		this.spriteEmoticon.MakePixelPerfect();
 		this.spriteEmoticon.gameObject.SetActive(true);
-		Invoke("SetOffEmoticon", (float) Config.TIME.EMOTICON_VISIBLE_DURATION);
+		Invoke("SetOffEmoticon", Config.TIME.EMOTICON_VISIBLE_DURATION);
 	}
 	
 	public void SetOffEmoticon() {
@@ -146,7 +146,7 @@ public class ItemTableUser : MonoBehaviour {
 		CancelInvoke("SetOffChat");
 		this.labelChat.text = msg;
 		this.objChat.SetActive(true);
-		Invoke("SetOffChat", (float) Config.TIME.EMOTICON_VISIBLE_DURATION);
+		Invoke("SetOffChat", Config.TIME.EMOTICON_VISIBLE_DURATION);
 	}
 	
 	public void SetOffChat() {
