@@ -307,7 +307,7 @@ public class UI_GameRoom_Cash
 
         switch (state)
         {
-            case 0:
+            case (int)Config.TABLE_TIME_STATE.MTT_START:
                 {
                     sliderTime = 0;
                     timerTime = 0;
@@ -317,13 +317,13 @@ public class UI_GameRoom_Cash
                     sliderTableTimer.value = 0f;
                     break;
                 }
-            case 1:
+            case (int)Config.TABLE_TIME_STATE.REBUY_TIME:
                 {
                     labelTimerContext.text = Localization.Get ("Text_MttRebuyText_B");
                     isTableTimerOn = true;
                     break;
                 }
-            case 2:
+            case (int)Config.TABLE_TIME_STATE.BREAK_TIME:
                 {
                     labelTimerContext.text = Localization.Get ("Text_BreakTime_B");
                     isTableTimerOn = true;
@@ -357,13 +357,13 @@ public class UI_GameRoom_Cash
         {
             if (blindInfo.isBreakTime == true)
             {
-                SetTableTimer (2, blindInfo.time);
+                SetTableTimer ((int)Config.TABLE_TIME_STATE.BREAK_TIME, blindInfo.time);
             }
             else
             {
                 if (blindInfo.isWaiting == true)
                 {
-                    SetTableTimer (1, blindInfo.time);
+                    SetTableTimer ((int)Config.TABLE_TIME_STATE.REBUY_TIME, blindInfo.time);
                 }
                 else
                 {
@@ -391,7 +391,7 @@ public class UI_GameRoom_Cash
         }
         else
         {
-            SetTableTimer (0, blindInfo.time);
+            SetTableTimer ((int)Config.TABLE_TIME_STATE.MTT_START, blindInfo.time);
         }
     }
 
@@ -418,7 +418,7 @@ public class UI_GameRoom_Cash
 
     public void SetStartRebuy (JsonClass.StartMttRebuy data)
     {
-        SetTableTimer (1, data.time);
+        SetTableTimer ((int)Config.TABLE_TIME_STATE.REBUY_TIME, data.time);
     }
 
     public void SetStartBet (JsonClass.OnStartBet data)
