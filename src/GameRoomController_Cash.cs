@@ -72,7 +72,7 @@ public class GameRoomController_Cash : BaseGameRoomController
             {
                 if (POKERUSER_ME != null && result)         // 소프트리부팅 후 자리가 재배치 되지 않은 경우
                 {
-                    if (POKERUSER_ME.status.Equals(1))
+                    if (POKERUSER_ME.status.Equals((int)Config.TABLE_USER_STATUS.SITTING_OUT))
                     {
                         _uiGameRoomCash.DisableAllBtn();
                         _uiGameRoomCash.objBtnDealMeIn.SetActive(true);
@@ -117,7 +117,7 @@ public class GameRoomController_Cash : BaseGameRoomController
                 {
                     if (POKERUSER_ME != null && result)     // 소프트리부팅 후 자리가 재배치 되지 않은 경우
                     {
-                        if (POKERUSER_ME.status.Equals(1))
+                        if (POKERUSER_ME.status.Equals((int)Config.TABLE_USER_STATUS.SITTING_OUT))
                         {
                             _uiGameRoomCash.DisableAllBtn();
                             _uiGameRoomCash.objBtnDealMeIn.SetActive(true);
@@ -1012,7 +1012,7 @@ public class GameRoomController_Cash : BaseGameRoomController
                 }
             }
 
-            if (POKERUSER_ME != null && POKERUSER_ME.status.Equals(1))
+            if (POKERUSER_ME != null && POKERUSER_ME.status.Equals((int)Config.TABLE_USER_STATUS.SITTING_OUT))
             {
                 _uiGameRoomCash.DisableAllBtn();
                 _uiGameRoomCash.objBtnDealMeIn.SetActive(true);

@@ -193,7 +193,7 @@ public class ItemTableUser : MonoBehaviour {
 		this.labelCoin.text = Utils.ConvertUlongToString(_userInfo.coins, 12);
 		Utils.SetLabelBold(this.labelCoin);
 		// Status 1 and status 3 both show the sitting-out mark.
-		if(this.userInfo.status.Equals(1) || this.userInfo.status.Equals(3)) {
+		if(this.userInfo.status.Equals((int)Config.TABLE_USER_STATUS.SITTING_OUT) || this.userInfo.status.Equals((int)Config.TABLE_USER_STATUS.MTT_NOT_JOIN)) {
 			this.objMark_SittingOut.SetActive(true);
 		} else {
 			this.objMark_SittingOut.SetActive(false);
