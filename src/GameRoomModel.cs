@@ -30,11 +30,11 @@ public class GameRoomModel
     /// </summary>
     public void GetJoinedGameRooms(Action<string[]> evt)
     {
-        NetworkManager.socket.Request(Routes.GET_JOINEDROOM_LIST, null, (_obj) =>
+        NetworkManager.socket.Request(Routes.GET_JOINEDROOM_LIST, null, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(_obj));
+                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<string[]>(json));
             }
         });
     }
@@ -44,11 +44,11 @@ public class GameRoomModel
     /// </summary>
     public void GetRoomInfo(Action<JsonClass.OnRoomInfo> evt, string roomId)
     {
-        NetworkManager.socket.Request(Routes.GET_ROOMINFO, Room(roomId), (_obj) =>
+        NetworkManager.socket.Request(Routes.GET_ROOMINFO, Room(roomId), (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.OnRoomInfo>(_obj));
+                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.OnRoomInfo>(json));
             }
         });
     }
@@ -66,12 +66,12 @@ public class GameRoomModel
     /// </summary>
     public void ReqSitGameRoom(Action<bool, string> evt, string roomId, int seatNum)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("seatNum", seatNum);
-        NetworkManager.socket.Request(Routes.REQUEST_SIT, obj, (_obj) =>
+        JsonObject body = Room(roomId);
+        body.Add("seatNum", seatNum);
+        NetworkManager.socket.Request(Routes.REQUEST_SIT, body, (json) =>
         {
-            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
+            if (NetworkManager.Instance.CheckErrorCode(json))
                 evt((bool)jd["result"], string.Empty);
             else
                 evt(false, jd["errorCode"].ToString());
@@ -83,9 +83,9 @@ public class GameRoomModel
     /// </summary>
     public void ReqStraddle(Action<bool> evt, string roomId, bool isStraddle)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("isStraddle", isStraddle);
-        Request(Routes.REQUEST_STRADDLE, obj, evt);
+        JsonObject body = Room(roomId);
+        body.Add("isStraddle", isStraddle);
+        Request(Routes.REQUEST_STRADDLE, body, evt);
     }
 
     /// <summary>
@@ -93,10 +93,10 @@ public class GameRoomModel
     /// </summary>
     public void ReqSendGift(Action<bool> evt, string roomId, string dst, int idx)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("dst", dst);
-        obj.Add("idx", idx);
-        Request(Routes.REQUEST_SENDGIFT, obj, evt);
+        JsonObject body = Room(roomId);
+        body.Add("dst", dst);
+        body.Add("idx", idx);
+        Request(Routes.REQUEST_SENDGIFT, body, evt);
     }
 
     /// <summary>
@@ -104,10 +104,10 @@ public class GameRoomModel
     /// </summary>
     public void ReqChat(string roomId, string chatType, string msg)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("chatType", chatType);
-        obj.Add("msg", msg);
-        NetworkManager.socket.Request(Routes.REQUEST_CHAT, obj, (_obj) => { NetworkManager.Instance.CheckErrorCode(_obj); });
+        JsonObject body = Room(roomId);
+        body.Add("chatType", chatType);
+        body.Add("msg", msg);
+        NetworkManager.socket.Request(Routes.REQUEST_CHAT, body, (json) => { NetworkManager.Instance.CheckErrorCode(json); });
     }
 
     /// <summary>
@@ -115,25 +115,25 @@ public class GameRoomModel
     /// </summary>
     public void ReqBetting(Action<bool> evt, string roomId, string cmd, ulong amt)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("cmd", cmd);
-        obj.Add("amt", amt);
-        Request(Routes.REQUEST_BETTING, obj, evt);
+        JsonObject body = Room(roomId);
+        body.Add("cmd", cmd);
+        body.Add("amt", amt);
+        Request(Routes.REQUEST_BETTING, body, evt);
     }
 
     public void ReqRebuy(Action<bool> evt, string roomId, bool isRebuy, int buyInMethod)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("isRebuy", isRebuy);
-        obj.Add("buyInMethod", buyInMethod);
-        Request(Routes.REQUEST_REBUY, obj, evt);
+        JsonObject body = Room(roomId);
+        body.Add("isRebuy", isRebuy);
+        body.Add("buyInMethod", buyInMethod);
+        Request(Routes.REQUEST_REBUY, body, evt);
     }
 
     public void ReqAddOn(Action<bool> evt, string roomId, bool isAddOn)
     {
-        JsonObject obj = Room(roomId);
-        obj.Add("isAddOn", isAddOn);
-        Request(Routes.REQUEST_ADDON, obj, evt);
+        JsonObject body = Room(roomId);
+        body.Add("isAddOn", isAddOn);
+        Request(Routes.REQUEST_ADDON, body, evt);
     }
 
     /*
@@ -194,21 +194,21 @@ public class GameRoomModel
 
     JsonObject Room(string roomId)
     {
-        JsonObject obj = new JsonObject();
-        obj.Add("roomId", roomId);
-        return obj;
+        JsonObject body = new JsonObject();
+        body.Add("roomId", roomId);
+        return body;
     }
 
     /// <summary>
     /// A request answered with {result}.
     /// </summary>
-    void Request(string route, JsonObject obj, Action<bool> evt)
+    void Request(string route, JsonObject body, Action<bool> evt)
     {
-        NetworkManager.socket.Request(route, obj, (_obj) =>
+        NetworkManager.socket.Request(route, body, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(_obj);
+                LitJson.JsonData jd = LitJson.JsonMapper.ToObject(json);
                 evt((bool)jd["result"]);
             }
         });
@@ -216,11 +216,11 @@ public class GameRoomModel
 
     void OnEvent(string eventName, Action<JsonClass.OnEvent> evt)
     {
-        NetworkManager.socket.On(eventName, (_obj) =>
+        NetworkManager.socket.On(eventName, (json) =>
         {
-            if (NetworkManager.Instance.CheckErrorCode(_obj))
+            if (NetworkManager.Instance.CheckErrorCode(json))
             {
-                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.OnEvent>(_obj));
+                evt(Newtonsoft.Json.JsonConvert.DeserializeObject<JsonClass.OnEvent>(json));
             }
         });
     }
