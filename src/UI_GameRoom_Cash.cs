@@ -169,7 +169,7 @@ public class UI_GameRoom_Cash
     bool isBlindsTimerOn = false;
     float blindsRemainedTime = 0f;
 
-    ulong tempCustomRaiseAmt = 0;
+    ulong lastCustomRaiseAmt = 0;
 
     //////////////////////////////////////////////////////////////////////////////////////////
 
@@ -1269,12 +1269,12 @@ public class UI_GameRoom_Cash
 
             // The progress sound plays only when the amount moves to a different step, not on
             // every slider change event.
-            if (currentSettedCustomRaiseAmt != tempCustomRaiseAmt)
+            if (currentSettedCustomRaiseAmt != lastCustomRaiseAmt)
             {
                 GameSystem.Instance.SoundsManager.PlayAudioProgress (roomId);
             }
             
-            tempCustomRaiseAmt = currentSettedCustomRaiseAmt;
+            lastCustomRaiseAmt = currentSettedCustomRaiseAmt;
         }
         Utils.SetLabelBold(labelCustomRaiseAmt);
     }
