@@ -133,7 +133,7 @@ public class ItemTableUser : MonoBehaviour {
 		this.spriteEmoticon.spriteName = "emoticon_" + Utils.GetTwoPositionInteger(System.Convert.ToInt32(idx) + 1);
 		this.spriteEmoticon.MakePixelPerfect();
 		this.spriteEmoticon.gameObject.SetActive(true);
-		Invoke("SetOffEmoticon", (float) Config.TIME.EMOTICON_VISIBLE_DURATION);
+		Invoke("SetOffEmoticon", Config.TIME.EMOTICON_VISIBLE_DURATION);
 	}
 	
 	public void SetOffEmoticon() {
@@ -146,7 +146,7 @@ public class ItemTableUser : MonoBehaviour {
 		CancelInvoke("SetOffChat");
 		this.labelChat.text = msg;
 		this.objChat.SetActive(true);
-		Invoke("SetOffChat", (float) Config.TIME.EMOTICON_VISIBLE_DURATION);
+		Invoke("SetOffChat", Config.TIME.EMOTICON_VISIBLE_DURATION);
 	}
 	
 	public void SetOffChat() {
@@ -193,7 +193,7 @@ public class ItemTableUser : MonoBehaviour {
 		this.labelCoin.text = Utils.ConvertUlongToString(_userInfo.coins, 12);
 		Utils.SetLabelBold(this.labelCoin);
 		// Status 1 and status 3 both show the sitting-out mark.
-		if(this.userInfo.status.Equals(1) || this.userInfo.status.Equals(3)) {
+		if(this.userInfo.status.Equals((int)Config.TABLE_USER_STATUS.SITTING_OUT) || this.userInfo.status.Equals((int)Config.TABLE_USER_STATUS.MTT_NOT_JOIN)) {
 			this.objMark_SittingOut.SetActive(true);
 		} else {
 			this.objMark_SittingOut.SetActive(false);

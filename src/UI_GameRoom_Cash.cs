@@ -169,7 +169,7 @@ public class UI_GameRoom_Cash
     bool isBlindsTimerOn = false;
     float blindsRemainedTime = 0f;
 
-    ulong tempCustomRaiseAmt = 0;
+    ulong lastCustomRaiseAmt = 0;
 
     //////////////////////////////////////////////////////////////////////////////////////////
 
@@ -307,7 +307,7 @@ public class UI_GameRoom_Cash
 
         switch (state)
         {
-            case 0:
+            case (int)Config.TABLE_TIME_STATE.MTT_START:
                 {
                     sliderTime = 0;
                     timerTime = 0;
@@ -317,13 +317,13 @@ public class UI_GameRoom_Cash
                     sliderTableTimer.value = 0f;
                     break;
                 }
-            case 1:
+            case (int)Config.TABLE_TIME_STATE.REBUY_TIME:
                 {
                     labelTimerContext.text = Localization.Get ("Text_MttRebuyText_B");
                     isTableTimerOn = true;
                     break;
                 }
-            case 2:
+            case (int)Config.TABLE_TIME_STATE.BREAK_TIME:
                 {
                     labelTimerContext.text = Localization.Get ("Text_BreakTime_B");
                     isTableTimerOn = true;
@@ -357,13 +357,13 @@ public class UI_GameRoom_Cash
         {
             if (blindInfo.isBreakTime == true)
             {
-                SetTableTimer (2, blindInfo.time);
+                SetTableTimer ((int)Config.TABLE_TIME_STATE.BREAK_TIME, blindInfo.time);
             }
             else
             {
                 if (blindInfo.isWaiting == true)
                 {
-                    SetTableTimer (1, blindInfo.time);
+                    SetTableTimer ((int)Config.TABLE_TIME_STATE.REBUY_TIME, blindInfo.time);
                 }
                 else
                 {
@@ -391,7 +391,7 @@ public class UI_GameRoom_Cash
         }
         else
         {
-            SetTableTimer (0, blindInfo.time);
+            SetTableTimer ((int)Config.TABLE_TIME_STATE.MTT_START, blindInfo.time);
         }
     }
 
@@ -418,7 +418,7 @@ public class UI_GameRoom_Cash
 
     public void SetStartRebuy (JsonClass.StartMttRebuy data)
     {
-        SetTableTimer (1, data.time);
+        SetTableTimer ((int)Config.TABLE_TIME_STATE.REBUY_TIME, data.time);
     }
 
     public void SetStartBet (JsonClass.OnStartBet data)
@@ -1269,12 +1269,12 @@ public class UI_GameRoom_Cash
 
             // The progress sound plays only when the amount moves to a different step, not on
             // every slider change event.
-            if (currentSettedCustomRaiseAmt != tempCustomRaiseAmt)
+            if (currentSettedCustomRaiseAmt != lastCustomRaiseAmt)
             {
                 GameSystem.Instance.SoundsManager.PlayAudioProgress (roomId);
             }
             
-            tempCustomRaiseAmt = currentSettedCustomRaiseAmt;
+            lastCustomRaiseAmt = currentSettedCustomRaiseAmt;
         }
         Utils.SetLabelBold(labelCustomRaiseAmt);
     }
@@ -1285,8 +1285,7 @@ public class UI_GameRoom_Cash
     /// </summary>
     public void SetOnOffCustomRiase ()
     {
-        Vector3 v3 = objGroupCustomRaise.transform.localScale;
-        if (v3.x.Equals (0f))
+        if (objGroupCustomRaise.transform.localScale.x.Equals (0f))
         {
             Utils.TweenScaleBegin (objGroupCustomRaise, Config.TIME.POPUP_SCALE_DURATION, new Vector3 (1f, 1f, 1f), 0f);
             spriteCustomRaiseSymbol.flip = UIBasicSprite.Flip.Vertically;
@@ -1456,31 +1455,31 @@ public class UI_GameRoom_Cash
 
     public void SetMttRanking ()
     {
-        DataNetworkModel.Instance.GetMttInfo ((JsonClass.MttInfo _obj) =>
+        DataNetworkModel.Instance.GetMttInfo ((JsonClass.MttInfo mttInfo) =>
         {
-            labelMttRanking_PlayersCnt.text = _obj.aliveUserCnt.ToString ();
+            labelMttRanking_PlayersCnt.text = mttInfo.aliveUserCnt.ToString ();
             Utils.SetLabelBold(labelMttRanking_PlayersCnt);
-            labelMttRanking_TablesCnt.text = _obj.tableCnt.ToString ();
+            labelMttRanking_TablesCnt.text = mttInfo.tableCnt.ToString ();
             Utils.SetLabelBold(labelMttRanking_TablesCnt);
             
             Utils.ClearChildrenList (gridMttRanking);
             
             GameObject objItemMttRanking;
-            for (int idx = 0; idx < _obj.players.Length; idx ++)
+            for (int idx = 0; idx < mttInfo.players.Length; idx ++)
             {
                 // The local player's row is added first and marked. The full list follows, so that
                 // player also shows again in order.
-                if (_obj.players [idx].accessId.Equals (Config.USERINFO_ME.accessId) == true)
+                if (mttInfo.players [idx].accessId.Equals (Config.USERINFO_ME.accessId) == true)
                 {
                     objItemMttRanking = NGUITools.AddChild (gridMttRanking, Resources.Load <GameObject> ("Prefabs/Items/ItemMttRanking"));
-                    objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (_obj.players [idx], true);
+                    objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (mttInfo.players [idx], true);
                 }
             }
             
-            for (int idx = 0; idx < _obj.players.Length; idx ++)
+            for (int idx = 0; idx < mttInfo.players.Length; idx ++)
             {
                 objItemMttRanking = NGUITools.AddChild (gridMttRanking, Resources.Load <GameObject> ("Prefabs/Items/ItemMttRanking"));
-                objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (_obj.players [idx], false);
+                objItemMttRanking.GetComponent <ItemMttRanking>().SetItem (mttInfo.players [idx], false);
             }
             
             gridMttRanking.GetComponent <UIGrid>().Reposition();
