@@ -66,43 +66,43 @@ public class UIPopupStore : MonoBehaviour {
 	/// per iteration so each click closure keeps its own values rather than the loop's last. The
 	/// index passed to SetItem restarts at 0 for each category.
 	/// </summary>
-	public void CreateItemList(System.Action<string, string, int> _evt)
+	public void CreateItemList(System.Action<string, string, int> onBuy)
 	{
 		Utils.ClearChildrenList(tableItems);
 		for (int i=0; i< Config.STORE_INFO.coins.Length; i++) {
-			string temp = Config.STORE_INFO.coins[i].productId;
+			string productId = Config.STORE_INFO.coins[i].productId;
 			int price = Config.STORE_INFO.coins[i].priceGems;
 
-			GameObject obj = (GameObject)NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
-			obj.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.coins[i]);
+			GameObject item = NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
+			item.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.coins[i]);
 			// Clearing before adding leaves exactly one handler on a reused prefab button.
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				_evt("coins", temp, price);
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				onBuy("coins", productId, price);
 			}));
 		}
 
 		for (int i=0; i< Config.STORE_INFO.package.Length; i++) {
-			string temp = Config.STORE_INFO.package[i].productId;
+			string productId = Config.STORE_INFO.package[i].productId;
 			int price = Config.STORE_INFO.package[i].priceGems;
 
-			GameObject obj = (GameObject)NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
-			obj.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.package[i]);
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				_evt("package", temp, price);
+			GameObject item = NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
+			item.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.package[i]);
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				onBuy("package", productId, price);
 			}));
 		}
 
 		for (int i=0; i< Config.STORE_INFO.special.Length; i++) {
-			string temp = Config.STORE_INFO.special[i].productId;
+			string productId = Config.STORE_INFO.special[i].productId;
 			int price = Config.STORE_INFO.special[i].priceGems;
 
-			GameObject obj = (GameObject)NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
-			obj.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.special[i]);
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				_evt("special", temp, price);
+			GameObject item = NGUITools.AddChild(tableItems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
+			item.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.special[i]);
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				onBuy("special", productId, price);
 			}));
 		}
 
@@ -114,17 +114,17 @@ public class UIPopupStore : MonoBehaviour {
 	/// <summary>
 	/// Same rebuild as the item list, but the callback carries no price.
 	/// </summary>
-	public void CreateGemList(System.Action<string, string> _evt)
+	public void CreateGemList(System.Action<string, string> onBuy)
 	{
 		Utils.ClearChildrenList(tableGems);
 
 		for (int i=0; i< Config.STORE_INFO.gems.Length; i++) {
-			string temp = Config.STORE_INFO.gems[i].productId;
-			GameObject obj = (GameObject)NGUITools.AddChild(tableGems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
-			obj.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.gems[i]);
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
-			obj.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
-				_evt("gems", temp);
+			string productId = Config.STORE_INFO.gems[i].productId;
+			GameObject item = NGUITools.AddChild(tableGems, (GameObject)Resources.Load("Prefabs/Items/ItemStore"));
+			item.GetComponent<ItemStore>().SetItem(i, Config.STORE_INFO.gems[i]);
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Clear();
+			item.GetComponent<ItemStore>().objBtnBuy.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate(delegate(){
+				onBuy("gems", productId);
 			}));
 		}
 
